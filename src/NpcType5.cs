@@ -1,0 +1,450 @@
+using UnityEngine;
+using System.Collections;
+
+public class NpcType5 : MonoBehaviour, NpcState
+{
+	/// <summary>
+	/// 점프 상태 
+	/// </summary>
+	private enum eJumpState
+	{
+		None = 0,
+		JumpUp,     // 올라가는 상태 
+		JumpDown,   // 내려가는 상태 
+	}
+
+	/// <summary>
+	/// 유저 데이터 
+	/// </summary>
+	private UserSaveData userData;
+
+	/// <summary>
+	/// 사운드 매니져 
+	/// </summary>
+	private SoundManager soundManager;
+
+	/// <summary>
+	/// NPC 매니저 
+	/// </summary>
+	private NpcManager m_NpcManager;
+
+	/// <summary>
+	/// NPC Ani 
+	/// </summary>
+	private NpcAni m_Ani;
+
+	/// <summary>
+	/// NPC 데이터 
+	/// </summary>
+	private NpcGData npcGData;
+
+	/// <summary>
+	/// NPC 상태 
+	/// </summary>
+	private eNpcState m_eState;
+
+	/// <summary>
+	/// 공격 딜레이 
+	/// </summary>
+	private float m_fAttackDelay;
+
+	/// <summary>
+	/// 공격 시간 체크 
+	/// </summary>
+	private float m_fAttackTime;
+
+	/// <summary>
+	/// 공격 에니메이션 딜레이 
+	/// </summary>
+	private float m_fAttackAniDelay;
+
+	/// <summary>
+	/// 공격 에니메이션 시간 체크 
+	/// </summary>
+	private float m_fAttackAniTime;
+
+	/// <summary>
+	/// 공격 데미지 발생 프레임 
+	/// </summary>
+	private float m_fAttackDamageFrame;
+
+	/// <summary>
+	/// 공격 데미지 발생여부 
+	/// </summary>
+	private bool  m_bAttackDamage;
+
+	/// <summary>
+	/// 점프 상태 
+	/// </summary>
+	private eJumpState m_eJumpState;
+
+	/// <summary>
+	/// 점프 상태체크 
+	/// </summary>
+	private bool  m_bJumpState;
+
+	/// <summary>
+	/// 점프 딜레이 시간 체크 처리 
+	/// </summary>
+	private float m_fJumpDelayTime;
+
+	/// <summary>
+	/// 점프 딜레이 
+	/// </summary>
+	private float m_fJumpDelay;
+
+	private float m_fJumpHight   = 5f;
+	private float m_fJumpBottom  = -6f;
+	private float m_fJumpSpeed;
+
+	void Awake()
+	{
+		userData     = GlobalData.instance.userData;
+		soundManager = GlobalData.instance.soundManager;
+		m_NpcManager = gameObject.GetComponent<NpcManager>();
+		npcGData     = gameObject.GetComponent<NpcGData>();
+	}
+	
+	// Use this for initialization
+	void Start ()
+	{
+		m_Ani          = gameObject.GetComponent<NpcAni>();
+		m_eState       = eNpcState.Walk;
+
+		m_fJumpBottom  = transform.position.y;
+		m_fJumpSpeed   = m_fJumpHight - m_fJumpBottom;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (GlobalData.instance.Pause)
+			return;
+
+		StateUpdate();
+		RotationUpdate();
+	}
+
+	/// <summary>
+	/// 상태별 업데이트 
+	/// </summary>
+	public void StateUpdate()
+	{
+		switch (m_eState)
+		{
+			case eNpcState.Walk:   Walk();   break;
+			case eNpcState.Attack: Attack(); break;
+			case eNpcState.Death:  Death();  break;
+		}
+	}
+
+	/// <summary>
+	/// 회전 체크 
+	/// </summary>
+	void RotationUpdate()
+	{
+		// 카메라를 바라본다 
+		transform.LookAt(Camera.main.transform.position);
+		
+		// 회전을 초기화 한다 
+		Vector3 angle = transform.eulerAngles;
+		angle.x = 0f;
+		angle.z = 0f;
+		transform.eulerAngles = angle;
+	}
+
+	/// <summary>
+	/// 정보 셋팅 
+	/// </summary>
+	/// <param name="fAttackDelay"></param>
+	public void SetInfo(float fAttackDelay)
+	{
+		m_fAttackDelay     = fAttackDelay;
+		m_fAttackAniDelay  = m_NpcManager.m_fAttackFrame;
+		m_fAttackDamageFrame = m_NpcManager.m_fAttackDamageFrame;
+
+		m_fJumpDelay = fAttackDelay;
+	}
+
+	/// <summary>
+	/// NPC 상태 셋팅 
+	/// </summary>
+	/// <param name="eState"></param>
+	public void SetState(eNpcState eState)
+	{
+		m_eState = eState;
+	}
+
+	/// <summary>
+	/// 점프 상태 체크 
+	/// </summary>
+	void JumpStateCheck()
+	{
+		switch(m_eJumpState)
+		{
+			case eJumpState.None:
+			{
+				// 아무것도 하지 않는다 
+				break;
+			}
+			case eJumpState.JumpUp:
+			{
+				HightUp();
+				Forward();
+				break;
+			}
+			case eJumpState.JumpDown:
+			{
+				HightDown();
+				Forward();
+				break;
+			}
+		}
+	}
+
+	/// <summary>
+	/// 이동 처리 
+	/// </summary>
+	public void Walk()
+	{
+		m_fJumpDelayTime += Time.deltaTime;
+
+		if (m_fJumpDelayTime >= m_fJumpDelay)
+		{
+			JumpCheck();
+		}
+		else
+		{
+			m_Ani.Idle();
+		}
+
+		JumpStateCheck();
+	}
+
+	/// <summary>
+	/// 공격 처리 
+	/// </summary>
+	public void Attack()
+	{
+		if (m_eJumpState != eJumpState.None)
+		{
+			HightDown();
+			return;
+		}
+
+		float fAttackDelay = m_fAttackDelay;
+		
+		if (userData.m_eESPMode == eEspMode.NpcSlow)
+		{
+			fAttackDelay = m_fAttackDelay * 3f;
+		}
+
+		m_fAttackTime += Time.deltaTime;
+		
+		if (m_fAttackTime >= fAttackDelay)
+		{
+			m_Ani.Attack();
+			m_fAttackAniTime += Time.deltaTime;
+
+			AttackDamage();
+
+			if (m_fAttackAniTime >= m_fAttackAniDelay)
+			{
+				m_fAttackTime    = 0f;
+				m_fAttackAniTime = 0f;
+				m_bAttackDamage  = false;
+			}
+		}
+		else
+		{
+			m_Ani.Idle();
+		}
+	}
+
+	/// <summary>
+	/// 공격 처리 
+	/// </summary>
+	void AttackDamage()
+	{
+		if (m_bAttackDamage)
+			return;
+		
+		if (m_fAttackAniTime >= m_fAttackDamageFrame)
+		{
+			m_bAttackDamage = true;
+
+			switch(m_NpcManager.m_eAttackType)
+			{
+				case eAttackType.Punch:
+				{
+					userData.CharacterDamage(npcGData.m_iPower, eGameEf.UserDamagePunch);
+					
+					// 사운드 
+					if (Random.value < 0.5f)
+					{
+						soundManager.PlayOneShot(eSound.PunchDamage1);
+					}
+					else
+					{
+						soundManager.PlayOneShot(eSound.PunchDamage2);
+					}
+					
+					break;
+				}
+				case eAttackType.Sword:
+				{
+					userData.CharacterDamage(npcGData.m_iPower, eGameEf.UserDamageSword);
+
+					// 사운드 
+					soundManager.PlayOneShot(eSound.SwordDamage);
+
+					break;
+				}
+			}
+			
+			ReflectDmgCheck();
+		}
+	}
+
+	/// <summary>
+	/// 데미지 처리 
+	/// </summary>
+	public void Damage()
+	{
+	}
+
+	/// <summary>
+	/// 죽었을 때 처리 
+	/// </summary>
+	public void Death()
+	{
+		HightDown();
+		m_Ani.Death();
+	}
+
+	/// <summary>
+	/// 점프 상태 체크 
+	/// </summary>
+	void JumpCheck()
+	{
+		if (m_bJumpState)
+			return;
+
+		m_bJumpState = true;
+		m_Ani.Jump();
+
+		StartCoroutine(JumpUp());
+		StartCoroutine(JumpDown());
+		StartCoroutine(JumpStop());
+	}
+
+	/// <summary>
+	/// 점프 업  
+	/// </summary>
+	IEnumerator JumpUp()
+	{
+		yield return new WaitForSeconds(0.4f);
+		m_eJumpState = eJumpState.JumpUp;
+	}
+	
+	/// <summary>
+	/// 점프 다운 
+	/// </summary>
+	IEnumerator JumpDown()
+	{
+		yield return new WaitForSeconds(0.633f);
+		m_eJumpState = eJumpState.JumpDown;
+	}
+
+	/// <summary>
+	/// 점프 스탑 
+	/// </summary>
+	IEnumerator JumpStop()
+	{
+		yield return new WaitForSeconds(1f);
+		m_bJumpState       = false;
+		m_fJumpDelayTime   = 0f;
+	}
+
+	/// <summary>
+	/// 점프 하는 순간만 전진 
+	/// </summary>
+	void Forward()
+	{
+		float speed = npcGData.m_fSpeed;
+
+		if (userData.m_eESPMode == eEspMode.NpcSlow)
+		{// esp 상태변화 
+			speed = npcGData.m_fSpeed * 0.333f;
+		}
+
+		Vector3 v3Position = transform.position;
+		float z = v3Position.z - (speed * Time.deltaTime);
+		transform.position = new Vector3(v3Position.x, v3Position.y, z);
+
+		if (transform.position.z <= -11f)
+		{
+			v3Position = transform.position;
+			v3Position.z = -11f;
+			transform.position = v3Position;
+		}
+	}
+
+	/// <summary>
+	/// 올라간다 
+	/// </summary>
+	void HightUp()
+	{
+		// 상승 
+		Vector3 v3Position = transform.position;
+		v3Position.y += Time.deltaTime * m_fJumpSpeed * 4.29f;
+
+		if (v3Position.y >= m_fJumpHight)
+		{
+			v3Position.y   = m_fJumpHight;
+		}
+
+		transform.position = v3Position;
+	}
+
+	/// <summary>
+	/// 내려간다 
+	/// </summary>
+	void HightDown()
+	{
+		// 하강 
+		Vector3 v3Position = transform.position;
+		v3Position.y -= Time.deltaTime * m_fJumpSpeed * 10f;
+
+		if (v3Position.y <= m_fJumpBottom)
+		{
+			v3Position.y   = m_fJumpBottom;
+			m_eJumpState   = eJumpState.None;
+		}
+		
+		transform.position = v3Position;
+	}
+
+	/// <summary>
+	/// 반사 되돌리기 
+	/// </summary>
+	void ReflectDmgCheck()
+	{
+		if (npcGData.m_fReflectDmgPer <= 0f)
+			return;
+		
+		if (Random.value >= npcGData.m_fReflectDmgPer)
+			return;
+		
+		// 반사당하는 데미지 
+		int gunDamage = userData.m_iGunDamage * 3;
+		npcGData.m_iHealth -= gunDamage;
+		
+		if (m_NpcManager.m_objHeadTarget == null)
+			return;
+		
+		Vector3 v3Position = m_NpcManager.m_objHeadTarget.transform.position;
+		v3Position.z = v3Position.z - 1.5f;
+		GlobalData.instance.gameEffect.InstEffect(eGameEf.ElectricityBall, v3Position, m_NpcManager.m_objHeadTarget, 1f);
+	}
+}
