@@ -1,0 +1,56 @@
+// Unity engine stand-in: WWW and WWWForm over HttpClient. A coroutine yielding a WWW resumes once the request is done.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string name, string value) => m_fields.Add(new KeyValuePair<string, string>(name, value ?? ""));
+		public void AddField(string name, int value) => AddField(name, value.ToString());
+		public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
+		public byte[] data => new FormUrlEncodedContent(m_fields).ReadAsByteArrayAsync().Result;
+	}
+
+	public sealed class WWW : YieldInstruction, IDisposable
+	{
+		static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		readonly Task m_task;
+		byte[] m_bytes = new byte[0];
+		string m_error;
+		public string url { get; }
+
+		public WWW(string url) : this(url, (HttpContent)null) { }
+		public WWW(string url, WWWForm form) : this(url, new FormUrlEncodedContent(form.m_fields)) { }
+		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
+		WWW(string url, HttpContent content)
+		{
+			this.url = url;
+			m_task = Task.Run(async () =>
+			{
+				try
+				{
+					using HttpResponseMessage r = content == null ? await s_http.GetAsync(url) : await s_http.PostAsync(url, content);
+					m_bytes = await r.Content.ReadAsByteArrayAsync();
+					if (!r.IsSuccessStatusCode) m_error = (int)r.StatusCode + " " + r.ReasonPhrase;
+				}
+				catch (Exception ex) { m_error = ex.InnerException?.Message ?? ex.Message; }
+			});
+		}
+		public bool isDone => m_task.IsCompleted;
+		public float progress => isDone ? 1 : 0;
+		public string error { get { Wait(); return m_error; } }
+		public string text { get { Wait(); return Encoding.UTF8.GetString(m_bytes); } }
+		public byte[] bytes { get { Wait(); return m_bytes; } }
+		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		void Wait() { try { m_task.Wait(); } catch { } }
+		internal override bool keepWaiting { get { Wait(); return false; } }
+		public void Dispose() { }
+		public static string EscapeURL(string s) => Uri.EscapeDataString(s);
+		public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s);
+	}
+}

@@ -1,0 +1,242 @@
+// Unity engine stand-in: Object, GameObject, Component, Behaviour, MonoBehaviour and the attributes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int s_nextId;
+		internal int m_id = NextId();
+		internal static int NextId() => ++s_nextId;
+		internal bool m_destroyed;
+		string m_name = "";
+		public virtual string name { get => m_name; set => m_name = value; }
+		public HideFlags hideFlags;
+		public int GetInstanceID() => m_id;
+		public override string ToString() => name + " (" + GetType().Name + ")";
+		public override int GetHashCode() => m_id;
+		public override bool Equals(object o) => o is Object x ? this == x : o == null && m_destroyed;
+		static bool Dead(Object o) => ReferenceEquals(o, null) || o.m_destroyed;
+		public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		public static implicit operator bool(Object o) => !Dead(o);
+
+		public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
+		public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
+		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
+		public static void DontDestroyOnLoad(Object obj) { GameObject g = obj as GameObject ?? (obj as Component)?.gameObject; if (g != null) g.transform.root.gameObject.m_keep = true; }
+		public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
+		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			var list = new List<Object>();
+			foreach (GameObject g in Engine.s_objects)
+			{
+				if (g.m_destroyed || !g.activeInHierarchy) continue;
+				if (type.IsInstanceOfType(g)) list.Add(g);
+				foreach (Component c in g.m_components) if (type.IsInstanceOfType(c)) list.Add(c);
+			}
+			return list.ToArray();
+		}
+	}
+
+	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> m_components = new List<Component>();
+		internal bool m_active = true, m_asset, m_keep;
+		internal Transform m_transform;
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name, params Type[] components) : this(name, false)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+		internal GameObject(string name, bool asset)
+		{
+			this.name = name;
+			m_asset = asset;
+			m_transform = new Transform();
+			m_transform.m_gameObject = this;
+			m_components.Add(m_transform);
+			if (!asset) Engine.AddObject(this);
+		}
+
+		public Transform transform => m_transform;
+		public GameObject gameObject => this;
+		public bool activeSelf => m_active;
+		public bool activeInHierarchy => m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy);
+		public bool active { get => activeInHierarchy; set => SetActive(value); }
+		public bool isStatic;
+		public void SetActive(bool value) => Engine.SetActive(this, value);
+		public void SetActiveRecursively(bool value) { foreach (Transform t in m_transform.SelfAndDescendants()) t.gameObject.m_active = value; Engine.SetActive(this, value, true); }
+		public bool CompareTag(string t) => tag == t;
+
+		public static GameObject Find(string name) => Engine.Find(name);
+		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.s_objects.Where(g => !g.m_destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
+		public static GameObject CreatePrimitive(PrimitiveType type)
+		{
+			var g = new GameObject(type.ToString());
+			g.AddComponent<MeshRenderer>();
+			if (type == PrimitiveType.Sphere) g.AddComponent<SphereCollider>(); else g.AddComponent<BoxCollider>();
+			return g;
+		}
+
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+		public Component AddComponent(Type type) => Engine.AddComponent(this, type);
+		public Component AddComponent(string type) => AddComponent(Engine.FindType(type));
+
+		public Component GetComponent(Type type) => m_components.FirstOrDefault(c => !c.m_destroyed && type.IsInstanceOfType(c));
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public Component GetComponent(string type) => m_components.FirstOrDefault(c => !c.m_destroyed && c.GetType().Name == type);
+		public Component[] GetComponents(Type type) => m_components.Where(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray();
+		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
+			m_transform.SelfAndDescendants(!includeInactive).SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+		public Component GetComponentInChildren(Type type, bool includeInactive = false) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+		public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+		public Component GetComponentInParent(Type type)
+		{
+			for (Transform t = m_transform; t != null; t = t.m_parent)
+				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(type) is Component c) return c;
+			return null;
+		}
+		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
+		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
+		{
+			var list = new List<Component>();
+			for (Transform t = m_transform; t != null; t = t.m_parent)
+				if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents(type));
+			return list.ToArray();
+		}
+		public T[] GetComponentsInParent<T>(bool includeInactive = false) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
+
+		public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
+		public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string method, object value, SendMessageOptions options)
+		{
+			if (!Engine.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
+		}
+		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool any = false;
+			for (Transform t = m_transform; t != null; t = t.m_parent) any |= Engine.Send(t.gameObject, method, value);
+			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + method + " has no receiver on " + name);
+		}
+		public void BroadcastMessage(string method) => BroadcastMessage(method, null, SendMessageOptions.RequireReceiver);
+		public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
+		public void BroadcastMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool any = false;
+			foreach (Transform t in m_transform.SelfAndDescendants(true).ToList()) any |= Engine.Send(t.gameObject, method, value);
+			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver on " + name);
+		}
+	}
+
+	public class Component : Object
+	{
+		internal GameObject m_gameObject;
+		internal bool m_awoken, m_started, m_enabledSent, m_pending;
+		public GameObject gameObject => m_gameObject;
+		public Transform transform => m_gameObject?.m_transform;
+		public override string name { get => m_gameObject?.name; set { if (m_gameObject != null) m_gameObject.name = value; } }
+		public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
+		public bool CompareTag(string t) => m_gameObject.tag == t;
+		public Collider collider => GetComponent<Collider>();
+		public Renderer renderer => GetComponent<Renderer>();
+		public AudioSource audio => GetComponent<AudioSource>();
+		public Camera camera => GetComponent<Camera>();
+		public Animation animation => GetComponent<Animation>();
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
+
+		public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
+		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
+		public Component GetComponent(string type) => m_gameObject.GetComponent(type);
+		public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
+		public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
+		public Component GetComponentInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentInChildren(type, includeInactive);
+		public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentsInChildren(type, includeInactive);
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
+		public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
+		public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
+		public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentsInParent<T>(includeInactive);
+		public void SendMessage(string method) => m_gameObject.SendMessage(method);
+		public void SendMessage(string method, object value) => m_gameObject.SendMessage(method, value);
+		public void SendMessage(string method, SendMessageOptions options) => m_gameObject.SendMessage(method, options);
+		public void SendMessage(string method, object value, SendMessageOptions options) => m_gameObject.SendMessage(method, value, options);
+		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_gameObject.SendMessageUpwards(method, value, options);
+		public void BroadcastMessage(string method) => m_gameObject.BroadcastMessage(method);
+		public void BroadcastMessage(string method, SendMessageOptions options) => m_gameObject.BroadcastMessage(method, options);
+		public void BroadcastMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_gameObject.BroadcastMessage(method, value, options);
+	}
+
+	public class Behaviour : Component
+	{
+		[SerializeField] internal bool m_enabled = true;
+		public bool enabled { get => m_enabled; set => Engine.SetEnabled(this, value); }
+		public bool isActiveAndEnabled => m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		public bool useGUILayout = true;
+		public static void print(object message) => Debug.Log(message);
+
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			var m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started"); return null; }
+			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
+		}
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
+		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.m_method == methodName);
+		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.m_root == routine);
+		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
+		public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
+
+		public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
+		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
+		public void CancelInvoke() => Engine.s_invokes.RemoveAll(i => i.owner == this);
+		public void CancelInvoke(string methodName) => Engine.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+		public bool IsInvoking(string methodName) => Engine.s_invokes.Any(i => i.owner == this && i.method == methodName);
+		public bool IsInvoking() => Engine.s_invokes.Any(i => i.owner == this);
+	}
+
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute(int lines = 3) { } }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute
+	{
+		public readonly Type m_Type0, m_Type1;
+		public RequireComponent(Type t) { m_Type0 = t; }
+		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
+	}
+	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
+}
