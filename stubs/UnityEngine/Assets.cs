@@ -26,11 +26,13 @@ namespace UnityEngine
 			Object asset = null;
 			if (type.IsAssignableFrom(typeof(TextAsset)))
 			{
-				string file = s_textExtensions.Select(e => Path.Combine(AppContext.BaseDirectory, "Resources", path + e)).FirstOrDefault(File.Exists);
+				string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+				string file = !Directory.Exists(dir) ? null : s_textExtensions.Select(e => Path.GetFileName(path) + e)
+					.SelectMany(n => Directory.GetFiles(dir).Where(f => string.Equals(Path.GetFileName(f), n, StringComparison.OrdinalIgnoreCase))).FirstOrDefault();
 				if (file != null) asset = new TextAsset(File.ReadAllBytes(file));
 			}
 			if (asset == null && type.IsAssignableFrom(typeof(GameObject))) asset = Engine.Prefab(Path.GetFileName(path));
-			else if (asset == null && !type.IsAbstract && typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type)
+			else if (asset == null && !type.IsAbstract && type != typeof(TextAsset) && typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type)
 				&& type.GetConstructor(Type.EmptyTypes) != null) asset = (Object)Activator.CreateInstance(type);
 			if (asset == null) return null;
 			asset.name = Path.GetFileName(path);

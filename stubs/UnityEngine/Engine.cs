@@ -231,6 +231,7 @@ namespace UnityEngine
 				Type t = f.FieldType;
 				if (f.DeclaringType.Assembly == stubs || f.IsInitOnly || !typeof(Object).IsAssignableFrom(t) || f.IsDefined(typeof(HideInInspector), true)) continue;
 				if (f.GetValue(c) is Object cur && cur != null) continue;
+				if (t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(TextAsset)) continue;
 				if (t == typeof(GameObject) || t == typeof(Transform) || typeof(Component).IsAssignableFrom(t) && t.Assembly == stubs && !t.IsAbstract)
 				{
 					var g = new GameObject(f.Name);
@@ -430,7 +431,7 @@ namespace UnityEngine
 			Type t = f.FieldType;
 			if (t.IsArray) t = t.GetElementType();
 			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
-			return t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+			return t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
 		}
 		static object CopyValue(object v, Dictionary<Object, Object> map)
 		{
@@ -449,7 +450,7 @@ namespace UnityEngine
 					return nl;
 			}
 			Type t = v.GetType();
-			if (t.IsPrimitive || t.IsEnum || !t.IsSerializable) return v;
+			if (t.IsPrimitive || t.IsEnum || !t.IsDefined(typeof(SerializableAttribute), false)) return v;
 			object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.FieldType.IsPrimitive && !f.IsInitOnly) f.SetValue(copy, CopyValue(f.GetValue(v), map));

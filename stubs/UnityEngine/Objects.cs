@@ -77,6 +77,13 @@ namespace UnityEngine
 
 		public Transform transform => m_transform;
 		public GameObject gameObject => this;
+		public Collider collider => GetComponent<Collider>();
+		public Renderer renderer => GetComponent<Renderer>();
+		public AudioSource audio => GetComponent<AudioSource>();
+		public Camera camera => GetComponent<Camera>();
+		public Light light => GetComponent<Light>();
+		public Animation animation => GetComponent<Animation>();
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public bool activeSelf => m_active;
 		public bool activeInHierarchy => m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy);
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -164,6 +171,7 @@ namespace UnityEngine
 		public Renderer renderer => GetComponent<Renderer>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Camera camera => GetComponent<Camera>();
+		public Light light => GetComponent<Light>();
 		public Animation animation => GetComponent<Animation>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
