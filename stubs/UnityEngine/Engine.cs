@@ -87,7 +87,6 @@ namespace UnityEngine
 				foreach (GameObject g in s_objects.Where(g => g.m_transform.m_parent == null && !g.m_keep).ToList()) DestroyNow(g);
 				s_doomed.RemoveAll(d => d.obj.m_destroyed);
 				Application.loadedLevelName = level;
-				Time.s_levelStart = Time.timeAsDouble;
 				LevelLoader?.Invoke(level);
 			}
 		}
@@ -260,9 +259,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		internal static Type FindType(string name) =>
-			AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
 
 		// ---- destruction ----
 		internal static void Destroy(Object obj, float t)
@@ -468,13 +464,9 @@ namespace UnityEngine
 		public static float smoothDeltaTime => deltaTime;
 		public static float time => (float)s_time;
 		internal static double timeAsDouble => s_time;
-		public static float timeSinceLevelLoad => (float)(s_time - s_levelStart);
-		internal static double s_levelStart;
-		public static float unscaledTime => (float)s_unscaled;
 		public static float realtimeSinceStartup => (float)s_unscaled;
-		public static float fixedTime => (float)s_time;
 		public static int frameCount { get; private set; }
-		internal static void Reset() { s_time = s_unscaled = s_levelStart = 0; timeScale = 1; fixedDeltaTime = Engine.FixedDelta; deltaTime = unscaledDeltaTime = 0; frameCount = 0; }
+		internal static void Reset() { s_time = s_unscaled = 0; timeScale = 1; fixedDeltaTime = Engine.FixedDelta; deltaTime = unscaledDeltaTime = 0; frameCount = 0; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
@@ -488,7 +480,6 @@ namespace UnityEngine
 	public class YieldInstruction { internal virtual bool keepWaiting => false; }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float m_seconds; public WaitForSeconds(float seconds) { m_seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
@@ -502,21 +493,13 @@ namespace UnityEngine
 	}
 	public class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1; }
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public static class Debug
 	{
 		// DEBUG_LOG=1 prints Debug.Log and LogWarning too; errors always go to stderr and Engine.Errors.
 		static readonly bool s_verbose = Environment.GetEnvironmentVariable("DEBUG_LOG") == "1";
-		public static bool isDebugBuild => false;
 		public static void Log(object message) { if (s_verbose) Console.Error.WriteLine(message); }
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Log(message);
-		public static void LogWarning(object message, Object context) => Log(message);
 		public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Console.Error.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception ex) => LogError(ex.ToString());
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float duration = 0) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c = default, float duration = 0) { }
-		public static void Break() { }
 	}
 }

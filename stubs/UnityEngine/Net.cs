@@ -12,8 +12,6 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string name, string value) => m_fields.Add(new KeyValuePair<string, string>(name, value ?? ""));
 		public void AddField(string name, int value) => AddField(name, value.ToString());
-		public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
-		public byte[] data => new FormUrlEncodedContent(m_fields).ReadAsByteArrayAsync().Result;
 	}
 
 	public sealed class WWW : YieldInstruction, IDisposable
@@ -26,7 +24,6 @@ namespace UnityEngine
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, new FormUrlEncodedContent(form.m_fields)) { }
-		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
 		WWW(string url, HttpContent content)
 		{
 			this.url = url;
@@ -42,15 +39,11 @@ namespace UnityEngine
 			});
 		}
 		public bool isDone => m_task.IsCompleted;
-		public float progress => isDone ? 1 : 0;
 		public string error { get { Wait(); return m_error; } }
 		public string text { get { Wait(); return Encoding.UTF8.GetString(m_bytes); } }
 		public byte[] bytes { get { Wait(); return m_bytes; } }
-		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		void Wait() { try { m_task.Wait(); } catch { } }
 		internal override bool keepWaiting { get { Wait(); return false; } }
 		public void Dispose() { }
-		public static string EscapeURL(string s) => Uri.EscapeDataString(s);
-		public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s);
 	}
 }

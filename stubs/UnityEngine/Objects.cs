@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool m_destroyed;
 		string m_name = "";
 		public virtual string name { get => m_name; set => m_name = value; }
-		public HideFlags hideFlags;
 		public int GetInstanceID() => m_id;
 		public override string ToString() => name + " (" + GetType().Name + ")";
 		public override int GetHashCode() => m_id;
@@ -48,9 +47,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -82,31 +79,17 @@ namespace UnityEngine
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Camera camera => GetComponent<Camera>();
 		public Light light => GetComponent<Light>();
-		public Animation animation => GetComponent<Animation>();
-		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public bool activeSelf => m_active;
 		public bool activeInHierarchy => m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy);
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
-		public bool isStatic;
 		public void SetActive(bool value) => Engine.SetActive(this, value);
 		public void SetActiveRecursively(bool value) { foreach (Transform t in m_transform.SelfAndDescendants()) t.gameObject.m_active = value; Engine.SetActive(this, value, true); }
 		public bool CompareTag(string t) => tag == t;
 
 		public static GameObject Find(string name) => Engine.Find(name);
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.s_objects.Where(g => !g.m_destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			var g = new GameObject(type.ToString());
-			g.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) g.AddComponent<SphereCollider>(); else g.AddComponent<BoxCollider>();
-			return g;
-		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type) => Engine.AddComponent(this, type);
-		public Component AddComponent(string type) => AddComponent(Engine.FindType(type));
 
 		public Component GetComponent(Type type) => m_components.FirstOrDefault(c => !c.m_destroyed && type.IsInstanceOfType(c));
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
@@ -125,14 +108,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-		{
-			var list = new List<Component>();
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-				if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents(type));
-			return list.ToArray();
-		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
 
 		public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
@@ -141,12 +116,6 @@ namespace UnityEngine
 		{
 			if (!Engine.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
-		}
-		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = m_transform; t != null; t = t.m_parent) any |= Engine.Send(t.gameObject, method, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + method + " has no receiver on " + name);
 		}
 		public void BroadcastMessage(string method) => BroadcastMessage(method, null, SendMessageOptions.RequireReceiver);
 		public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
@@ -172,8 +141,6 @@ namespace UnityEngine
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Camera camera => GetComponent<Camera>();
 		public Light light => GetComponent<Light>();
-		public Animation animation => GetComponent<Animation>();
-		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
 		public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
 		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
@@ -186,12 +153,10 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
 		public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
 		public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentsInParent<T>(includeInactive);
 		public void SendMessage(string method) => m_gameObject.SendMessage(method);
 		public void SendMessage(string method, object value) => m_gameObject.SendMessage(method, value);
 		public void SendMessage(string method, SendMessageOptions options) => m_gameObject.SendMessage(method, options);
 		public void SendMessage(string method, object value, SendMessageOptions options) => m_gameObject.SendMessage(method, value, options);
-		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_gameObject.SendMessageUpwards(method, value, options);
 		public void BroadcastMessage(string method) => m_gameObject.BroadcastMessage(method);
 		public void BroadcastMessage(string method, SendMessageOptions options) => m_gameObject.BroadcastMessage(method, options);
 		public void BroadcastMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_gameObject.BroadcastMessage(method, value, options);
@@ -217,7 +182,6 @@ namespace UnityEngine
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started"); return null; }
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.m_method == methodName);
 		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.m_root == routine);
 		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
@@ -228,15 +192,10 @@ namespace UnityEngine
 		public void CancelInvoke() => Engine.s_invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => Engine.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 		public bool IsInvoking(string methodName) => Engine.s_invokes.Any(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking() => Engine.s_invokes.Any(i => i.owner == this);
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute(int lines = 3) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute
 	{
 		public readonly Type m_Type0, m_Type1;
@@ -245,6 +204,4 @@ namespace UnityEngine
 	}
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
 		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = Hugarian
 	}
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -23,13 +22,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
-		public static string persistentDataPath => Directory.GetCurrentDirectory();
-		public static string dataPath => AppContext.BaseDirectory;
-		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		internal static void Read()
 		{
 			loadedLevelName = "";
@@ -47,15 +39,12 @@ namespace UnityEngine
 	}
 
 	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
 	public static class Screen
 	{
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static float dpi => 160;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		internal static void Read()
 		{
 			width = int.TryParse(Environment.GetEnvironmentVariable("SCREEN_WIDTH"), out int w) ? w : 1280;
@@ -67,8 +56,6 @@ namespace UnityEngine
 	{
 		public static string deviceUniqueIdentifier =>
 			Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant();
-		public static string deviceModel => "stand-in device";
-		public static string operatingSystem => Environment.OSVersion.ToString();
 	}
 
 	public static class Handheld
@@ -204,20 +191,13 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) => Up("k" + key);
 		public static bool GetButton(string name) => Held("b" + name);
 		public static bool GetButtonDown(string name) => Down("b" + name);
-		public static bool GetButtonUp(string name) => Up("b" + name);
-		public static float GetAxis(string name) => GetAxisRaw(name);
 		public static float GetAxisRaw(string name) => Held("a" + name) ? s_presses["a" + name].value : 0;
-		public static bool anyKey => s_presses.Keys.Any(Held) || s_current.Length > 0;
-		public static bool anyKeyDown => s_presses.Keys.Any(Down);
 
 		static Touch? Finger0 => s_current.Length > 0 ? s_current[0] : null;
 		public static bool GetMouseButton(int b) => Held("m" + b) || b == 0 && Finger0 != null;
-		public static bool GetMouseButtonDown(int b) => Down("m" + b) || b == 0 && Finger0?.phase == TouchPhase.Began;
-		public static bool GetMouseButtonUp(int b) => Up("m" + b) || b == 0 && Finger0?.phase == TouchPhase.Ended;
 		public static Vector3 mousePosition => s_mouse;
 
 		public static int touchCount => s_current.Length;
-		public static Touch[] touches => (Touch[])s_current.Clone();
 		public static Touch GetTouch(int index) => s_current[index];
 	}
 }
