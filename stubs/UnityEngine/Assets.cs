@@ -1,4 +1,4 @@
-// Unity engine stand-in: Resources and assets, rendering, audio, animation and camera as plain state.
+// Unity engine stand-in: Resources and assets; rendering, audio, camera and light as plain state.
 using System;
 using System.Collections.Generic;
 using System.IO;

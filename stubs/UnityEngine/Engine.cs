@@ -30,7 +30,7 @@ namespace UnityEngine
 			foreach (GameObject g in s_objects) { g.m_destroyed = true; foreach (Component c in g.m_components) c.m_destroyed = true; }
 			s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_doomed.Clear();
 			s_building = null; s_buildDepth = 0; s_pendingLevel = null; s_fixedAccum = 0;
-			QuitRequested = false; OpenedUrl = null; Errors.Clear();
+			QuitRequested = false; OpenedUrl = null; Errors.Clear(); Handheld.vibrations = 0;
 			Time.Reset();
 			Input.Clear();
 			Random.InitState(int.TryParse(Environment.GetEnvironmentVariable("RANDOM_SEED"), out int seed) ? seed : 1);
@@ -246,7 +246,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static GameObject Find(string path)
+		public static GameObject Find(string path)
 		{
 			string[] parts = path.TrimStart('/').Split('/');
 			foreach (GameObject g in s_objects)
