@@ -176,12 +176,12 @@ namespace UnityEngine
 			if (b.m_gameObject == null) return;
 			if (value) Wake(b); else Sleep(b);
 		}
-		internal static void SetActive(GameObject g, bool value, bool force = false)
+		internal static void SetActive(GameObject g, bool value)
 		{
-			if (g.m_active == value && !force) return;
-			bool was = !value && g.activeInHierarchy;
+			if (g.m_active == value) return;
+			bool was = g.activeInHierarchy;
 			g.m_active = value;
-			Reparented(g, was || force && !value);
+			Reparented(g, was);
 		}
 		// Called after g's active state or parent changed; wasActive is whether g was active in the hierarchy before.
 		internal static void Reparented(GameObject g, bool wasActive)

@@ -81,9 +81,7 @@ namespace UnityEngine
 		public Light light => GetComponent<Light>();
 		public bool activeSelf => m_active;
 		public bool activeInHierarchy => m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy);
-		public bool active { get => activeInHierarchy; set => SetActive(value); }
 		public void SetActive(bool value) => Engine.SetActive(this, value);
-		public void SetActiveRecursively(bool value) { foreach (Transform t in m_transform.SelfAndDescendants()) t.gameObject.m_active = value; Engine.SetActive(this, value, true); }
 		public bool CompareTag(string t) => tag == t;
 
 		public static GameObject Find(string name) => Engine.Find(name);
