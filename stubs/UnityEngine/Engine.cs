@@ -30,7 +30,7 @@ namespace UnityEngine
 			foreach (GameObject g in s_objects) { g.m_destroyed = true; foreach (Component c in g.m_components) c.m_destroyed = true; }
 			s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_doomed.Clear();
 			s_building = null; s_buildDepth = 0; s_pendingLevel = null; s_fixedAccum = 0;
-			QuitRequested = false; OpenedUrl = null; Errors.Clear();
+			QuitRequested = false; OpenedUrl = null; Errors.Clear(); Handheld.vibrations = 0;
 			Time.Reset();
 			Input.Clear();
 			Random.InitState(int.TryParse(Environment.GetEnvironmentVariable("RANDOM_SEED"), out int seed) ? seed : 1);
@@ -87,7 +87,6 @@ namespace UnityEngine
 				foreach (GameObject g in s_objects.Where(g => g.m_transform.m_parent == null && !g.m_keep).ToList()) DestroyNow(g);
 				s_doomed.RemoveAll(d => d.obj.m_destroyed);
 				Application.loadedLevelName = level;
-				Time.s_levelStart = Time.timeAsDouble;
 				LevelLoader?.Invoke(level);
 			}
 		}
@@ -177,12 +176,12 @@ namespace UnityEngine
 			if (b.m_gameObject == null) return;
 			if (value) Wake(b); else Sleep(b);
 		}
-		internal static void SetActive(GameObject g, bool value, bool force = false)
+		internal static void SetActive(GameObject g, bool value)
 		{
-			if (g.m_active == value && !force) return;
-			bool was = !value && g.activeInHierarchy;
+			if (g.m_active == value) return;
+			bool was = g.activeInHierarchy;
 			g.m_active = value;
-			Reparented(g, was || force && !value);
+			Reparented(g, was);
 		}
 		// Called after g's active state or parent changed; wasActive is whether g was active in the hierarchy before.
 		internal static void Reparented(GameObject g, bool wasActive)
@@ -231,6 +230,7 @@ namespace UnityEngine
 				Type t = f.FieldType;
 				if (f.DeclaringType.Assembly == stubs || f.IsInitOnly || !typeof(Object).IsAssignableFrom(t) || f.IsDefined(typeof(HideInInspector), true)) continue;
 				if (f.GetValue(c) is Object cur && cur != null) continue;
+				if (t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(TextAsset)) continue;
 				if (t == typeof(GameObject) || t == typeof(Transform) || typeof(Component).IsAssignableFrom(t) && t.Assembly == stubs && !t.IsAbstract)
 				{
 					var g = new GameObject(f.Name);
@@ -246,7 +246,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static GameObject Find(string path)
+		public static GameObject Find(string path)
 		{
 			string[] parts = path.TrimStart('/').Split('/');
 			foreach (GameObject g in s_objects)
@@ -259,9 +259,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		internal static Type FindType(string name) =>
-			AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
 
 		// ---- destruction ----
 		internal static void Destroy(Object obj, float t)
@@ -430,7 +427,7 @@ namespace UnityEngine
 			Type t = f.FieldType;
 			if (t.IsArray) t = t.GetElementType();
 			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
-			return t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+			return t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
 		}
 		static object CopyValue(object v, Dictionary<Object, Object> map)
 		{
@@ -449,7 +446,7 @@ namespace UnityEngine
 					return nl;
 			}
 			Type t = v.GetType();
-			if (t.IsPrimitive || t.IsEnum || !t.IsSerializable) return v;
+			if (t.IsPrimitive || t.IsEnum || !t.IsDefined(typeof(SerializableAttribute), false)) return v;
 			object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.FieldType.IsPrimitive && !f.IsInitOnly) f.SetValue(copy, CopyValue(f.GetValue(v), map));
@@ -467,13 +464,9 @@ namespace UnityEngine
 		public static float smoothDeltaTime => deltaTime;
 		public static float time => (float)s_time;
 		internal static double timeAsDouble => s_time;
-		public static float timeSinceLevelLoad => (float)(s_time - s_levelStart);
-		internal static double s_levelStart;
-		public static float unscaledTime => (float)s_unscaled;
 		public static float realtimeSinceStartup => (float)s_unscaled;
-		public static float fixedTime => (float)s_time;
 		public static int frameCount { get; private set; }
-		internal static void Reset() { s_time = s_unscaled = s_levelStart = 0; timeScale = 1; fixedDeltaTime = Engine.FixedDelta; deltaTime = unscaledDeltaTime = 0; frameCount = 0; }
+		internal static void Reset() { s_time = s_unscaled = 0; timeScale = 1; fixedDeltaTime = Engine.FixedDelta; deltaTime = unscaledDeltaTime = 0; frameCount = 0; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
@@ -487,7 +480,6 @@ namespace UnityEngine
 	public class YieldInstruction { internal virtual bool keepWaiting => false; }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float m_seconds; public WaitForSeconds(float seconds) { m_seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
@@ -501,21 +493,13 @@ namespace UnityEngine
 	}
 	public class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1; }
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public static class Debug
 	{
 		// DEBUG_LOG=1 prints Debug.Log and LogWarning too; errors always go to stderr and Engine.Errors.
 		static readonly bool s_verbose = Environment.GetEnvironmentVariable("DEBUG_LOG") == "1";
-		public static bool isDebugBuild => false;
 		public static void Log(object message) { if (s_verbose) Console.Error.WriteLine(message); }
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Log(message);
-		public static void LogWarning(object message, Object context) => Log(message);
 		public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Console.Error.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception ex) => LogError(ex.ToString());
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float duration = 0) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c = default, float duration = 0) { }
-		public static void Break() { }
 	}
 }
