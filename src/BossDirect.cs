@@ -314,7 +314,7 @@ public class BossDirect : MonoBehaviour
 			m_eBossDirect = eBossDirect.Step4;
 
 
-			if (m_eBossPos != eBossPos.Middle)
+			if (m_eBossPos != eBossPos.Center)
 			{
 				m_objTarget1.SetActive( false );
 				m_objTarget2.SetActive( false );

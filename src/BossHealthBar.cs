@@ -58,7 +58,7 @@ public class BossHealthBar : MonoBehaviour
 		m_prgDamageBar.value = 1f;
 
 
-		if (e_pos != eBossPos.Middle)
+		if (e_pos != eBossPos.Center)
 		{
 			Vector3 v3Scale = transform.localScale;
 			v3Scale.x *= 0.5f;

@@ -51,7 +51,7 @@ public class CharacterImgSetting : MonoBehaviour
         if(saveData.GetCharacterLevel(userData.m_iCharacterIndex) < 1)
         {
             userData.m_iSelectMapIndex = 1;
-            userData.m_iCharacterIndex = (int)eCharacter.Valery;
+            userData.m_iCharacterIndex = (int)eCharacterKind.Valery;
 
             userData.SaveData();
         }

@@ -106,16 +106,6 @@ public struct stPartsMountAbility
     public int iAddPower; // 증가 파워
 }
 
-public enum eLanguage
-{
-    korean,
-    english,
-    japan,
-    thailand,
-    china,
-    vietnam
-};
-
 public enum ePartsRandom
 {
     None,
@@ -132,7 +122,8 @@ public enum eGameMode
 public enum eBGM
 {
     Basic,
-    InGame
+    InGame,
+    TitleBack
 };
 
 public enum eSound
@@ -304,4 +295,39 @@ public enum eCashItem
 	Jewel,
   Coin,
   RandomParts
+};
+
+public enum eRANK
+{
+    S,
+    A,
+    B,
+    C,
+    F
+};
+
+public enum eGiftDay
+{
+    First = 100
+};
+
+public enum eGiftKind
+{
+    Bullet,
+    Day2,
+    Day3,
+    Day4,
+    Jewel
+};
+
+public enum eQUEST
+{
+    Main,
+    Sub
+};
+
+public enum eQUEST_REV_STATE
+{
+    END,
+    CAN_USE
 };

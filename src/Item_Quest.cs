@@ -150,7 +150,7 @@ public class Item_Quest : MonoBehaviour
         if (m_iQuestKind == (int)eQUEST.Main)     Mission_Achieve = saveData.GetMainQuest(m_iQuestIndex);
         else                                      Mission_Achieve = saveData.GetSubQuest(m_iQuestIndex);
 
-        if (Mission_Achieve == (int)eQUEST_ACHIEVE_STATE.ISCLEAR)
+        if (Mission_Achieve == (int)eQuestStep.ClearNoCompensate)
         {
             saveData.QuestCompensate(m_iQuestKind, m_iQuestIndex, m_iJewel, m_iCoin, m_iTicket,
                                      m_iBomb, m_iPowerUp, m_iArmor, m_iHeal, m_iBullet);

@@ -121,7 +121,7 @@ public class Panel_Continue : MonoBehaviour
 			Revival();
 
 			//상점 아이템 사용 처리
-			saveData.UseShopItem((int)eItemID.ResurrectionPotion, 1);
+			saveData.UseShopItem((int)eShopItem.Revival, 1);
 
 			Time.timeScale = 1.0f;
 			Destroy(gameObject);
@@ -130,11 +130,11 @@ public class Panel_Continue : MonoBehaviour
 	
 	void RevivalKindSetting()
 	{
-		if(saveData.GetShopItem((int)eItemID.ResurrectionPotion) > 0)
+		if(saveData.GetShopItem((int)eShopItem.Revival) > 0)
 		{
 			m_eRevivalKind = eRevivalKind.Heal;
 			m_sprBG.spriteName = m_strBGName[0];	
-			m_txtNum.text = saveData.GetShopItem((int)eItemID.ResurrectionPotion).ToString();
+			m_txtNum.text = saveData.GetShopItem((int)eShopItem.Revival).ToString();
 			m_txtDes.text = GlobalData.instance.localData.GetString(m_iDes[0]);
 		}
 		else
@@ -148,7 +148,7 @@ public class Panel_Continue : MonoBehaviour
 	
 	void JewelNumCheck()
 	{
-		if(saveData.GetShopItem((int)eItemID.ResurrectionPotion) > 0)
+		if(saveData.GetShopItem((int)eShopItem.Revival) > 0)
 		{
 			return;
 		}

@@ -6,46 +6,6 @@
  */
 using UnityEngine;
 
-public enum eSound
-{
-	Lobby,
-	Stage,
-	BackCancel,
-	Button,
-	
-	Burning,
-	EngineBoom,
-	Error,
-	Item,
-
-	MainBlackOilOut,
-	MainBlackOilMove,
-	MainYellowOilOut,
-	MainCheeseOilOut,
-
-	MainSushiOilOut,
-	MainSushiSauceOut,
-	MainYellowSauceOut,
-
-	MainRadishOilOut,
-	MainRadishSauceOut,
-
-	OilOut,
-	OilOut2,
-	PigmanGrowl,
-	Railgun,
-
-	SauceOut,
-	SpaceMan,
-	SpaceMan2,
-	SpaceManjump,
-
-	SpaceRollerGrip,
-	SpaceRollerTrance,
-	Splash,
-	StageVictory,
-}
-
 public class SoundManager : MonoBehaviour
 {
 	public AudioClip[] m_audioClip = null;

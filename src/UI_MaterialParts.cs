@@ -106,7 +106,7 @@ public class UI_MaterialParts : MonoBehaviour
                 if( bInven == false )
                 {
                     Item_PartsIcon obj = Instantiate( this.m_ItemPartsIcon ) as Item_PartsIcon;
-                    obj.Setting( this.saveData.GetGunPartsInven(0, i), i, false, eItemPartsTouch.ItemUpMaterials );
+                    obj.Setting( this.saveData.GetGunPartsInven(0, i), i, false, 9 );
                     obj.transform.parent = this.m_Grid.transform;
                     obj.transform.localScale = Vector3.one;
                     obj.transform.localPosition = Vector3.zero;

@@ -79,7 +79,7 @@ public class UI_PartsUp : MonoBehaviour
         
         this.m_objItem[iIndex] = Instantiate( this.m_objItemPrefab ) as GameObject;
         Item_PartsIcon ui_icon = this.m_objItem[iIndex].GetComponent<Item_PartsIcon>();
-        ui_icon.Setting( iItemIndex, iInvenIndex, true, eItemPartsTouch.ItemUp );
+        ui_icon.Setting( iItemIndex, iInvenIndex, true, 8 );
 
         this.m_objItem[iIndex].transform.parent = this.transform;
         this.m_objItem[iIndex].transform.localScale = Vector3.one;

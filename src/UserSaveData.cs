@@ -435,7 +435,7 @@ public class UserSaveData : MonoBehaviour
 		Application.LoadLevel("InGame");
 	}
 
-	public void MsgBoxOneBtn(eOneBtnMsgBox kind, string message, string uid, int cost, int num)
+	public void MsgBoxOneBtn(eOneBtnMsgBox kind, string message, string uid = "", int cost = 0, int num = 0)
 	{
 		GameObject clone;		
 
@@ -449,7 +449,7 @@ public class UserSaveData : MonoBehaviour
 		clone.transform.localScale = Vector3.one;
 	}
 	
-	public void MsgBoxNoBtn(eOneBtnMsgBox kind, string message, string uid, int cost, int num)
+	public void MsgBoxNoBtn(eOneBtnMsgBox kind, string message, string uid = "", int cost = 0, int num = 0)
 	{
 		GameObject clone;		
 		
@@ -464,7 +464,7 @@ public class UserSaveData : MonoBehaviour
 		clone.transform.localScale = Vector3.one;
 	}
 
-	public void MsgBoxExitNoBtn(eOneBtnMsgBox kind, string message, string uid, int cost, int num)
+	public void MsgBoxExitNoBtn(eOneBtnMsgBox kind, string message, string uid = "", int cost = 0, int num = 0)
 	{
 		GameObject clone;		
 		
