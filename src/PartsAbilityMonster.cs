@@ -127,7 +127,7 @@ public class PartsAbilityMonster : MonoBehaviour
             m_stBaseAbility[iIndex].fTemp += Time.deltaTime;
             if (m_stBaseAbility[iIndex].fTemp >= 0.2f)
             {
-                m_stBaseAbility[iIndex].fTemp = m_stBaseAbility[iIndex].fTemp;
+                m_stBaseAbility[iIndex].fTemp = 0.0f;
                 npcGData.m_iHealth -= m_stBaseAbility[iIndex].iAddPower;
             }
         }
@@ -228,7 +228,7 @@ public class PartsAbilityMonster : MonoBehaviour
         }
 
         m_stBaseAbility[iIndex].bOccurrence = true;
-        m_stBaseAbility[iIndex].fTime = m_stBaseAbility[iIndex].fTime;
+        m_stBaseAbility[iIndex].fTime = userData.m_stPartsMountAbility[iIndex].fTime;
 
         gameEffect.InstEffect(eGameEf.FireExplosion, vPos, 1f);
         gameEffect.InstEffect(eGameEf.FireContinue, vPos, m_objBody, m_stBaseAbility[iIndex].fTime);
@@ -246,7 +246,7 @@ public class PartsAbilityMonster : MonoBehaviour
 
         m_stBaseAbility[iIndex].bOccurrence = true;
 
-        m_stBaseAbility[iIndex].fTime = m_stBaseAbility[iIndex].fTime;
+        m_stBaseAbility[iIndex].fTime = userData.m_stPartsMountAbility[iIndex].fTime;
         npcGData.m_iHealth -= m_stBaseAbility[iIndex].iAddPower;
     }
 

@@ -1,7 +1,7 @@
 /*
  * Records a main or sub quest as reached only once. If its stored flag is still zero, the code
  * saves user data and then sets the flag to 1. A nonzero flag returns early, so repeated calls do
- * nothing. Main quests also raise the new-quest mark before the save.
+ * nothing. Each also raises its new-quest mark before the save.
  */
 using UnityEngine;
 
@@ -37,6 +37,8 @@ public class QuestManager : MonoBehaviour
 	{
 		if( NotSubQuest( index ) )
 			return;
+		
+		GlobalData.instance.userData.m_iSubQuestNewMark = 1;
 		
 		GlobalData.instance.userData.SaveData();
 		

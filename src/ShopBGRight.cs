@@ -295,13 +295,9 @@ public class ShopBGRight : MonoBehaviour {
 	// 상태에 따른 기능 체크
 	void BoxAniCheck()
 	{
-		if(m_iChoiceIndex == 6)
+		if(m_eState == eRandomBoxState.State2)
 		{
 			RandomBoxState2();	
-		}
-		else
-		{
-			m_sprRandomIcon.spriteName = m_strRandomIconName[0];
 		}
 		
 	}

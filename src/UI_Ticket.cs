@@ -83,6 +83,7 @@ public class UI_Ticket : MonoBehaviour
 			int nMin = saveData.ticket_gift_delay - 1;
 			int m = nMin - temp.Minutes;
 			int s = 60 - temp.Seconds;
+			if( s == 60 ) { s = 0; m++; }
 			if( m < 0 ) m = 0;
 			if( s < 0 ) s = 0;
 
