@@ -1,0 +1,114 @@
+// Stand-in for the Facebook SDK (FB.* calls): a plain local sign-in. Login/Logout set FB.IsLoggedIn; FB.API serves
+// the scores posted with "/me/scores" back from "/app/scores" (Graph JSON shape) and pictures as blank textures.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+namespace Facebook
+{
+	public enum HttpMethod { GET, POST, DELETE }
+}
+
+public delegate void FacebookDelegate(FBResult result);
+public delegate void InitDelegate();
+
+public class FBResult
+{
+	public string Error;
+	public string Text;
+	public Texture2D Texture;
+}
+
+public static class FB
+{
+	public static bool IsInitialized, IsLoggedIn;
+	public static string UserId = "";
+	// Who the sign-in stand-in logs in as (a test may change it before Login).
+	public static string LoginUserId = "10001", LoginUserName = "Player";
+	// Known users (id -> name) and the scores they posted (id -> score); a test may add friends here.
+	public static readonly Dictionary<string, string> Names = new Dictionary<string, string>();
+	public static readonly Dictionary<string, int> Scores = new Dictionary<string, int>();
+	// Every AppRequest message sent, and every API query asked, in order.
+	public static readonly List<string> AppRequests = new List<string>();
+	public static readonly List<string> Queries = new List<string>();
+
+	public static void Init(InitDelegate onInitComplete)
+	{
+		IsInitialized = true;
+		if (onInitComplete != null) onInitComplete();
+	}
+
+	public static void Login(string scope, FacebookDelegate callback)
+	{
+		if (!IsInitialized) { Answer(callback, "FB.Init was not called", null); return; }
+		IsLoggedIn = true;
+		UserId = LoginUserId;
+		Names[UserId] = LoginUserName;
+		Answer(callback, null, "{\"is_logged_in\":true,\"user_id\":\"" + UserId + "\"}");
+	}
+
+	public static void Logout()
+	{
+		IsLoggedIn = false;
+		UserId = "";
+	}
+
+	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData)
+	{
+		Queries.Add(method + " " + query);
+		if (!IsLoggedIn) { Answer(callback, "not logged in", null); return; }
+		string[] path = query.Trim('/').Split('?')[0].Split('/');
+		string id = path[0] == "me" ? UserId : path[0];
+		string edge = path.Length > 1 ? path[1] : "";
+		int score;
+		if (edge == "scores" && method == Facebook.HttpMethod.POST && formData != null && formData.ContainsKey("score")
+			&& int.TryParse(formData["score"], NumberStyles.Integer, CultureInfo.InvariantCulture, out score))
+		{
+			Scores[id] = score;
+			Answer(callback, null, "true");
+		}
+		else if (edge == "scores" && method == Facebook.HttpMethod.GET)
+		{
+			StringBuilder sb = new StringBuilder("{\"data\":[");
+			foreach (KeyValuePair<string, int> s in Scores)
+			{
+				if (sb[sb.Length - 1] == '}') sb.Append(',');
+				sb.Append("{\"score\":").Append(s.Value).Append(",\"user\":{\"id\":\"").Append(s.Key)
+					.Append("\",\"name\":\"").Append(Escape(Names.ContainsKey(s.Key) ? Names[s.Key] : "")).Append("\"}}");
+			}
+			Answer(callback, null, sb.Append("]}").ToString());
+		}
+		else if (edge == "picture" && Names.ContainsKey(id))
+		{
+			Answer(callback, null, "\u0089PNG\r\n\u001a\n", new Texture2D(50, 50));
+		}
+		else if (edge == "" && Names.ContainsKey(id))
+		{
+			Answer(callback, null, "{\"id\":\"" + id + "\",\"name\":\"" + Escape(Names[id]) + "\"}");
+		}
+		else Answer(callback, "unsupported query " + query, null);
+	}
+
+	public static void AppRequest(string message, string title, FacebookDelegate callback)
+	{
+		if (!IsLoggedIn) { Answer(callback, "not logged in", null); return; }
+		AppRequests.Add(message);
+		Answer(callback, null, "{\"request\":\"" + AppRequests.Count + "\",\"to\":[]}");
+	}
+
+	// Host/test-facing: signed out, no users, scores or records (Engine.Reset does not know this plug-in).
+	public static void Reset()
+	{
+		IsInitialized = IsLoggedIn = false;
+		UserId = "";
+		Names.Clear(); Scores.Clear(); AppRequests.Clear(); Queries.Clear();
+	}
+
+	static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\"", "\\\""); }
+
+	static void Answer(FacebookDelegate callback, string error, string text, Texture2D texture = null)
+	{
+		if (callback != null) callback(new FBResult { Error = error, Text = text, Texture = texture });
+	}
+}

@@ -1,0 +1,78 @@
+// Stand-in for the Prime31 Google IAB billing plug-in. Billing answers unpaid: a purchase fails unless
+// TEST code registered a paid purchase first (GoogleIAB.TestRegisterPaidPurchase, test-only; game code never calls it).
+using System;
+using System.Collections.Generic;
+
+public class GooglePurchase
+{
+	public string orderId, packageName, productId, purchaseToken, signature;
+	public long purchaseTime;
+}
+
+public class GoogleSkuInfo
+{
+	public string productId;
+}
+
+public static class GoogleIABManager
+{
+	public static event Action billingSupportedEvent;
+	public static event Action<string> billingNotSupportedEvent;
+	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
+	public static event Action<string> queryInventoryFailedEvent;
+	public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
+	public static event Action<GooglePurchase> purchaseSucceededEvent;
+	public static event Action<string> purchaseFailedEvent;
+	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
+	public static event Action<string> consumePurchaseFailedEvent;
+
+	internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
+	internal static void InventorySucceeded(List<GooglePurchase> p) { queryInventorySucceededEvent?.Invoke(p, new List<GoogleSkuInfo>()); }
+	internal static void PurchaseSucceeded(GooglePurchase p) { purchaseSucceededEvent?.Invoke(p); }
+	internal static void PurchaseFailed(string e) { purchaseFailedEvent?.Invoke(e); }
+	internal static void ConsumeSucceeded(GooglePurchase p) { consumePurchaseSucceededEvent?.Invoke(p); }
+	internal static void ConsumeFailed(string e) { consumePurchaseFailedEvent?.Invoke(e); }
+}
+
+public static class GoogleIAB
+{
+	// Purchases the store counts as owned and not yet consumed. Empty unless a test registered one.
+	public static readonly List<GooglePurchase> ownedPurchases = new List<GooglePurchase>();
+	public static string publicKey;
+
+	// TEST-ONLY: records a paid, unconsumed purchase of productId (as if the user paid in the store).
+	public static GooglePurchase TestRegisterPaidPurchase(string productId)
+	{
+		int n = ownedPurchases.Count + 1;
+		GooglePurchase p = new GooglePurchase { orderId = "test-order-" + n, packageName = "test.package", productId = productId,
+			purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), purchaseToken = "test-token-" + n, signature = "test-signature-" + n };
+		ownedPurchases.Add(p);
+		return p;
+	}
+
+	public static void init(string publicKey)
+	{
+		GoogleIAB.publicKey = publicKey;
+		GoogleIABManager.BillingSupported();
+	}
+
+	public static void queryInventory(string[] skus)
+	{
+		GoogleIABManager.InventorySucceeded(ownedPurchases.FindAll(p => Array.IndexOf(skus, p.productId) >= 0));
+	}
+
+	public static void purchaseProduct(string sku)
+	{
+		GooglePurchase paid = ownedPurchases.Find(p => p.productId == sku);
+		if (paid != null) GoogleIABManager.PurchaseSucceeded(paid);
+		else GoogleIABManager.PurchaseFailed("unpaid: " + sku);
+	}
+
+	public static void consumeProduct(string sku)
+	{
+		GooglePurchase owned = ownedPurchases.Find(p => p.productId == sku);
+		if (owned == null) { GoogleIABManager.ConsumeFailed("not owned: " + sku); return; }
+		ownedPurchases.Remove(owned);
+		GoogleIABManager.ConsumeSucceeded(owned);
+	}
+}
