@@ -26,6 +26,7 @@ public class TutorialManager : MonoBehaviour
 	private TutorialTalk	m_TutorialTalk;
 	private string			m_strScene;
 	private bool			m_bTalk;
+	private bool			m_bEnd;
 
 	private void Awake()
 	{
@@ -53,7 +54,7 @@ public class TutorialManager : MonoBehaviour
 
 	private void Update()
 	{
-		if (m_bTalk) return;
+		if (m_bTalk || m_bEnd) return;
 
 		int iStep = GlobalData.instance.TutIndex;
 		if (iStep > m_strStepScene.Length)
@@ -73,6 +74,7 @@ public class TutorialManager : MonoBehaviour
 		else if (m_strScene == INGAME)
 		{
 			// Nothing to tell in this game yet: the game must not stay paused.
+			m_bEnd = true;
 			GameStart();
 			Destroy(gameObject);
 		}
@@ -96,6 +98,8 @@ public class TutorialManager : MonoBehaviour
 
 	private void TutorialEnd(bool bPlay)
 	{
+		if (m_bEnd) return;
+		m_bEnd = true;
 		if (m_strScene == INGAME) GameStart();
 		saveData.TutorialComplete(bPlay);
 		Destroy(gameObject);
