@@ -17,7 +17,7 @@ public class MuzzleFlash : MonoBehaviour
 
 	private void Awake()
 	{
-		m_Material = gameObject.renderer.material;
+		m_Material = renderer.material;
 		SetAlpha(0f);
 	}
 
