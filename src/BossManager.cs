@@ -154,6 +154,8 @@ public class BossManager : MonoBehaviour
 	{
 		m_bDeath = true;
 		m_HealthBar.SetCurHealth(0);
+		collider.enabled = false;
+		if (m_objHitPoint != null) m_objHitPoint.SetActive(false);
 
 		int iScore = bossData.GetScore(m_iRowIndex);
 		userData.m_iScore += iScore;

@@ -163,6 +163,9 @@ public class NpcManager : MonoBehaviour
 	private void Death()
 	{
 		m_bDeath = true;
+		// 시체는 맞지 않는다
+		collider.enabled = false;
+		if (m_objHeadTarget != null) m_objHeadTarget.SetActive(false);
 		m_NpcState.SetState(eNpcState.Death);
 		m_NpcRespawn.m_iNpcNum--;
 	}
