@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // 튜토리얼: 단계(GlobalData.TutIndex = doc/tutorialtalk 의 행)마다 그 화면에서 대사 3줄을 보이고
-// 터치하면 다음 단계로. 마지막 인게임 대사 뒤에 몹을 시작하고 튜토리얼을 끝낸다
+// 터치하면 다음 단계로. 인게임 대사 뒤에 몹을 시작하고, 마지막 대사 뒤에 튜토리얼을 끝낸다
 public class TutorialManager : MonoBehaviour
 {
 	private const string INGAME = "InGame";
@@ -13,12 +13,11 @@ public class TutorialManager : MonoBehaviour
 	public UIButton		m_btnNext;		// 화면 전체 터치
 	public UIButton		m_btnSkip;
 
-	// Screen of each step and the userData.m_bytutorialstep it waits for (1: a random part was drawn,
-	// 2: the parts popup is open). Steps 1..13 are rows 1..13 of doc/tutorialtalk.
-	private string[] m_strStepScene = { "3.Ranking", "6.StageSelect", "5.Shop", "4.CharacterEdit", "5.Shop",
-										"8.GunEdit", "10.PartsRandom", "8.GunEdit", "8.GunEdit", "5.Shop",
-										"6.StageSelect", INGAME, INGAME };
-	private byte[] m_byStepWait = { 0, 0, 0, 0, 0, 0, 0, 1, 2, 0, 0, 0, 0 };
+	// Screen of each step (rows 1..11 of doc/tutorialtalk) and what it waits for:
+	// 1 a random part was drawn, 2 the parts popup is open (userData.m_bytutorialstep), 3 a part is mounted.
+	private string[] m_strStepScene = { "3.Ranking", "6.StageSelect", INGAME, INGAME, "6.StageSelect", "5.Shop",
+										"4.CharacterEdit", "8.GunEdit", "10.PartsRandom", "8.GunEdit", "8.GunEdit" };
+	private int[] m_iStepWait = { 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 3 };
 
 	private UserSaveData	userData;
 	private SaveData		saveData;
@@ -63,7 +62,7 @@ public class TutorialManager : MonoBehaviour
 			return;
 		}
 
-		if (m_strStepScene[iStep - 1] == m_strScene && userData.m_bytutorialstep >= m_byStepWait[iStep - 1])
+		if (m_strStepScene[iStep - 1] == m_strScene && StepReady(m_iStepWait[iStep - 1]))
 		{
 			m_bTalk = true;
 			m_txtTalk1.text = m_TutorialTalk.GetTalk(iStep, 0);
@@ -73,11 +72,21 @@ public class TutorialManager : MonoBehaviour
 		}
 		else if (m_strScene == INGAME)
 		{
-			// Nothing to tell in this game yet: the game must not stay paused.
+			// 인게임 설명이 끝났거나 없다: 몹 시작 (the game must not stay paused)
 			m_bEnd = true;
 			GameStart();
 			Destroy(gameObject);
 		}
+	}
+
+	private bool StepReady(int iWait)
+	{
+		if (iWait < 3) return userData.m_bytutorialstep >= iWait;
+		for (int i = 0; i < GlobalData.instance.MaxPartsMount; i++)
+		{
+			if (saveData.GetGunPartsChar(userData.m_iCharacterIndex, i) >= 0) return true;
+		}
+		return false;
 	}
 
 	private void NextBtnEvent(GameObject go)
