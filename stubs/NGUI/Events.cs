@@ -39,7 +39,7 @@ public class UIToggle : MonoBehaviour
 		}
 	}
 
-	void OnEnable() { s_list.Add(this); }
+	void OnEnable() { s_list.RemoveAll(t => t == null); s_list.Add(this); }
 	void OnDisable() { s_list.Remove(this); }
 	void OnClick() { value = group != 0 || !m_bValue; }
 }

@@ -38,6 +38,6 @@ public static class Everyplay
 	public static void FaceCamStartSession() { Calls.Add("FaceCamStartSession"); s_bFaceCam = true; }
 	public static void FaceCamStopSession() { Calls.Add("FaceCamStopSession"); s_bFaceCam = false; }
 
-	// Host/test-facing: back to a fresh recorder (Engine.Reset does not know this plug-in).
-	public static void Reset() { Calls.Clear(); s_bRecording = s_bFaceCam = s_bHasRecording = false; }
+	// Host/test-facing, right after Engine.Reset (which runs no OnDisable): a fresh recorder with no subscribers.
+	public static void Reset() { Calls.Clear(); s_bRecording = s_bFaceCam = s_bHasRecording = false; RecordingStarted = RecordingStopped = null; }
 }

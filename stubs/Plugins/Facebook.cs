@@ -97,7 +97,7 @@ public static class FB
 		Answer(callback, null, "{\"request\":\"" + AppRequests.Count + "\",\"to\":[]}");
 	}
 
-	// Host/test-facing: signed out, no users, scores or records (Engine.Reset does not know this plug-in).
+	// Host/test-facing, right after Engine.Reset: signed out, no users, scores or records.
 	public static void Reset()
 	{
 		IsInitialized = IsLoggedIn = false;

@@ -1,5 +1,6 @@
 // Stand-in for the Prime31 Google IAB billing plug-in. Billing answers unpaid: a purchase fails unless
 // TEST code registered a paid purchase first (GoogleIAB.TestRegisterPaidPurchase, test-only; game code never calls it).
+#pragma warning disable 0067 // events the callers subscribe to that this stand-in never raises
 using System;
 using System.Collections.Generic;
 
@@ -26,6 +27,12 @@ public static class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
+	internal static void Clear()
+	{
+		billingSupportedEvent = null; billingNotSupportedEvent = null; queryInventorySucceededEvent = null; queryInventoryFailedEvent = null;
+		purchaseCompleteAwaitingVerificationEvent = null; purchaseSucceededEvent = null; purchaseFailedEvent = null;
+		consumePurchaseSucceededEvent = null; consumePurchaseFailedEvent = null;
+	}
 	internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
 	internal static void InventorySucceeded(List<GooglePurchase> p) { queryInventorySucceededEvent?.Invoke(p, new List<GoogleSkuInfo>()); }
 	internal static void PurchaseSucceeded(GooglePurchase p) { purchaseSucceededEvent?.Invoke(p); }
@@ -48,6 +55,14 @@ public static class GoogleIAB
 			purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), purchaseToken = "test-token-" + n, signature = "test-signature-" + n };
 		ownedPurchases.Add(p);
 		return p;
+	}
+
+	// Host/test-facing, right after Engine.Reset (which runs no OnDisable): nothing owned, no subscribers left.
+	public static void Reset()
+	{
+		ownedPurchases.Clear();
+		publicKey = null;
+		GoogleIABManager.Clear();
 	}
 
 	public static void init(string publicKey)
