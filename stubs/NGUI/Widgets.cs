@@ -1,4 +1,6 @@
 // NGUI replacement: the widgets the game's scripts use, keeping their state (text, sprite, color, depth, size, texture).
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public class UIFont : Object { }
@@ -29,8 +31,38 @@ public class UITexture : UIWidget
 
 public class UIProgressBar : MonoBehaviour
 {
+	// Wired by the scene (the host), as the inspector would: runs when value changes (e.g. Panel_Option.SensorSliderEvent).
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float m_fValue = 1f;
-	public float value { get { return m_fValue; } set { m_fValue = Mathf.Clamp01(value); } }
+
+	public float value
+	{
+		get { return m_fValue; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (v == m_fValue) return;
+			m_fValue = v;
+			foreach (EventDelegate d in onChange.ToArray()) d.Execute();
+		}
+	}
+}
+
+// A scene-wired call (target and method name), copied and remapped by Instantiate like the scene's own.
+[System.Serializable]
+public class EventDelegate
+{
+	public MonoBehaviour target;
+	public string methodName;
+
+	public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+
+	public void Execute()
+	{
+		if (target == null) return;
+		MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+		if (method != null) method.Invoke(target, null);
+	}
 }
 
 public class UISlider : UIProgressBar { }
