@@ -14,6 +14,7 @@ public static class Boot
 			foreach (FieldInfo f in typeof(GlobalData).GetFields())
 				if (typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GlobalData))
 					f.SetValue(g, go.AddComponent(f.FieldType));
+			go.AddComponent<EveryPlayManager>();
 			g.userData.m_objOneBtnMsgBox = Prefabs.MsgBox;
 			g.soundManager.m_audioClip = Prefabs.Clips(typeof(eSound));
 			g.bgmManager.m_audioClip = Prefabs.Clips(typeof(eBGM));

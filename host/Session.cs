@@ -13,6 +13,9 @@ public class Session
 	public Session()
 	{
 		Engine.Reset();
+		GoogleIAB.Reset();
+		FB.Reset();
+		Everyplay.Reset();
 		Engine.LevelLoader = Levels.Build;
 		Global = Boot.Build();
 		Engine.Step();
@@ -37,19 +40,19 @@ public class Session
 			Frames(0.1f);
 			return string.Empty;
 		case "key":
-			Input.SetKeyUp(w[1] == "escape" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+			Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 			Frames(0.1f);
 			return string.Empty;
 		case "touch":
-			Input.SetTouch(new Vector2(F(w[1]), F(w[2])), Vector2.zero, F(w[3]));
+			Input.SetTouch(new Vector2(F(w[1]), F(w[2])), Vector2.zero, FrameCount(F(w[3])));
 			Frames(F(w[3]) + 0.1f);
 			return string.Empty;
 		case "drag":
-			Input.SetTouch(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])), F(w[5]));
+			Input.SetTouch(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])), FrameCount(F(w[5])));
 			Frames(F(w[5]) + 0.1f);
 			return string.Empty;
 		case "tilt":
-			Input.acceleration = new Vector3(F(w[1]), 0, 0);
+			Input.SetAcceleration(new Vector3(F(w[1]), 0, -1));
 			Frames(0.1f);
 			return string.Empty;
 		case "wait":
@@ -67,6 +70,11 @@ public class Session
 	public void Frames(float seconds)
 	{
 		Engine.Run(seconds);
+	}
+
+	static int FrameCount(float seconds)
+	{
+		return Math.Max(2, (int)Math.Round(seconds / Engine.FixedDelta));
 	}
 
 	static float F(string s)

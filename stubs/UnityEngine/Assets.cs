@@ -79,6 +79,15 @@ namespace UnityEngine
 		public Material[] materials { get => new[] { material }; set => sharedMaterial = value.FirstOrDefault(); }
 	}
 
+	// Plain state: which clip plays.
+	public class Animation : Behaviour
+	{
+		public string playing;
+		public bool isPlaying => playing != null;
+		public bool Play(string clip) { playing = clip; return true; }
+		public void Stop() { playing = null; }
+	}
+
 	public class AudioClip : Object
 	{
 		public float length;

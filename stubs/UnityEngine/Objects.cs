@@ -76,6 +76,7 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public Collider collider => GetComponent<Collider>();
 		public Renderer renderer => GetComponent<Renderer>();
+		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Camera camera => GetComponent<Camera>();
 		public Light light => GetComponent<Light>();
@@ -88,6 +89,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type) => Engine.AddComponent(this, type);
+		public Component AddComponent(string type) => AddComponent(typeof(GameObject).Assembly.GetType("UnityEngine." + type));
 
 		public Component GetComponent(Type type) => m_components.FirstOrDefault(c => !c.m_destroyed && type.IsInstanceOfType(c));
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
@@ -136,6 +138,7 @@ namespace UnityEngine
 		public bool CompareTag(string t) => m_gameObject.tag == t;
 		public Collider collider => GetComponent<Collider>();
 		public Renderer renderer => GetComponent<Renderer>();
+		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Camera camera => GetComponent<Camera>();
 		public Light light => GetComponent<Light>();

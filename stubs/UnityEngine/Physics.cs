@@ -50,7 +50,9 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
 			Colliders(layerMask).Where(c => c.Overlaps(position, radius)).ToArray();
 
-		static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			RaycastAll(new Ray(origin, direction), distance, layerMask);
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			var hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders(layerMask))
