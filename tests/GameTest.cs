@@ -1,0 +1,63 @@
+// Shared start for the tests: a fresh save file, the game-server stand-in, and the host's session.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	public const int PORT = 5091;
+	static GameServerStandIn s_server;
+	protected static GameServerStandIn Server { get { return s_server ?? (s_server = GameServerStandIn.Start(PORT, "1.02", "market://details?id=game")); } }
+
+	protected Session S;
+	readonly string m_strPrefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", m_strPrefs);
+		Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", "English");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + PORT + "/");
+	}
+
+	// Boots the game as the host does and runs until the Intro screen is up.
+	protected Session Start()
+	{
+		GameServerStandIn server = Server;
+		S = new Session();
+		S.Frames(0.5f);
+		return S;
+	}
+
+	// Boots, leaves the tutorial behind as the game's own SaveData does, and loads the level.
+	protected Session StartAt(string level)
+	{
+		Start();
+		S.Global.saveData.TutorialComplete(false);
+		Application.LoadLevel(level);
+		S.Frames(0.5f);
+		return S;
+	}
+
+	protected string Do(string line) { return S.Do(line); }
+
+	protected static GameObject Find(string nameOrPath) { return Engine.Find(nameOrPath); }
+
+	protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType(typeof(T)) as T; }
+
+	// The text of the message box on screen, or null.
+	protected static string MsgBox()
+	{
+		MsgBoxOneBtn box = Find<MsgBoxOneBtn>();
+		return box == null ? null : box.m_txtMsg.text;
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		if (File.Exists(m_strPrefs)) File.Delete(m_strPrefs);
+	}
+}
