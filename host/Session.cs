@@ -96,6 +96,7 @@ public class Session
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) s += " sprite " + sprite.spriteName;
 			UIButton button = go.GetComponent<UIButton>();
 			if (button != null) s += button.isEnabled ? " button" : " button(disabled)";
+			else if (go.GetComponent<UIEventListener>() != null) s += " clickable";
 			UIToggle toggle = go.GetComponent<UIToggle>();
 			if (toggle != null) s += " toggle " + (toggle.value ? "on" : "off");
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
