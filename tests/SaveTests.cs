@@ -1,0 +1,84 @@
+// The save file (base64 + CRC checker, anti-tamper shadows), the CSV reader and the server protocol.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+	static void SetPrivate(object o, string field, int value)
+	{
+		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
+	}
+
+	static int GetPrivate(object o, string field)
+	{
+		return (int)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	[Fact]
+	public void SaveRoundTripsThroughPlayerPrefs()
+	{
+		Start();
+		int jewel = S.Global.saveData.jewel;
+		S.Global.saveData.TutorialComplete(true);
+		S.Global.saveData.Purchase_Jewel(30);
+
+		Start();
+		Assert.Equal(1, S.Global.saveData.tutorial);
+		Assert.Equal(jewel + 32, S.Global.saveData.jewel);
+		Assert.Null(MsgBox());
+	}
+
+	[Fact]
+	public void AChangeMadeBehindTheSavesBackEndsInTheGameDataErrorBox()
+	{
+		Start();
+		SaveData save = S.Global.saveData;
+		save.TutorialComplete(false);
+		int jewel = save.jewel;
+
+		// The CRC checker: a value changed in memory without the checker.
+		SetPrivate(save, "m_iJewel", jewel + 500);
+		save.Purchase_Jewel(1);
+		S.Frames(0.2f);
+		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
+
+		// The shadow value: the checker agrees but the shadow does not.
+		Start();
+		save = S.Global.saveData;
+		Assert.Equal(jewel, save.jewel);
+		SetPrivate(save, "m_iTC", GetPrivate(save, "m_iTC") + 7);
+		save.Purchase_Jewel(1);
+		S.Frames(0.2f);
+		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
+		Start();
+		Assert.Equal(jewel, S.Global.saveData.jewel);
+	}
+
+	[Fact]
+	public void CsvParseReadsHeaderRowsQuotedCellsAndMissingCells()
+	{
+		CsvParse csv = new CsvParse();
+		csv.LoadCsv("doc/characterdata");
+		Assert.Equal(5, csv.RowNum);
+		Assert.Equal(4, csv.GetDataInt(4, 0));
+		csv.LoadCsv("doc/1.localizing/string_en");
+		Assert.Equal("Welcome, commander!", csv.GetDataString(601, 1));
+		Assert.Equal(string.Empty, csv.GetDataString(5000, 1));
+		Assert.Equal(0, csv.GetDataInt(5000, 1));
+	}
+
+	[Fact]
+	public void ServerDataReportsAJewelSpendToTheServer()
+	{
+		Start();
+		int before = Server.Uses.Count;
+		S.Global.serverData.Send_CashUse("item", 5);
+		S.Frames(0.2f);
+		GameServerStandIn.Use use = Server.Uses.Skip(before).Single();
+		Assert.Equal("cash", use.Kind);
+		Assert.Equal(5, use.Amount);
+		Assert.Equal(S.Global.user_id, use.UserId);
+	}
+}
