@@ -45,8 +45,8 @@ public class PartsAbilityPlayer : MonoBehaviour
 			AbilityInitSetting(i);
 		}
 		// Captured before the first Update, so a reload buff that zeroes AmmoReloadTime can later
-		// be undone.
-		m_fBaseReloadTime = playerData.AmmoReloadTime;
+		// be undone. Read from the player, as the gun's Shooter may not have copied it yet.
+		m_fBaseReloadTime = playerData.m_fReloadTime;
 		OneCheck();
 	}
 
