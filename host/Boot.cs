@@ -16,6 +16,7 @@ public static class Boot
 					f.SetValue(g, go.AddComponent(f.FieldType));
 			go.AddComponent<EveryPlayManager>();
 			g.userData.m_objOneBtnMsgBox = Prefabs.MsgBox;
+			g.gameEffect.m_objEf = Prefabs.Effects;
 			g.soundManager.m_audioClip = Prefabs.Clips(typeof(eSound));
 			g.bgmManager.m_audioClip = Prefabs.Clips(typeof(eBGM));
 		}

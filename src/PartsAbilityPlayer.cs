@@ -46,7 +46,7 @@ public class PartsAbilityPlayer : MonoBehaviour
 		}
 		// Captured before the first Update, so a reload buff that zeroes AmmoReloadTime can later
 		// be undone.
-		m_fBaseReloadTime = playerData.AmmoReloadTime;
+		m_fBaseReloadTime = playerData.m_fReloadTime;
 		OneCheck();
 	}
 

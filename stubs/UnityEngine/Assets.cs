@@ -75,8 +75,9 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material sharedMaterial;
-		public Material material { get => sharedMaterial ??= new Material { name = name }; set => sharedMaterial = value; }
-		public Material[] materials { get => new[] { material }; set => sharedMaterial = value.FirstOrDefault(); }
+		[SerializeField] Material[] m_materials;
+		public Material material { get => sharedMaterial ??= new Material { name = name }; set { sharedMaterial = value; m_materials = null; } }
+		public Material[] materials { get => m_materials ??= new[] { material }; set { m_materials = value; sharedMaterial = value.FirstOrDefault(); } }
 	}
 
 	// Plain state: which clip plays.
