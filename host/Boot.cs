@@ -15,6 +15,8 @@ public static class Boot
 				if (typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GlobalData))
 					f.SetValue(g, go.AddComponent(f.FieldType));
 			go.AddComponent<EveryPlayManager>();
+			go.AddComponent<GoogleIABEventListener>();
+			g.purchaseManager.m_objDelayBoxPrefab = Prefabs.DelayBox;
 			g.userData.m_objOneBtnMsgBox = Prefabs.MsgBox;
 			g.soundManager.m_audioClip = Prefabs.Clips(typeof(eSound));
 			g.bgmManager.m_audioClip = Prefabs.Clips(typeof(eBGM));

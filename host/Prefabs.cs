@@ -27,9 +27,9 @@ public static partial class Prefabs
 		{
 			return s_msgBox ?? (s_msgBox = Make<MsgBoxOneBtn>("MsgBoxOneBtn", m =>
 			{
-				m.m_objCoinPurchaseBox = Make<Panel_CoinPurchase>("Panel_CoinPurchase");
-				m.m_objJewelPurchaseBox = Make<Panel_JewelPurchase>("Panel_JewelPurchase");
-				m.m_objTicketPurchaseBox = Make<Panel_TicketPurchase>("Panel_TicketPurchase");
+				m.m_objCoinPurchaseBox = CoinPurchase;
+				m.m_objJewelPurchaseBox = JewelPurchase;
+				m.m_objTicketPurchaseBox = TicketPurchase;
 			}));
 		}
 	}

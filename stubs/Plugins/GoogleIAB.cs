@@ -1,5 +1,5 @@
-// Stand-in for the Prime31 Google IAB billing plug-in. Billing answers unpaid: a purchase fails unless
-// TEST code registered a paid purchase first (GoogleIAB.TestRegisterPaidPurchase, test-only; game code never calls it).
+// Stand-in for the Prime31 Google IAB billing plug-in. Billing answers unpaid: every purchase fails;
+// the inventory query returns the owned purchases (none unless a test put one in ownedPurchases).
 #pragma warning disable 0067 // events the callers subscribe to that this stand-in never raises
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,6 @@ public static class GoogleIABManager
 	}
 	internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
 	internal static void InventorySucceeded(List<GooglePurchase> p) { queryInventorySucceededEvent?.Invoke(p, new List<GoogleSkuInfo>()); }
-	internal static void PurchaseSucceeded(GooglePurchase p) { purchaseSucceededEvent?.Invoke(p); }
 	internal static void PurchaseFailed(string e) { purchaseFailedEvent?.Invoke(e); }
 	internal static void ConsumeSucceeded(GooglePurchase p) { consumePurchaseSucceededEvent?.Invoke(p); }
 	internal static void ConsumeFailed(string e) { consumePurchaseFailedEvent?.Invoke(e); }
@@ -43,19 +42,9 @@ public static class GoogleIABManager
 
 public static class GoogleIAB
 {
-	// Purchases the store counts as owned and not yet consumed. Empty unless a test registered one.
+	// Purchases the store counts as owned and not yet consumed. Empty unless a test put one in.
 	public static readonly List<GooglePurchase> ownedPurchases = new List<GooglePurchase>();
 	public static string publicKey;
-
-	// TEST-ONLY: records a paid, unconsumed purchase of productId (as if the user paid in the store).
-	public static GooglePurchase TestRegisterPaidPurchase(string productId)
-	{
-		int n = ownedPurchases.Count + 1;
-		GooglePurchase p = new GooglePurchase { orderId = "test-order-" + n, packageName = "test.package", productId = productId,
-			purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), purchaseToken = "test-token-" + n, signature = "test-signature-" + n };
-		ownedPurchases.Add(p);
-		return p;
-	}
 
 	// Host/test-facing, right after Engine.Reset (which runs no OnDisable): nothing owned, no subscribers left.
 	public static void Reset()
@@ -78,9 +67,7 @@ public static class GoogleIAB
 
 	public static void purchaseProduct(string sku)
 	{
-		GooglePurchase paid = ownedPurchases.Find(p => p.productId == sku);
-		if (paid != null) GoogleIABManager.PurchaseSucceeded(paid);
-		else GoogleIABManager.PurchaseFailed("unpaid: " + sku);
+		GoogleIABManager.PurchaseFailed("unpaid: " + sku);
 	}
 
 	public static void consumeProduct(string sku)
