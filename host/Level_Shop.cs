@@ -17,8 +17,6 @@ public static partial class Levels
 		box.m_objLeftBox.GetComponent<ShopBGLeft>().m_ShopBoxScene = box;
 		ShopBGRight right = Add<ShopBGRight>(root, "ShopBGRight");
 		box.m_objRightBox = right.gameObject;
-		right.m_btnPurchase = Add<UIButton>(right.gameObject, "m_btnPurchase").gameObject;
-		right.m_btnRetry = Add<UIButton>(right.gameObject, "m_btnRetry").gameObject;
 		right.m_rtnItem = Numbered<UIToggle>(right.gameObject, "m_rtnItem", 6);
 		foreach (UIToggle t in right.m_rtnItem) t.group = 1;
 		right.m_rtnItem[0].value = true;

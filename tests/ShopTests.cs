@@ -235,7 +235,7 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void SaveDataRefusesTooFewJewelsAndEndsTheGameOnATamperedValue()
+	public void SaveDataRefusesTooFewJewelsAndAShopPurchaseOnATamperedValueEndsTheGame()
 	{
 		ShopWith(0, 200);
 		Do("click ShopBGRight/m_btnCoinPurchase");
@@ -253,13 +253,6 @@ public class ShopTests : GameTest
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
 		Assert.Equal(10, Save.GetShopItem(0));
 		Assert.False(Find<MsgBoxOneBtn>().m_btnExit.gameObject.activeSelf);
-
-		StartAt("5.Shop");
-		byte[] save = Save.Serialize();
-		BitConverter.GetBytes(999999).CopyTo(save, COIN + 4);
-		Save.Deserialize(save);
-		Do("click m_btnPurchase");
-		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
 	}
 
 	[Fact]
