@@ -45,7 +45,9 @@ public static partial class Levels
 			stage.m_iIndex = i;
 			stage.m_objLoading = Prefabs.Loading;
 		}
-		Add<HellGateInfo>(mode.m_objMode[1], "HellGateInfo").m_objLoading = Prefabs.Loading;
+		HellGateInfo hellGate = Add<HellGateInfo>(mode.m_objMode[1], "HellGateInfo");
+		hellGate.m_objLoading = Prefabs.Loading;
+		hellGate.m_btnStartWave = Add<UIButton>(hellGate.gameObject, "m_btnStartWave").gameObject;
 		for (int i = 1; i <= 6; i++)
 		{
 			WordMapSelectBtn map = Add<WordMapSelectBtn>(mode.m_objMode[2], "Map" + i);
