@@ -48,7 +48,7 @@ public class StageSelectTests : GameTest
 		Reload();
 		Do("click WorldMap");
 		Assert.Null(Find("StoryMode"));
-		Assert.True(Find<UIToggle>() != null && Find("Map1").GetComponent<UIToggle>().value);
+		Assert.True(Find("Map1").GetComponent<UIToggle>().value);
 		Assert.NotNull(Find("Map2"));
 		Do("click Map2");
 		Assert.Equal(2, User.m_iSelectMapIndex);
