@@ -136,4 +136,201 @@ public class HellGateTests : GameTest
 			Assert.Equal(31 + w, User.m_iWaveNum);
 		}
 	}
+
+	[Fact]
+	public void AFullEspBarStartsTheCharactersModeWhichDrainsAndEnds()
+	{
+		Play(true);
+		while (User.m_eESPMode == eEspMode.None) ClearWave();
+		Assert.Equal(eEspMode.NpcSlow, User.m_eESPMode);
+		AudioSource loop = S.Global.soundManager.GetComponents<AudioSource>().Single(a => a.clip != null && a.clip.name == "EspMode");
+		Assert.True(loop.isPlaying);
+		Assert.NotNull(Find("EspOn(Clone)"));
+		S.Frames(3f);
+		Assert.Equal(1f, Time.timeScale);
+		UIProgressBar gage = Find<EspModeGage>().m_prgGage;
+		Assert.InRange(gage.value, 0.01f, 0.99f);
+		float bar = Find<UI_MiddleInfo>().m_prgESPBar.value;
+		S.Frames(1f);
+		Assert.True(Find<UI_MiddleInfo>().m_prgESPBar.value < bar);
+		S.Frames(S.Global.charData.GetESPTime(1) + S.Global.levelData.GetESP(1));
+		Assert.Equal(eEspMode.None, User.m_eESPMode);
+		Assert.Null(Find<EspModeGage>());
+		Assert.Null(Find("EspOn(Clone)"));
+		Assert.False(loop.isPlaying);
+	}
+
+	[Fact]
+	public void BattleItemsStrengthenTheRunAndTheOneRunItemsAreUsedUpAtTheEnd()
+	{
+		StartAt("6.StageSelect");
+		foreach (int slot in new[] { 1, 2, 4, -1 }) Save.ItemPurchase(0, slot, (int)eRandomItem.AtkUp);
+		Do("click HellGate");
+		Do("click m_btnStartWave");
+		S.Frames(0.5f);
+		int power = User.m_iGunBaseDamage;
+		Assert.Equal(power + (int)(power / 100f * 30f + power / 100f * 30f), User.m_iGunDamage);
+		Assert.Equal(User.m_iHP, User.m_iArmor);
+		Assert.Equal(2 * User.m_iBaseMagazineAll, Player.AmmoMaxCount);
+		User.CharacterDamage(30, eGameEf.UserDamagePunch);
+		Assert.Equal(User.m_iBaseHP, User.m_iHP);
+		Assert.Equal(User.m_iBaseHP - 30, User.m_iArmor);
+
+		Die();
+		Do("click m_btnExit");
+		S.Frames(3f);
+		Assert.NotNull(Find<Panel_Result>());
+		Assert.Equal(0, Save.GetShopItem(1) + Save.GetShopItem(2) + Save.GetShopItem(4));
+		Assert.Equal(-1, Save.random_item);
+	}
+
+	[Fact]
+	public void MountedPartsBuffThePlayer()
+	{
+		Play(true, 110, 150, 60, 130, 170);
+		Assert.Equal(User.m_iBaseMagazineAll * 140 / 100, Player.m_iMagazineAll);
+		Assert.Equal(Player.m_iMagazineAll, Player.AmmoMaxCount);
+		Assert.Equal(User.m_iGunBaseDamage + (int)(13 / 100f * User.m_iGunBaseDamage), User.m_iGunDamage);
+		Assert.Equal(0.25f, Player.m_fTwoFirePer, 3);
+		Assert.Equal(0.6f, User.m_fAddCriticalDmg, 3);
+		User.CharacterDamage(50, eGameEf.UserDamagePunch);
+		S.Frames(9f);
+		Assert.Equal(User.m_iBaseHP - 50, User.m_iHP);
+		S.Frames(1.5f);
+		Assert.Equal(User.m_iBaseHP - 20, User.m_iHP);
+	}
+
+	[Fact]
+	public void PartsEffectsOnEnemiesRunForTheirTime()
+	{
+		Play(true, 10, 11, 100, 140, 90);
+		float start = Time.time - 0.2f;
+		while (Enemies().Length < 3) S.Frames(0.1f);
+		NpcManager burnt = Enemies()[0], npc = Enemies()[1], calm = Enemies()[2];
+		NpcGData data = npc.GetComponent<NpcGData>(), calmData = calm.GetComponent<NpcGData>();
+		float speed = data.m_fSpeed;
+		int power = calmData.m_iPower;
+		Assert.Equal(0.25f, data.m_fReflectDmgPer, 3);
+
+		NpcGData burntData = burnt.GetComponent<NpcGData>();
+		while (Find("FireContinue(Clone)") == null) burnt.GetComponent<PartsAbilityMonster>().OccurrenceCheck(burnt.transform.position);
+		int health = burntData.m_iHealth;
+		S.Frames(1f);
+		Assert.Equal(health - 5 * (int)(0.15f * User.m_iGunDamage), burntData.m_iHealth);
+
+		while (!data.m_bIceColor) { npc.GetComponent<PartsAbilityMonster>().OccurrenceCheck(npc.transform.position); S.Frames(1 / 30f); }
+		Assert.Equal(0f, data.m_fSpeed);
+		S.Frames(1.1f);
+		Assert.Equal(speed, data.m_fSpeed);
+		Assert.False(data.m_bIceColor);
+		Assert.Equal(npc.m_NormalColor, npc.m_objMesh.renderer.material.color);
+
+		S.Frames(start + 14.5f - Time.time);
+		Assert.False(User.m_bMonsterAttDown);
+		S.Frames(2f);
+		Assert.True(User.m_bMonsterAttDown);
+		Assert.Equal(Mathf.Max(0, power - 12), calmData.m_iPower);
+		Assert.Equal(0f, Player.AmmoReloadTime);
+		S.Frames(10f);
+		Assert.False(User.m_bMonsterAttDown);
+		Assert.Equal(power, calmData.m_iPower);
+		Assert.Equal(Player.m_fReloadTime, Player.AmmoReloadTime);
+	}
+
+	[Fact]
+	public void DeathOffersRevivalOnceThenEndsTheStageAtHalfScoreAndRankF()
+	{
+		StartAt("6.StageSelect");
+		Save.ItemPurchase(0, (int)eShopItem.Revival, 0);
+		Do("click Story");
+		Do("click Stage1");
+		while (Enemies().Length == 0) S.Frames(0.1f);
+		Camera.main.transform.LookAt(Enemies()[0].transform.position + Vector3.up);
+		Fire(0.5f);
+		Assert.True(User.m_iScore > 0);
+		Camera.main.transform.localEulerAngles = Vector3.zero;
+		Die();
+		Assert.True(GlobalData.instance.Pause);
+		Assert.Equal("Resulrection_potion", Sprite("m_sprBG"));
+		Assert.Equal("Deathcounter_5", Sprite("m_sprCount"));
+		S.Frames(1.5f);
+		Assert.Equal("Deathcounter_4", Sprite("m_sprCount"));
+		Do("click m_btnRevival");
+		Assert.Null(Find<Panel_Continue>());
+		Assert.Equal(User.m_iBaseHP, User.m_iHP);
+		Assert.Equal(Player.m_iMagazine, Player.AmmoCount);
+		Assert.Equal(Player.m_iMagazineAll, Player.AmmoMaxCount);
+		Assert.All(Enemies(), n => Assert.True(n.GetComponent<NpcGData>().m_iHealth <= 0));
+		Assert.Equal(0, Save.GetShopItem((int)eShopItem.Revival));
+		User.CharacterDamage(10, eGameEf.UserDamagePunch);
+		Assert.Equal(User.m_iBaseHP, User.m_iHP);
+
+		int score = User.m_iScore;
+		S.Frames(1f);
+		Die();
+		Assert.Null(Find<Panel_Continue>());
+		S.Frames(6f);
+		Assert.Equal((score / 2).ToString(), Text("Panel_Result(Clone)/m_txtScore"));
+		Assert.Equal("result_rank_f", Sprite("m_sprRank"));
+		Assert.Equal(4, Save.GetClearStage(0, 0));
+	}
+
+	[Fact]
+	public void RevivalIsRefusedWithoutJewelsAndTheCountdownEndsTheRun()
+	{
+		Play(false);
+		Save.CashItemPurchae(1, Save.jewel - 2, 0);
+		Die();
+		Assert.Equal("Resulrection_jewel", Sprite("m_sprBG"));
+		Assert.Equal("2", Text("m_txtNum"));
+		Do("click m_btnRevival");
+		Assert.Equal(S.Global.stringData.GetPurchaseJewelBox(), MsgBox());
+		S.Frames(6f);
+		Assert.Equal(0, User.m_iHP);
+		Assert.NotNull(Find<Panel_Continue>());
+		Do("click m_btnExit");
+
+		Play(false);
+		int jewel = Save.jewel;
+		Die();
+		S.Frames(6.5f);
+		Assert.Null(Find<Panel_Continue>());
+		Assert.True(Find<ResultManager>().m_bDeath);
+		Assert.Equal(jewel, Save.jewel);
+	}
+
+	[Fact]
+	public void PauseStopsPlayChangesSettingsResumesAndQuitsUsingUpTheItems()
+	{
+		StartAt("6.StageSelect");
+		Save.ItemPurchase(0, 1, 0);
+		Do("click HellGate");
+		Do("click m_btnStartWave");
+		S.Frames(3f);
+		Do("drag 100 400 10 0 0.2");
+		float turn = Camera.main.transform.localEulerAngles.y;
+		Do("click m_btnPause");
+		Assert.True(GlobalData.instance.Pause);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0.5f, Find<UISlider>().value);
+		Do("click m_btnPlus");
+		Do("click m_btnPlus");
+		Assert.Equal(60, User.m_iSensor);
+		Do("click m_togOneHand");
+		Assert.Equal(1, User.m_iOneHandPlay);
+		Find<UISlider>().value = 0.8f;
+		Assert.Equal(80, User.m_iSensor);
+		Do("click m_btnContinue");
+		Assert.False(GlobalData.instance.Pause);
+		Assert.Equal(1f, Time.timeScale);
+		Do("drag 100 400 10 0 0.2");
+		Assert.Equal(1.6f * turn, Camera.main.transform.localEulerAngles.y - turn, 3);
+
+		Do("click m_btnPause");
+		Do("click m_btnExit");
+		S.Frames(0.5f);
+		Assert.Equal("6.StageSelect", S.Level);
+		Assert.Equal(0, Save.GetShopItem(1));
+		Assert.Equal(1, Find<UIToggle>() == null ? 1 : User.m_iOneHandPlay);
+	}
 }
