@@ -331,6 +331,6 @@ public class HellGateTests : GameTest
 		S.Frames(0.5f);
 		Assert.Equal("6.StageSelect", S.Level);
 		Assert.Equal(0, Save.GetShopItem(1));
-		Assert.Equal(1, Find<UIToggle>() == null ? 1 : User.m_iOneHandPlay);
+		Assert.Equal(1, User.m_iOneHandPlay);
 	}
 }
