@@ -9,9 +9,22 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-	public const int PORT = 5091;
+	public static readonly int PORT = FreePort();
 	static GameServerStandIn s_server;
 	protected static GameServerStandIn Server { get { return s_server ?? (s_server = GameServerStandIn.Start(PORT, "1.02", "market://details?id=game")); } }
+
+	// Two free ports: this one for the server stand-in, the next for a second one.
+	static int FreePort()
+	{
+		for (int port = 20000 + Environment.ProcessId % 20000; ; port += 2)
+		{
+			var a = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, port);
+			var b = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, port + 1);
+			try { a.Start(); b.Start(); return port; }
+			catch (System.Net.Sockets.SocketException) { }
+			finally { a.Stop(); b.Stop(); }
+		}
+	}
 
 	protected Session S;
 	readonly string m_strPrefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
