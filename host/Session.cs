@@ -1,5 +1,5 @@
 // The host: does Unity's part. It builds the boot object, runs frames, builds each level on LoadLevel,
-// and reads the typed commands (click, key, touch, drag, tilt, wait, show, quit).
+// and reads the typed commands (click, slide, key, touch, drag, tilt, wait, show, quit).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -37,6 +37,12 @@ public class Session
 			GameObject go = Engine.Find(string.Join(" ", w.Skip(1)));
 			if (go == null) return "no active object " + string.Join(" ", w.Skip(1)) + "\n";
 			UICamera.Click(go);
+			Frames(0.1f);
+			return string.Empty;
+		case "slide":
+			UIProgressBar slider = Engine.Find(w[1])?.GetComponent<UIProgressBar>();
+			if (slider == null) return "no slider " + w[1] + "\n";
+			slider.value = F(w[2]);
 			Frames(0.1f);
 			return string.Empty;
 		case "key":

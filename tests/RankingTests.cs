@@ -1,0 +1,291 @@
+// The lobby "3.Ranking" (issue: friend ranking, daily gift, quests, options, invite and navigation).
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class RankingTests : GameTest
+{
+	// Boots past the tutorial, notes the coins, enters the lobby and taps the day gift away if it shows.
+	int Lobby()
+	{
+		Start();
+		S.Global.saveData.TutorialComplete(false);
+		int coin = S.Global.saveData.coin;
+		Application.LoadLevel("3.Ranking");
+		S.Frames(0.5f);
+		if (Find<Panel_DayGift>() != null) Do("touch 640 360 0.1");
+		return coin;
+	}
+
+	static T[] Rows<T>(UIGrid grid) where T : Component
+	{
+		return grid.transform.Cast<Transform>().Select(t => t.GetComponent<T>()).ToArray();
+	}
+
+	[Fact]
+	public void FriendRankingSlidesInAndListsTheStandInScoresBestFirstWithMedalsAndPictures()
+	{
+		Start();
+		S.Global.saveData.TutorialComplete(false);
+		string[] friends = { "Ann", "Bob", "Cid", "Dan" };
+		int[] scores = { 900, 3000, 100, 50 };
+		for (int i = 0; i < 4; i++) { FB.Names["2000" + i] = friends[i]; FB.Scores["2000" + i] = scores[i]; }
+		Do("click m_btnFBLogin");
+		S.Global.saveData.SetBestScore(1200);
+		Application.LoadLevel("3.Ranking");
+		S.Frames(1f);
+
+		UI_Ranking ranking = Find<UI_Ranking>();
+		Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - 10, 0, 0)).x, ranking.transform.position.x, 3);
+		Item_Ranking[] rows = Rows<Item_Ranking>(ranking.m_Grid);
+		Assert.Equal(new[] { "Bob", "Player", "Ann", "Cid", "Dan" }, rows.Select(r => r.m_txtName.text));
+		Assert.Equal(new[] { "3000", "1200", "900", "100", "50" }, rows.Select(r => r.m_txtScore.text));
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal("rk_list_rk0" + (i + 1) + "_txt", rows[i].m_togRank.spriteName);
+			Assert.Equal("rk_list_medal0" + (i + 1), rows[i].m_togRankMark.spriteName);
+			Assert.True(rows[i].m_txtRank == null);
+		}
+		Assert.Equal("4", rows[3].m_txtRank.text);
+		Assert.False(rows[3].m_togRankMark.gameObject.activeSelf);
+		Assert.True(rows[4].m_togRank == null);
+		Assert.All(rows, r => Assert.NotNull(r.m_UserIcon.GetComponent<UITexture>().mainTexture));
+		Assert.Contains("GET /20003/picture", FB.Queries);
+	}
+
+	[Fact]
+	public void AGuestSeesAnEmptyRankingAndTheInviteAsksNothing()
+	{
+		Lobby();
+		Assert.Empty(Rows<Item_Ranking>(Find<UI_Ranking>().m_Grid));
+		Do("click m_btnInvite");
+		Assert.Empty(FB.AppRequests);
+	}
+
+	[Fact]
+	public void InviteAsksTheStandInForAFriendRequest()
+	{
+		Start();
+		Do("click m_btnFBLogin");
+		Do("click m_btnInvite");
+		Assert.Single(FB.AppRequests);
+	}
+
+	[Fact]
+	public void DayGiftPaysTheFirstStepOnceARunAndATapClosesItButNotDuringTheTutorial()
+	{
+		Start();
+		int coin = S.Global.saveData.coin;
+		Do("click m_btnGuestLogin");
+		Assert.Null(Find<Panel_DayGift>());
+
+		S.Global.saveData.TutorialComplete(false);
+		Application.LoadLevel("3.Ranking");
+		S.Frames(0.5f);
+		Panel_DayGift gift = Find<Panel_DayGift>();
+		Assert.NotNull(gift);
+		Assert.Equal(coin + 100, S.Global.saveData.coin);
+		Assert.Equal(new[] { "100", "200", "500", "1000", "1" }, gift.m_txtRevNum.Select(l => l.text));
+		Assert.Equal(new[] { "out_Suple1day", "out_Suple2day2", "out_Suple3day2", "out_Suple4day2", "out_Suple5day2" }, gift.m_sprRevDay.Select(s => s.spriteName));
+		Assert.True(gift.m_objRevBack[0].activeSelf);
+		Assert.False(gift.m_objRevBack[1].activeSelf);
+		Do("wait 1");
+		Assert.NotNull(Find<Panel_DayGift>());
+		Do("touch 640 360 0.1");
+		Assert.Null(Find<Panel_DayGift>());
+
+		Application.LoadLevel("3.Ranking");
+		S.Frames(0.5f);
+		Assert.Null(Find<Panel_DayGift>());
+		Assert.Equal(coin + 100, S.Global.saveData.coin);
+	}
+
+	// Moves the saved day of the last gift back by `days` as the save would hold it.
+	void GiftDaysAgo(int days)
+	{
+		SaveData save = S.Global.saveData;
+		int stamp = S.Global.userData.UnixTimeStampFromDateTime(DateTime.Now.AddDays(-days));
+		typeof(SaveData).GetField("m_iDayGiftTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(save, stamp);
+		typeof(SaveData).GetMethod("ChangeChecker", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(save, null);
+	}
+
+	(int coin, int jewel, int day) NextRun()
+	{
+		int coin = S.Global.saveData.coin, jewel = S.Global.saveData.jewel;
+		Start();
+		Application.LoadLevel("3.Ranking");
+		S.Frames(0.5f);
+		Panel_DayGift gift = Find<Panel_DayGift>();
+		return (S.Global.saveData.coin - coin, S.Global.saveData.jewel - jewel, gift == null ? 0 : Array.FindIndex(gift.m_objRevBack, b => b.activeSelf) + 1);
+	}
+
+	[Fact]
+	public void DayGiftDateRulesSameDayNothingNextDayTheNextStepASkippedDayStartsOver()
+	{
+		Lobby();
+		Assert.Equal((0, 0, 0), NextRun());
+		GiftDaysAgo(1);
+		Assert.Equal((200, 0, 2), NextRun());
+		GiftDaysAgo(1);
+		Assert.Equal((500, 0, 3), NextRun());
+		GiftDaysAgo(1);
+		Assert.Equal((1000, 0, 4), NextRun());
+		GiftDaysAgo(1);
+		Assert.Equal((0, 1, 5), NextRun());
+		GiftDaysAgo(1);
+		Assert.Equal((0, 1, 5), NextRun());
+		GiftDaysAgo(2);
+		Assert.Equal((100, 0, 1), NextRun());
+		GiftDaysAgo(1);
+		Assert.Equal((200, 0, 2), NextRun());
+	}
+
+	[Fact]
+	public void QuestMarkShowsForACleardQuestTheListPaysTheClaimAndTheMarkGoes()
+	{
+		Lobby();
+		Assert.Null(Find("NewQuestMark(Clone)"));
+		S.Global.questManager.MainQuestCheck(0);
+		S.Global.questManager.SubQuestCheck(0);
+		Application.LoadLevel("3.Ranking");
+		S.Frames(0.5f);
+		Assert.NotNull(Find("NewQuestMark(Clone)"));
+
+		Do("click m_btnQuest");
+		Assert.Null(Find("NewQuestMark(Clone)"));
+		Panel_Quest panel = Find<Panel_Quest>();
+		Assert.True(panel.m_rtnMode[0].value);
+		int jewel = S.Global.saveData.jewel, coin = S.Global.saveData.coin;
+		Item_Quest row = Rows<Item_Quest>(panel.m_Grid)[0];
+		Assert.Equal(S.Global.mainquestData.GetTitle(1), row.m_txtQuestTitle.text);
+		Assert.Equal("x 10", row.m_txtCompensateNum.text);
+		Do("click m_btnCompensateRev");
+		Assert.Equal(jewel + 10, S.Global.saveData.jewel);
+		Assert.Equal(2, (int)S.Global.saveData.GetMainQuest(0));
+		Assert.False(row.m_btnCompensateRev.activeSelf);
+		Assert.Equal("pop_jj_list_btn02", row.m_imgQuestState.spriteName);
+
+		Do("click Sub");
+		Assert.True(panel.m_rtnMode[1].value);
+		Assert.Equal(S.Global.subquestData.GetTitle(1), Rows<Item_Quest>(panel.m_Grid)[0].m_txtQuestTitle.text);
+		Do("click m_btnCompensateRev");
+		Assert.Equal(coin + 500, S.Global.saveData.coin);
+
+		Do("click m_btnExit");
+		Assert.Null(Find<Panel_Quest>());
+		Application.LoadLevel("3.Ranking");
+		S.Frames(0.5f);
+		Assert.Null(Find("NewQuestMark(Clone)"));
+	}
+
+	[Fact]
+	public void QuestRowsGroupByStateAndOnlyAClearedUnclaimedQuestPays()
+	{
+		Lobby();
+		SaveData save = S.Global.saveData;
+		save.MainQuestUpdate(6, 1);
+		save.MainQuestUpdate(11, 1);
+		save.MainQuestUpdate(2, 3);
+		save.MainQuestUpdate(3, 2);
+		Do("click m_btnQuest");
+		Panel_Quest panel = Find<Panel_Quest>();
+		Item_Quest[] rows = Rows<Item_Quest>(panel.m_Grid);
+		string[] titles = rows.Select(r => r.m_txtQuestTitle.text).ToArray();
+		int[] order = { 7, 12, 1, 2, 5, 6, 8, 9, 10, 11, 13, 14, 15, 16, 17, 18, 19, 3, 4 };
+		Assert.Equal(order.Select(j => S.Global.mainquestData.GetTitle(j)), titles);
+		Assert.True(rows[0].m_btnCompensateRev.activeSelf && rows[1].m_btnCompensateRev.activeSelf);
+		Assert.All(rows.Skip(2), r => Assert.False(r.m_btnCompensateRev.activeSelf));
+		Assert.False(rows[2].m_imgQuestState.gameObject.activeSelf);
+		Assert.Equal("pop_jj_list_btn01", rows[17].m_imgQuestState.spriteName);
+		Assert.Equal("pop_jj_list_btn02", rows[18].m_imgQuestState.spriteName);
+
+		int ticket = save.ticket, bombs = save.GetShopItem(0), jewel = save.jewel;
+		UICamera.Click(rows[0].m_btnCompensateRev);
+		UICamera.Click(rows[1].m_btnCompensateRev);
+		UICamera.Click(rows[2].m_btnCompensateRev);
+		Assert.Equal(ticket + 5, save.ticket);
+		Assert.Equal(bombs + 3, save.GetShopItem(0));
+		Assert.Equal(jewel, save.jewel);
+		Assert.Equal(0, (int)save.GetMainQuest(0));
+
+		Do("click Main");
+		titles = Rows<Item_Quest>(panel.m_Grid).Select(r => r.m_txtQuestTitle.text).ToArray();
+		Assert.Equal(new[] { 4, 7, 12 }.Select(j => S.Global.mainquestData.GetTitle(j)), titles.Skip(16));
+	}
+
+	[Fact]
+	public void OptionsChangeTheSettingsAtOnceAndAreSavedOnExit()
+	{
+		Lobby();
+		Do("click m_btnOption");
+		Assert.Equal("version  " + S.Global.userData.client_version, Find<Panel_Option>().m_txtVersion.text);
+		Assert.Equal(0.5f, Find<Panel_Option>().m_sldSensor.value, 3);
+		foreach (string t in new[] { "m_togSound", "m_togBGM", "m_togVibrate", "m_togMotionReload", "m_togOneHand" }) Do("click " + t);
+		AudioSource[] sources = S.Global.GetComponents<AudioSource>();
+		Assert.All(sources, a => Assert.Equal(0f, a.volume));
+		Do("click m_btnPlus");
+		Assert.Equal(55, S.Global.userData.m_iSensor);
+		Do("click m_btnMinus");
+		Do("click m_btnMinus");
+		Assert.Equal(45, S.Global.userData.m_iSensor);
+		Do("slide m_sldSensor 0.8");
+		Assert.Equal(80, S.Global.userData.m_iSensor);
+		Do("click m_btnExit");
+		Assert.Null(Find<Panel_Option>());
+
+		Lobby();
+		UserSaveData user = S.Global.userData;
+		Assert.Equal((0, 0, 0, 1, 1, 80), (user.m_iSound, user.m_iBGM, user.m_iVibrate, user.m_iMotionReload, user.m_iOneHandPlay, user.m_iSensor));
+		Do("click m_btnOption");
+		Panel_Option option = Find<Panel_Option>();
+		Assert.Equal((false, true, 0.8f), (option.m_togSound.value, option.m_togOneHand.value, option.m_sldSensor.value));
+		Do("click m_togBGM");
+		Assert.Equal(1f, S.Global.GetComponents<AudioSource>()[0].volume); // BGMManager's, added in its Awake
+	}
+
+	[Fact]
+	public void SensorStepsStopAtFiveAndAHundred()
+	{
+		Lobby();
+		Do("click m_btnOption");
+		Do("slide m_sldSensor 0.05");
+		Do("click m_btnMinus");
+		Assert.Equal(5, S.Global.userData.m_iSensor);
+		Do("slide m_sldSensor 0.97");
+		Do("click m_btnPlus");
+		Assert.Equal(100, S.Global.userData.m_iSensor);
+		Assert.Equal(1f, Find<Panel_Option>().m_sldSensor.value);
+	}
+
+	[Fact]
+	public void StartAndShopLeaveAfterTheSlideOutBackAsksToQuitEveryplayOpensOrStops()
+	{
+		Lobby();
+		Do("click m_btnStart");
+		Assert.Equal("3.Ranking", S.Level);
+		Do("wait 0.3");
+		Assert.Equal("6.StageSelect", S.Level);
+
+		Lobby();
+		Do("click m_btnShop");
+		Do("wait 0.3");
+		Assert.Equal("5.Shop", S.Level);
+
+		Lobby();
+		Do("key escape");
+		Assert.Equal(S.Global.stringData.GetGameExit(), MsgBox());
+		Do("click m_btnExit");
+		Assert.Null(MsgBox());
+
+		Do("click m_btnEveryPlay");
+		Do("click m_btnStartRecording");
+		Assert.True(S.Global.REC);
+		Do("click m_btnEveryPlay");
+		Assert.False(S.Global.REC);
+		Assert.Null(Find<Panel_EveryPlayMenu>());
+		Do("click m_btnEveryPlay");
+		Assert.NotNull(Find<Panel_EveryPlayMenu>());
+	}
+}
