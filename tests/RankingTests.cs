@@ -143,7 +143,7 @@ public class RankingTests : GameTest
 	}
 
 	[Fact]
-	public void QuestMarkShowsForACleardQuestTheListPaysTheClaimAndTheMarkGoes()
+	public void QuestMarkShowsForAClearedQuestTheListPaysTheClaimAndTheMarkGoes()
 	{
 		Lobby();
 		Assert.Null(Find("NewQuestMark(Clone)"));
