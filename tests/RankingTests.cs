@@ -216,6 +216,24 @@ public class RankingTests : GameTest
 	}
 
 	[Fact]
+	public void ASubQuestAloneOpensTheSubTabAndAQuestIsMarkedNewOnlyOnce()
+	{
+		Lobby();
+		S.Global.questManager.SubQuestCheck(2);
+		Application.LoadLevel("3.Ranking");
+		S.Frames(0.5f);
+		Do("click m_btnQuest");
+		Panel_Quest panel = Find<Panel_Quest>();
+		Assert.True(panel.m_rtnMode[1].value);
+		Assert.True(panel.m_imgMainNewMark == null);
+		Assert.NotNull(Find("m_imgSubNewMark"));
+		Assert.Equal(S.Global.subquestData.GetTitle(3), Rows<Item_Quest>(panel.m_Grid)[0].m_txtQuestTitle.text);
+		Do("click m_btnExit");
+		S.Global.questManager.SubQuestCheck(2);
+		Assert.Equal(0, S.Global.userData.m_iSubQuestNewMark);
+	}
+
+	[Fact]
 	public void OptionsChangeTheSettingsAtOnceAndAreSavedOnExit()
 	{
 		Lobby();
