@@ -1,0 +1,101 @@
+// Levels 4.CharacterEdit (status, upgrade, hire and skin boxes) and 11.GunUpgrade (the gun stat panel), with their prefabs.
+using UnityEngine;
+
+public static partial class Levels
+{
+	static readonly string[] s_charModel = { "1.Character_Valery", "2.Character_Bety", "3.Character_Peper", "4.Character_Selletia" };
+
+	[Level("4.CharacterEdit")]
+	static void CharacterEdit()
+	{
+		GameObject root = UIRoot();
+		root.GetComponentInChildren<Camera>().tag = "MainCamera";
+		foreach (string c in s_charModel)
+			for (int s = 1; s <= 5; s++)
+			{
+				string name = c + s;
+				Resources.Register("data/InGame/Character/" + name, Prefabs.Make<UISprite>(name, m => m.spriteName = name));
+			}
+		UIControls_CharacterEdit ctl = Add<UIControls_CharacterEdit>(root, "UIControls_CharacterEdit");
+		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
+		ctl.m_objCoinPurchase = box.m_objCoinPurchaseBox;
+		ctl.m_objJewelPurchase = box.m_objJewelPurchaseBox;
+		ctl.m_StatusBoxAni = Add<StatusBoxAni>(root, "StatusBoxAni");
+		GameObject panel = ctl.m_StatusBoxAni.gameObject;
+		// Employ starts before UI_Status hides it, as its cost check needs.
+		Employ employ = Add<Employ>(panel, "Employ");
+		employ.m_btnEmploy = Add<UIButton>(employ.gameObject, "m_btnEmploy").gameObject;
+		employ.m_txtEmployDes = Many<UILabel>(employ.gameObject, "m_txtEmployDes", 3);
+		StatusBox status = Add<StatusBox>(panel, "StatusBox");
+		status.m_prgStatusBar = Many<UIProgressBar>(status.gameObject, "m_prgStatusBar", 6);
+		status.m_txtStatus = Many<UILabel>(status.gameObject, "m_txtStatus", 6);
+		UpgradeBox upgrade = Add<UpgradeBox>(panel, "UpgradeBox");
+		upgrade.m_btnUpgrade = Add<UIButton>(upgrade.gameObject, "m_btnUpgrade").gameObject;
+		upgrade.m_objPanelUpgradeInfo = Prefabs.UpgradeInfo;
+		UI_Status ui = Add<UI_Status>(root, "UI_Status");
+		ui.m_btnNext = Add<UIButton>(ui.gameObject, "m_btnNext").gameObject;
+		employ.m_UI_Status = status.m_UI_Status = upgrade.m_UI_Status = ui;
+		employ.m_UpgradeBox = ui.m_UpgradeBox = upgrade;
+		ui.m_objEmployBox = employ;
+		ui.m_StatusBox = status;
+		ui.m_Skin = Add<Skin>(root, "Skin");
+		ui.m_Skin.m_objGalleryBtnPrefab = Prefabs.Gallery;
+	}
+
+	[Level("11.GunUpgrade")]
+	static void GunUpgrade()
+	{
+		GameObject root = UIRoot();
+		UIControls_GunUpgrade ctl = Add<UIControls_GunUpgrade>(root, "UIControls_GunUpgrade");
+		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
+		ctl.m_objCoinPurchase = box.m_objCoinPurchaseBox;
+		ctl.m_objJewelPurchase = box.m_objJewelPurchaseBox;
+		UI_Middle mid = Add<UI_Middle>(root, "UI_Middle");
+		mid.m_btnLock = Many<UIButton>(mid.gameObject, "m_btnLock", 4);
+		mid.m_sprArrow = Many<UISprite>(mid.gameObject, "m_sprArrow", 4);
+		mid.m_txtTxt = Many<UILabel>(mid.gameObject, "m_txtTxt", 4);
+		mid.m_txtCurAbility = Many<UILabel>(mid.gameObject, "m_txtCurAbility", 4);
+		mid.m_txtNextAbility = Many<UILabel>(mid.gameObject, "m_txtNextAbility", 4);
+		mid.m_objPanelHelp = Prefabs.Make<Panel_Help>("Panel_Help");
+	}
+
+	// An array field's widgets: children name1..nameN (prefab children when the parent is a prefab).
+	public static T[] Many<T>(GameObject parent, string name, int n, bool asset = false) where T : Component
+	{
+		T[] a = new T[n];
+		for (int i = 0; i < n; i++)
+		{
+			if (!asset) { a[i] = Add<T>(parent, name + (i + 1)); continue; }
+			GameObject go = Engine.Prefab(name + (i + 1));
+			go.transform.parent = parent.transform;
+			a[i] = go.AddComponent<T>();
+		}
+		return a;
+	}
+}
+
+public static partial class Prefabs
+{
+	static GameObject s_upgradeInfo;
+	public static GameObject UpgradeInfo
+	{
+		get { return s_upgradeInfo ?? (s_upgradeInfo = Make<Panel_UpGradeInfo>("Panel_UpGradeInfo")); }
+	}
+
+	// One skin-gallery strip a character, five buttons each.
+	static GameObject[] s_gallery;
+	public static GameObject[] Gallery
+	{
+		get
+		{
+			if (s_gallery != null) return s_gallery;
+			s_gallery = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				int c = i;
+				s_gallery[i] = Make<Panel_Gallery>("Panel_Gallery" + (i + 1), p => { p.m_iCharacterIndex = c; p.m_btnGallery = Levels.Many<UIButton>(p.gameObject, "m_btnGallery", 5, true); });
+			}
+			return s_gallery;
+		}
+	}
+}
