@@ -56,6 +56,8 @@ public class CharacterEditTests : GameTest
 		Panel_UpGradeInfo info = Find<Panel_UpGradeInfo>();
 		Assert.Equal(new[] { "1", "2", "30", "34" }, new[] { info.m_txtBefLevel.text, info.m_txtCurLevel.text, info.m_txtBefPower.text, info.m_txtCurPower.text });
 		Assert.Equal("150", Text("m_txtUpgradeCost"));
+		Do("touch 100 100 0.1");
+		Assert.Null(Find<Panel_UpGradeInfo>());
 
 		Save.UpgradeGunCost(Save.coin - 149);
 		Upgrade();
@@ -148,6 +150,8 @@ public class CharacterEditTests : GameTest
 		Panel_Help help = Find<Panel_Help>();
 		Assert.Equal(S.Global.stringData.GetGunUpgradeHelpLine4(), help.m_txtDes4.text);
 		Assert.Equal(S.Global.stringData.GetGunUpgradeHelpLine1(), help.m_txtDes1.text);
+		Do("touch 100 100 0.1");
+		Assert.Null(Find<Panel_Help>());
 
 		Do("click m_btnLock1");
 		Do("click m_btnOK");

@@ -189,8 +189,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) => Held("k" + key);
 		public static bool GetKeyDown(KeyCode key) => Down("k" + key);
 		public static bool GetKeyUp(KeyCode key) => Up("k" + key);
-		public static bool GetButton(string name) => Held("b" + name);
-		public static bool GetButtonDown(string name) => Down("b" + name);
+		// Fire1 is also mouse button 0, which a touch presses (Unity's default input settings).
+		public static bool GetButton(string name) => Held("b" + name) || name == "Fire1" && GetMouseButton(0);
+		public static bool GetButtonDown(string name) => Down("b" + name) || name == "Fire1" && (Down("m0") || Finger0?.phase == TouchPhase.Began);
 		public static float GetAxisRaw(string name) => Held("a" + name) ? s_presses["a" + name].value : 0;
 
 		static Touch? Finger0 => s_current.Length > 0 ? s_current[0] : null;
