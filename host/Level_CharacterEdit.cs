@@ -3,19 +3,12 @@ using UnityEngine;
 
 public static partial class Levels
 {
-	static readonly string[] s_charModel = { "1.Character_Valery", "2.Character_Bety", "3.Character_Peper", "4.Character_Selletia" };
-
 	[Level("4.CharacterEdit")]
 	static void CharacterEdit()
 	{
 		GameObject root = UIRoot();
 		root.GetComponentInChildren<Camera>().tag = "MainCamera";
-		foreach (string c in s_charModel)
-			for (int s = 1; s <= 5; s++)
-			{
-				string name = c + s;
-				Resources.Register("data/InGame/Character/" + name, Prefabs.Make<UISprite>(name, m => m.spriteName = name));
-			}
+		Prefabs.CharacterModels();
 		UIControls_CharacterEdit ctl = Add<UIControls_CharacterEdit>(root, "UIControls_CharacterEdit");
 		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
 		ctl.m_objCoinPurchase = box.m_objCoinPurchaseBox;
@@ -46,6 +39,8 @@ public static partial class Levels
 	static void GunUpgrade()
 	{
 		GameObject root = UIRoot();
+		Prefabs.CharacterModels();
+		Add<CharacterImgSetting>(root, "CharacterImgSetting");
 		UIControls_GunUpgrade ctl = Add<UIControls_GunUpgrade>(root, "UIControls_GunUpgrade");
 		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
 		ctl.m_objCoinPurchase = box.m_objCoinPurchaseBox;
@@ -76,6 +71,19 @@ public static partial class Levels
 
 public static partial class Prefabs
 {
+	static readonly string[] s_charModel = { "1.Character_Valery", "2.Character_Bety", "3.Character_Peper", "4.Character_Selletia" };
+
+	// The character models of data/InGame/Character (UI_Status, CharacterImgSetting): blank art named after the model.
+	public static void CharacterModels()
+	{
+		foreach (string c in s_charModel)
+			for (int s = 1; s <= 5; s++)
+			{
+				string name = c + s;
+				Resources.Register("data/InGame/Character/" + name, Make<UISprite>(name, m => m.spriteName = name));
+			}
+	}
+
 	static GameObject s_upgradeInfo;
 	public static GameObject UpgradeInfo
 	{

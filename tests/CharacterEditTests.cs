@@ -123,6 +123,7 @@ public class CharacterEditTests : GameTest
 	{
 		StartAt("11.GunUpgrade");
 		int coin = Save.coin, jewel = Save.jewel, level = Save.GetGunAbility(0).iLevel;
+		Assert.Equal("1.Character_Valery1", Model());
 		Do("click m_btnRandom");
 		Assert.Equal(coin - 100, Save.coin);
 		int[] add = Enumerable.Range(1, 4).Select(n => Added(Text("m_txtNextAbility" + n))).ToArray();
