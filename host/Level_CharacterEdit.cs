@@ -18,10 +18,10 @@ public static partial class Levels
 		// Employ starts before UI_Status hides it, as its cost check needs.
 		Employ employ = Add<Employ>(panel, "Employ");
 		employ.m_btnEmploy = Add<UIButton>(employ.gameObject, "m_btnEmploy").gameObject;
-		employ.m_txtEmployDes = Many<UILabel>(employ.gameObject, "m_txtEmployDes", 3);
+		employ.m_txtEmployDes = Numbered<UILabel>(employ.gameObject, "m_txtEmployDes", 3);
 		StatusBox status = Add<StatusBox>(panel, "StatusBox");
-		status.m_prgStatusBar = Many<UIProgressBar>(status.gameObject, "m_prgStatusBar", 6);
-		status.m_txtStatus = Many<UILabel>(status.gameObject, "m_txtStatus", 6);
+		status.m_prgStatusBar = Numbered<UIProgressBar>(status.gameObject, "m_prgStatusBar", 6);
+		status.m_txtStatus = Numbered<UILabel>(status.gameObject, "m_txtStatus", 6);
 		UpgradeBox upgrade = Add<UpgradeBox>(panel, "UpgradeBox");
 		upgrade.m_btnUpgrade = Add<UIButton>(upgrade.gameObject, "m_btnUpgrade").gameObject;
 		upgrade.m_objPanelUpgradeInfo = Prefabs.UpgradeInfo;
@@ -46,16 +46,16 @@ public static partial class Levels
 		ctl.m_objCoinPurchase = box.m_objCoinPurchaseBox;
 		ctl.m_objJewelPurchase = box.m_objJewelPurchaseBox;
 		UI_Middle mid = Add<UI_Middle>(root, "UI_Middle");
-		mid.m_btnLock = Many<UIButton>(mid.gameObject, "m_btnLock", 4);
-		mid.m_sprArrow = Many<UISprite>(mid.gameObject, "m_sprArrow", 4);
-		mid.m_txtTxt = Many<UILabel>(mid.gameObject, "m_txtTxt", 4);
-		mid.m_txtCurAbility = Many<UILabel>(mid.gameObject, "m_txtCurAbility", 4);
-		mid.m_txtNextAbility = Many<UILabel>(mid.gameObject, "m_txtNextAbility", 4);
+		mid.m_btnLock = Numbered<UIButton>(mid.gameObject, "m_btnLock", 4);
+		mid.m_sprArrow = Numbered<UISprite>(mid.gameObject, "m_sprArrow", 4);
+		mid.m_txtTxt = Numbered<UILabel>(mid.gameObject, "m_txtTxt", 4);
+		mid.m_txtCurAbility = Numbered<UILabel>(mid.gameObject, "m_txtCurAbility", 4);
+		mid.m_txtNextAbility = Numbered<UILabel>(mid.gameObject, "m_txtNextAbility", 4);
 		mid.m_objPanelHelp = Prefabs.Make<Panel_Help>("Panel_Help");
 	}
 
 	// An array field's widgets: children name1..nameN (prefab children when the parent is a prefab).
-	public static T[] Many<T>(GameObject parent, string name, int n, bool asset = false) where T : Component
+	public static T[] Numbered<T>(GameObject parent, string name, int n, bool asset = false) where T : Component
 	{
 		T[] a = new T[n];
 		for (int i = 0; i < n; i++)
@@ -101,7 +101,7 @@ public static partial class Prefabs
 			for (int i = 0; i < 4; i++)
 			{
 				int c = i;
-				s_gallery[i] = Make<Panel_Gallery>("Panel_Gallery" + (i + 1), p => { p.m_iCharacterIndex = c; p.m_btnGallery = Levels.Many<UIButton>(p.gameObject, "m_btnGallery", 5, true); });
+				s_gallery[i] = Make<Panel_Gallery>("Panel_Gallery" + (i + 1), p => { p.m_iCharacterIndex = c; p.m_btnGallery = Levels.Numbered<UIButton>(p.gameObject, "m_btnGallery", 5, true); });
 			}
 			return s_gallery;
 		}

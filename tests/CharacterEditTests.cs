@@ -18,6 +18,8 @@ public class CharacterEditTests : GameTest
 
 	void Upgrade() { Do("click m_btnUpgrade"); Do("wait 0.8"); }
 
+	void Next() { Do("click m_btnNext"); Do("wait 0.3"); }
+
 	[Fact]
 	public void NextCyclesTheFourCharactersWithTheirNameLevelModelAndStatus()
 	{
@@ -30,8 +32,7 @@ public class CharacterEditTests : GameTest
 		string[] models = { "2.Character_Bety1", "3.Character_Peper1", "4.Character_Selletia1", "1.Character_Valery1" };
 		for (int i = 0; i < 4; i++)
 		{
-			Do("click m_btnNext");
-			Do("wait 0.3");
+			Next();
 			Assert.Equal(names[i], Text("m_txtName"));
 			Assert.Equal(models[i], Model());
 			Assert.Equal("1", Text("m_txtLevel"));
@@ -39,7 +40,7 @@ public class CharacterEditTests : GameTest
 		}
 		Assert.Equal(0, S.Global.userData.m_iCharacterIndex);
 		RaiseTo(0, 3);
-		Do("click m_btnNext"); Do("wait 0.3"); Do("click m_btnNext"); Do("wait 0.3"); Do("click m_btnNext"); Do("wait 0.3"); Do("click m_btnNext"); Do("wait 0.3");
+		for (int i = 0; i < 4; i++) Next();
 		Assert.Equal(new[] { "38", "130", "256", "1", "1" }, new[] { 1, 2, 3, 5, 6 }.Select(n => Text("m_txtStatus" + n)));
 	}
 
@@ -71,7 +72,7 @@ public class CharacterEditTests : GameTest
 	public void HireShowsCostAndLinesConfirmsPaysJewelsAndMakesTheCharacterCurrent()
 	{
 		StartAt("4.CharacterEdit");
-		Do("click m_btnNext"); Do("wait 0.3");
+		Next();
 		Assert.Null(Find("m_btnUpgrade"));
 		Assert.Equal("100", Text("m_txtEmployCost"));
 		Assert.Equal(S.Global.charData.GetBuyDes3(2), Text("m_txtEmployDes3"));
@@ -86,7 +87,7 @@ public class CharacterEditTests : GameTest
 		Assert.Null(Find("Employ"));
 		Assert.Equal("95", Text("m_txtUpgradeCost"));
 
-		Do("click m_btnNext"); Do("wait 0.3");
+		Next();
 		Save.GunAbilityLock(Save.jewel - 199);
 		Do("click m_btnEmploy");
 		Assert.Equal(S.Global.stringData.GetPurchaseJewelBox(), MsgBox());
@@ -217,7 +218,7 @@ public class CharacterEditTests : GameTest
 		for (int i = 0; i < 4; i++)
 		{
 			Assert.Equal(cost[i], Text("m_txtUpgradeCost"));
-			Do("click m_btnNext"); Do("wait 0.3");
+			Next();
 		}
 	}
 
