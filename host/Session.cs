@@ -34,7 +34,7 @@ public class Session
 		switch (w[0])
 		{
 		case "click":
-			GameObject go = Engine.Find(string.Join(" ", w.Skip(1)));
+			GameObject go = Pick(string.Join(" ", w.Skip(1)));
 			if (go == null) return "no active object " + string.Join(" ", w.Skip(1)) + "\n";
 			UICamera.Click(go);
 			Frames(0.1f);
@@ -65,6 +65,15 @@ public class Session
 			return string.Empty;
 		}
 		return "unknown command " + w[0] + "\n";
+	}
+
+	// NAME or PATH, or PATH#N: the N-th active object on that path (e.g. one tile of a list).
+	static GameObject Pick(string path)
+	{
+		int n = path.LastIndexOf('#');
+		if (n < 0) return Engine.Find(path);
+		string tail = "/" + path.Substring(0, n);
+		return Engine.Objects.Where(g => g.activeInHierarchy && ("/" + Path(g.transform)).EndsWith(tail)).ElementAtOrDefault(int.Parse(path.Substring(n + 1)) - 1);
 	}
 
 	public void Frames(float seconds)
@@ -100,6 +109,8 @@ public class Session
 			if (toggle != null) s += " toggle " + (toggle.value ? "on" : "off");
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
 			if (bar != null) s += " bar " + bar.value.ToString("0.##", CultureInfo.InvariantCulture);
+			SmoothMoves.BoneAnimation bone = go.GetComponent<SmoothMoves.BoneAnimation>();
+			if (bone != null && bone.lastClip != null) s += " clip " + bone.lastClip;
 			if (s.Length > 0) sb.Append(Path(go.transform)).Append(':').Append(s).Append('\n');
 		}
 		return sb.ToString();
