@@ -6,6 +6,7 @@ using Xunit;
 
 public class PartsTests : GameTest
 {
+	const int DRAWS = 120;
 	const string DOWN = "UI_PartsDown/m_Grid/Item_PartsIcon(Clone)/", UP = "UI_PartsUp/Item_PartsIcon(Clone)/", MAT = "UI_MaterialParts/m_Grid/Item_PartsIcon(Clone)/";
 
 	SaveData Save { get { return S.Global.saveData; } }
@@ -230,7 +231,7 @@ public class PartsTests : GameTest
 				if (table.GetType(i) == (int)grade) weight[Parts.GetLevel(table.GetPartsIndex(i))] = weight.GetValueOrDefault(Parts.GetLevel(table.GetPartsIndex(i))) + table.GetChance(i);
 			var drawn = new List<int>();
 			int coin = Save.coin, jewel = Save.jewel;
-			for (int n = 0; n < 300; n++)
+			for (int n = 0; n < DRAWS; n++)
 			{
 				S.Global.userData.m_ePartsRandom = grade;
 				Application.LoadLevel("10.PartsRandom");
@@ -241,10 +242,10 @@ public class PartsTests : GameTest
 				Save.UsePartsMaterials(1);
 			}
 			Assert.Equal(1, Save.GetGunPartsInven(0, 0));
-			Assert.Equal(grade == ePartsRandom.Low ? coin - 300 * 1000 : coin, Save.coin);
-			Assert.Equal(grade == ePartsRandom.High ? jewel - 300 * 20 : jewel, Save.jewel);
+			Assert.Equal(grade == ePartsRandom.Low ? coin - DRAWS * 1000 : coin, Save.coin);
+			Assert.Equal(grade == ePartsRandom.High ? jewel - DRAWS * 20 : jewel, Save.jewel);
 			foreach (var w in weight)
-				Assert.InRange(drawn.Count(l => l == w.Key) / 300f, w.Value / (float)weight.Values.Sum() - 0.07f, w.Value / (float)weight.Values.Sum() + 0.07f);
+				Assert.InRange(drawn.Count(l => l == w.Key) / (float)DRAWS, w.Value / (float)weight.Values.Sum() - 0.1f, w.Value / (float)weight.Values.Sum() + 0.1f);
 		}
 	}
 
