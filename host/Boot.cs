@@ -21,6 +21,7 @@ public static class Boot
 			g.gameEffect.m_objEf = Prefabs.Effects;
 			g.soundManager.m_audioClip = Prefabs.Clips(typeof(eSound));
 			g.bgmManager.m_audioClip = Prefabs.Clips(typeof(eBGM));
+			Resources.Register("data/TutorialManager", Prefabs.Tutorial);
 		}
 		return g;
 	}

@@ -14,10 +14,10 @@ public class TutorialManager : MonoBehaviour
 	public UIButton		m_btnSkip;
 
 	// Screen of each step (rows 1..11 of doc/tutorialtalk) and what it waits for:
-	// 1 a random part was drawn, 2 the parts popup is open (userData.m_bytutorialstep), 3 a part is mounted.
+	// 1 the drawn part's popup is up, 2 the parts popup is open (userData.m_bytutorialstep), 3 a part is mounted.
 	private string[] m_strStepScene = { "3.Ranking", "6.StageSelect", INGAME, INGAME, "6.StageSelect", "5.Shop",
 										"4.CharacterEdit", "8.GunEdit", "10.PartsRandom", "8.GunEdit", "8.GunEdit" };
-	private int[] m_iStepWait = { 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 3 };
+	private int[] m_iStepWait = { 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 3 };
 
 	private UserSaveData	userData;
 	private SaveData		saveData;
