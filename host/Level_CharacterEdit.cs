@@ -10,23 +10,19 @@ public static partial class Levels
 		root.GetComponentInChildren<Camera>().tag = "MainCamera";
 		Prefabs.CharacterModels();
 		UIControls_CharacterEdit ctl = Add<UIControls_CharacterEdit>(root, "UIControls_CharacterEdit");
-		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
-		ctl.m_objCoinPurchase = box.m_objCoinPurchaseBox;
-		ctl.m_objJewelPurchase = box.m_objJewelPurchaseBox;
+		ctl.m_objCoinPurchase = Prefabs.CoinPurchase;
+		ctl.m_objJewelPurchase = Prefabs.JewelPurchase;
 		ctl.m_StatusBoxAni = Add<StatusBoxAni>(root, "StatusBoxAni");
 		GameObject panel = ctl.m_StatusBoxAni.gameObject;
 		// Employ starts before UI_Status hides it, as its cost check needs.
 		Employ employ = Add<Employ>(panel, "Employ");
-		employ.m_btnEmploy = Add<UIButton>(employ.gameObject, "m_btnEmploy").gameObject;
 		employ.m_txtEmployDes = Numbered<UILabel>(employ.gameObject, "m_txtEmployDes", 3);
 		StatusBox status = Add<StatusBox>(panel, "StatusBox");
 		status.m_prgStatusBar = Numbered<UIProgressBar>(status.gameObject, "m_prgStatusBar", 6);
 		status.m_txtStatus = Numbered<UILabel>(status.gameObject, "m_txtStatus", 6);
 		UpgradeBox upgrade = Add<UpgradeBox>(panel, "UpgradeBox");
-		upgrade.m_btnUpgrade = Add<UIButton>(upgrade.gameObject, "m_btnUpgrade").gameObject;
 		upgrade.m_objPanelUpgradeInfo = Prefabs.UpgradeInfo;
 		UI_Status ui = Add<UI_Status>(root, "UI_Status");
-		ui.m_btnNext = Add<UIButton>(ui.gameObject, "m_btnNext").gameObject;
 		employ.m_UI_Status = status.m_UI_Status = upgrade.m_UI_Status = ui;
 		employ.m_UpgradeBox = ui.m_UpgradeBox = upgrade;
 		ui.m_objEmployBox = employ;
@@ -42,9 +38,8 @@ public static partial class Levels
 		Prefabs.CharacterModels();
 		Add<CharacterImgSetting>(root, "CharacterImgSetting");
 		UIControls_GunUpgrade ctl = Add<UIControls_GunUpgrade>(root, "UIControls_GunUpgrade");
-		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
-		ctl.m_objCoinPurchase = box.m_objCoinPurchaseBox;
-		ctl.m_objJewelPurchase = box.m_objJewelPurchaseBox;
+		ctl.m_objCoinPurchase = Prefabs.CoinPurchase;
+		ctl.m_objJewelPurchase = Prefabs.JewelPurchase;
 		UI_Middle mid = Add<UI_Middle>(root, "UI_Middle");
 		mid.m_btnLock = Numbered<UIButton>(mid.gameObject, "m_btnLock", 4);
 		mid.m_sprArrow = Numbered<UISprite>(mid.gameObject, "m_sprArrow", 4);
@@ -54,15 +49,14 @@ public static partial class Levels
 		mid.m_objPanelHelp = Prefabs.Make<Panel_Help>("Panel_Help");
 	}
 
-	// An array field's widgets: children name1..nameN (prefab children when the parent is a prefab).
-	public static T[] Numbered<T>(GameObject parent, string name, int n, bool asset = false) where T : Component
+	// n children of a prefab named name1..nameN, each carrying a T.
+	public static T[] PrefabNumbered<T>(GameObject prefab, string name, int n) where T : Component
 	{
 		T[] a = new T[n];
 		for (int i = 0; i < n; i++)
 		{
-			if (!asset) { a[i] = Add<T>(parent, name + (i + 1)); continue; }
 			GameObject go = Engine.Prefab(name + (i + 1));
-			go.transform.parent = parent.transform;
+			go.transform.parent = prefab.transform;
 			a[i] = go.AddComponent<T>();
 		}
 		return a;
@@ -101,7 +95,7 @@ public static partial class Prefabs
 			for (int i = 0; i < 4; i++)
 			{
 				int c = i;
-				s_gallery[i] = Make<Panel_Gallery>("Panel_Gallery" + (i + 1), p => { p.m_iCharacterIndex = c; p.m_btnGallery = Levels.Numbered<UIButton>(p.gameObject, "m_btnGallery", 5, true); });
+				s_gallery[i] = Make<Panel_Gallery>("Panel_Gallery" + (i + 1), p => { p.m_iCharacterIndex = c; p.m_btnGallery = Levels.PrefabNumbered<UIButton>(p.gameObject, "m_btnGallery", 5); });
 			}
 			return s_gallery;
 		}
