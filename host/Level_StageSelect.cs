@@ -7,15 +7,11 @@ public static partial class Levels
 	static void StageSelect()
 	{
 		GameObject root = UIRoot();
-		Camera cam = root.GetComponentInChildren<Camera>();
-		cam.tag = "MainCamera";
-		cam.orthographic = true;
-		cam.orthographicSize = 1;
-		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
+		root.transform.Find("UI Camera").tag = "MainCamera";
 
 		UIControls_StageSelect ui = Add<UIControls_StageSelect>(root, "UIControls_StageSelect");
-		ui.m_objCoinPurchase = box.m_objCoinPurchaseBox;
-		ui.m_objJewelPurchase = box.m_objJewelPurchaseBox;
+		ui.m_objCoinPurchase = Prefabs.CoinPurchase;
+		ui.m_objJewelPurchase = Prefabs.JewelPurchase;
 		ui.m_objReviewEventParfab = Prefabs.ReviewEvent;
 		ui.m_objPanelEveryPlayMenu = Prefabs.EveryPlayMenu;
 		ShopBoxScene boxes = ui.gameObject.AddComponent<ShopBoxScene>();
@@ -23,7 +19,7 @@ public static partial class Levels
 		boxes.m_objLeftBox.transform.parent = ui.transform;
 		boxes.m_objRightBox = new GameObject("RightBox");
 		boxes.m_objRightBox.transform.parent = ui.transform;
-		Add<UI_Ticket>(boxes.m_objRightBox, "UI_Ticket").m_objTicketPurchase = box.m_objTicketPurchaseBox;
+		Add<UI_Ticket>(boxes.m_objRightBox, "UI_Ticket").m_objTicketPurchase = Prefabs.TicketPurchase;
 
 		UI_ModeSelect mode = Add<UI_ModeSelect>(boxes.m_objLeftBox, "UI_ModeSelect");
 		mode.m_objPanelMapInfo = Prefabs.MapInfo;
@@ -45,9 +41,7 @@ public static partial class Levels
 			stage.m_iIndex = i;
 			stage.m_objLoading = Prefabs.Loading;
 		}
-		HellGateInfo hellGate = Add<HellGateInfo>(mode.m_objMode[1], "HellGateInfo");
-		hellGate.m_objLoading = Prefabs.Loading;
-		hellGate.m_btnStartWave = Add<UIButton>(hellGate.gameObject, "m_btnStartWave").gameObject;
+		Add<HellGateInfo>(mode.m_objMode[1], "HellGateInfo").m_objLoading = Prefabs.Loading;
 		for (int i = 1; i <= 6; i++)
 		{
 			WordMapSelectBtn map = Add<WordMapSelectBtn>(mode.m_objMode[2], "Map" + i);

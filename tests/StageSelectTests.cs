@@ -129,6 +129,7 @@ public class StageSelectTests : GameTest
 		Assert.Equal("02:00", Text("m_txtTicketTime"));
 		Do("click m_btnPurchase");
 		Assert.NotNull(Find<Panel_TicketPurchase>());
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -190,6 +191,7 @@ public class StageSelectTests : GameTest
 		Assert.NotNull(Find<Panel_CoinPurchase>());
 		Do("click m_btnJewelPurchase");
 		Assert.NotNull(Find<Panel_JewelPurchase>());
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
