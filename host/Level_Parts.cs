@@ -8,7 +8,8 @@ public static partial class Levels
 	{
 		GameObject root = UIRoot();
 		UIControls_GunEdit top = Add<UIControls_GunEdit>(root, "UIControls_GunEdit");
-		PurchasePanels(out top.m_objCoinPurchase, out top.m_objJewelPurchase);
+		top.m_objCoinPurchase = Prefabs.CoinPurchase;
+		top.m_objJewelPurchase = Prefabs.JewelPurchase;
 		top.m_objRandomPartsPanel = Prefabs.Make<Panel_RandomParts>("Panel_RandomParts");
 		UI_PartsUp up = Add<UI_PartsUp>(root, "UI_PartsUp");
 		up.m_objItemPrefab = Prefabs.PartsIcon;
@@ -38,18 +39,11 @@ public static partial class Levels
 	{
 		GameObject root = UIRoot();
 		UIControls_PS top = Add<UIControls_PS>(root, "UIControls_PS");
-		PurchasePanels(out top.m_objCoinPurchase, out top.m_objJewelPurchase);
+		top.m_objCoinPurchase = Prefabs.CoinPurchase;
+		top.m_objJewelPurchase = Prefabs.JewelPurchase;
 		UI_BaseParts b = Add<UI_BaseParts>(root, "UI_BaseParts");
 		b.ui_MaterialParts = Add<UI_MaterialParts>(root, "UI_MaterialParts");
 		b.ui_MaterialParts.m_ItemPartsIcon = Prefabs.PartsIcon.GetComponent<Item_PartsIcon>();
-	}
-
-	// The top bar's coin and jewel panels: the message box's purchase boxes.
-	static void PurchasePanels(out GameObject coin, out GameObject jewel)
-	{
-		MsgBoxOneBtn box = Prefabs.MsgBox.GetComponent<MsgBoxOneBtn>();
-		coin = box.m_objCoinPurchaseBox;
-		jewel = box.m_objJewelPurchaseBox;
 	}
 }
 
