@@ -219,6 +219,21 @@ public class PartsTests : GameTest
 	}
 
 	[Fact]
+	public void DuringTheTutorialTheLowDrawIsFreeEvenWithTooFewCoins()
+	{
+		Start();
+		Save.UpgradeGunCost(Save.coin - 10);
+		Load("8.GunEdit");
+		Do("click m_btnRandomParts");
+		Do("click m_btnLowRandom");
+		S.Frames(0.5f);
+		Assert.Equal("10.PartsRandom", S.Level);
+		Assert.Equal(10, Save.coin);
+		PartsRandomData table = S.Global.partsrandomData;
+		Assert.Contains(Enumerable.Range(1, table.GetLength() - 1), i => table.GetType(i) == (int)ePartsRandom.Low && table.GetPartsIndex(i) == Save.GetGunPartsInven(0, 0));
+	}
+
+	[Fact]
 	public void DrawIsWeightedByTheGradesRowsAndFillsTheFirstFreeSlot()
 	{
 		StartAt("8.GunEdit");
