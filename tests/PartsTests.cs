@@ -282,19 +282,25 @@ public class PartsTests : GameTest
 		Assert.Equal(0, S.Global.userData.m_iSynthesisAddExp);
 
 		Save.UpgradeGunCost(Save.coin - 100);
-		for (int i = 1; i <= 4; i++) Do("click " + MAT + "m_btnSlot#" + i);
-		Assert.Equal("1200", Text("m_txtSynthesisCost"));
+		Do("click " + MAT + "m_btnSlot#1");
+		Assert.Equal("300", Text("m_txtSynthesisCost"));
 		Do("click UI_BaseParts/m_btnSynthesis");
 		Assert.Equal(Strings.GetPurchaseCoinBox(), MsgBox());
 		Assert.Equal(1, Save.GetGunPartsInven(0, 0));
 		Do("click m_btnOK");
 		Do("click Panel_CoinPurchase(Clone)/m_btnExit");
 
-		Save.DayGift(2000, 0);
+		Save.DayGift(1100, 0);
 		Do("click UI_BaseParts/m_btnSynthesis");
 		Assert.Equal(900, Save.coin);
+		Assert.Equal(6, Save.GetGunPartsInven(0, 0));
+		Assert.Equal(Parts.GetXP(6), Save.GetGunPartsInven(1, 0));
+		for (int i = 1; i <= 3; i++) Do("click " + MAT + "m_btnSlot#" + i);
+		Do("click UI_BaseParts/m_btnSynthesis");
+		Assert.Equal(0, Save.coin);
 		Assert.Equal(10, Save.GetGunPartsInven(0, 0));
 		Assert.Equal(Parts.GetXP(10), Save.GetGunPartsInven(1, 0));
+		Assert.Empty(Labels(MAT + "m_txtName"));
 		S.Frames(5f);
 		Assert.Equal("Lv 10", Text("UI_BaseParts/m_txtLevel"));
 		Assert.Equal(0f, Find<UI_BaseParts>().m_prgEXP.value);
