@@ -79,4 +79,133 @@ public class InGameTests : GameTest
 		Assert.Empty(Object.FindObjectsOfType<NpcManager>());
 		Assert.Empty(Engine.Errors);
 	}
+
+	bool Playing(string clip) { return S.Global.soundManager.GetComponents<AudioSource>().Any(a => a.isPlaying && a.clip.name == clip); }
+
+	[Fact]
+	public void EnemiesAtTheLineTakeArmorFirstThenHpAndTheHudWarnsBelowThirtyPercent()
+	{
+		Stage(1, 1, () => Save.ItemPurchase(0, 2, 0));
+		Assert.Equal(100, U.m_iArmor);
+		Assert.Equal("100", Label("m_txtArmor"));
+		CharAni face = Find<CharAni>();
+		WaitForSpawns(4);
+		for (int i = 0; i < 200 && U.m_iArmor == 100; i++) S.Frames(0.1f);
+		Assert.True(Enemies().All(e => e.transform.position.z > -11.2f));
+		Assert.Equal(100, U.m_iHP);
+		Assert.Equal(95, U.m_iArmor);
+		Assert.Equal("95", Label("m_txtArmor"));
+
+		for (int i = 0; i < 300 && U.m_iHP > 30; i++) S.Frames(0.1f);
+		foreach (NpcManager e in Enemies()) Object.Destroy(e.gameObject);
+		Assert.Equal(0, U.m_iArmor);
+		Assert.Equal(U.m_iHP.ToString(), Label("m_txtHealth"));
+		S.Frames(0.35f);
+		Assert.True(face.m_sprDanger.gameObject.activeSelf);
+		Assert.True(Playing("HeartBeat"));
+		bool shown = Find<UI_LeftInfo>().m_imgHealthWarning.gameObject.activeSelf;
+		S.Frames(0.1f);
+		Assert.NotEqual(shown, Find<UI_LeftInfo>().m_imgHealthWarning.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void EachEnemyKindMovesAsItsScriptSays()
+	{
+		Stage(1, 1);
+		WaitForSpawns(4);
+		foreach (NpcManager e in Enemies()) Object.Destroy(e.gameObject);
+		NpcRespawn respawn = Find<NpcRespawn>();
+		respawn.m_iNpcNum = 0;
+		for (int row = 1; row <= 8; row++) respawn.StageWaveOneKindSetting(row, 1, 0);
+		S.Frames(1.5f);
+		NpcManager[] all = Object.FindObjectsOfType<NpcManager>();
+		Func<Type, NpcManager> kind = t => all.First(e => e.GetComponent(t) != null);
+		Vector3[] start = all.Select(e => e.transform.position).ToArray();
+		float maxY5 = 0;
+		for (int i = 0; i < 30; i++) { S.Frames(0.1f); maxY5 = Mathf.Max(maxY5, kind(typeof(NpcType5)).transform.position.y); }
+		Func<Type, Vector3> moved = t => kind(t).transform.position - start[Array.IndexOf(all, kind(t))];
+		Assert.Equal(0, moved(typeof(NpcType1)).x, 3);
+		Assert.True(moved(typeof(NpcType1)).z < -3);
+		Assert.NotEqual(0, moved(typeof(NpcType3)).x);
+		Assert.Equal(Vector3.zero, moved(typeof(NpcType4)));
+		Assert.True(maxY5 > 1);
+		Assert.True(moved(typeof(NpcType6)).y < 0);
+		Assert.Equal("walk", kind(typeof(NpcType2)).animation.playing);
+
+		// A hit makes the runner run; a glider explodes; the bomber blows up at the line: no score.
+		kind(typeof(NpcType2)).Damage(false, Vector3.zero);
+		S.Frames(0.1f);
+		Assert.Equal("run", kind(typeof(NpcType2)).animation.playing);
+		NpcManager glider = kind(typeof(NpcType6)), bomber = kind(typeof(NpcType8));
+		glider.GrenadeDamage(1000);
+		S.Frames(0.1f);
+		Assert.False(glider.m_objMesh.activeSelf);
+		int score = U.m_iScore, hp = U.m_iHP;
+		for (int i = 0; i < 200 && bomber.collider.enabled; i++) S.Frames(0.1f);
+		Assert.False(bomber.collider.enabled);
+		Assert.Equal(score, U.m_iScore);
+		Assert.True(U.m_iHP <= hp - 15);
+
+		// The thrower's rock hits unless shot down in flight.
+		foreach (NpcManager e in Enemies().Where(e => e.GetComponent<NpcType4>() == null)) Object.Destroy(e.gameObject);
+		Rock rock = null;
+		for (int i = 0; i < 200 && ((rock = Find<Rock>()) == null || rock.transform.position.z > -3); i++) S.Frames(1 / 30f);
+		Vector3 p0 = rock.transform.position;
+		S.Frames(1 / 30f);
+		Aim(rock.transform.position + (rock.transform.position - p0) * 7);
+		Do("touch 1000 100 0.1");
+		Assert.True(rock == null);
+		hp = U.m_iHP;
+		for (int i = 0; i < 60 && U.m_iHP == hp; i++) S.Frames(0.1f);
+		Assert.Equal(hp - 8, U.m_iHP);
+	}
+
+	[Fact]
+	public void FiringEmptiesTheMagazineAndReloadsByButtonByItselfAndByTilt()
+	{
+		Stage(1, 1);
+		Player player = Find<Player>();
+		Do("touch 1000 100 1");
+		int left = player.AmmoCount;
+		Assert.InRange(left, 20, 27);
+		Assert.Equal(left.ToString(), Label("m_txtBullet"));
+		Do("click m_btnReload");
+		S.Frames(2f);
+		Assert.Equal(30, player.AmmoCount);
+		Assert.Equal(240 - (30 - left), player.AmmoMaxCount);
+		Assert.Equal(player.AmmoMaxCount.ToString(), Label("m_txtTotalBullet"));
+
+		Do("touch 1000 100 0.3");
+		left = player.AmmoCount;
+		Do("tilt 0.6");
+		Assert.Equal(left, player.AmmoCount);
+		U.m_iMotionReload = 1;
+		S.Frames(0.6f);
+		Do("touch 1000 100 0.3");
+		Assert.True(player.AmmoCount < 30);
+		Do("tilt -0.6");
+		Do("tilt 0.6");
+		Assert.Equal(30, player.AmmoCount);
+
+		player.AmmoMaxCount = 3;
+		S.Frames(2f);
+		Do("touch 1000 100 8");
+		Assert.Equal(0, player.AmmoCount + player.AmmoMaxCount);
+		S.Frames(player.m_fFireDelay * 10 + 0.2f);
+		Assert.Equal(1, player.AmmoCount);
+	}
+
+	[Fact]
+	public void TheGrenadeButtonKillsEveryEnemyOnScreen()
+	{
+		Stage(1, 1);
+		WaitForSpawns(4);
+		Assert.Equal("10", Label("m_txtGrenade"));
+		Do("click m_btnGrenade");
+		S.Frames(0.6f);
+		Assert.Empty(Enemies());
+		Assert.Equal(4, U.m_iKillNum);
+		Assert.Equal("9", Label("m_txtGrenade"));
+		Assert.Equal(9, Save.GetShopItem(0));
+	}
 }
