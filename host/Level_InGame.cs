@@ -209,6 +209,7 @@ public static partial class Prefabs
 		parts.m_objBody = go;
 		go.AddComponent<Animation>();
 		Sphere(go, "Boss_Body", new Vector3(0, 2, 0), 1.5f);
+		BossStaging(go, index);
 		return go;
 	}
 }
