@@ -6,7 +6,7 @@ using Xunit;
 
 public class BossTests : GameTest
 {
-	const string FIRE = "touch 1000 100 1";		// the lower right of the screen fires
+	const string FIRE = "touch 1000 100 1", SHOT = "touch 1000 100 0.05";		// the lower right of the screen fires
 
 	UserSaveData User { get { return S.Global.userData; } }
 
@@ -92,14 +92,24 @@ public class BossTests : GameTest
 		Resume();
 		BossManager boss = Bosses().Single();
 		int iHP = User.m_iHP, iDamage = User.m_iGunDamage;
+		Assert.Equal(0, User.m_iCriticalPer);
 
 		Do(FIRE);
 		Assert.True(Find<NpcRespawn>().m_iNpcNum > 0);
 		int iShot = 2000 - Health(boss);
 		Assert.True(iShot > 0 && iShot % iDamage == 0);
 		Assert.Equal(Health(boss) / 2000f, Bar(boss), 3);
-		// bossdata 1001: the target opens after 3 s and stays 2 s, then the boss hits for 10
-		S.Frames(3.6f);
+		// aimed at the weak point: while the target is shut the body takes the shot, once open (after 3 s) it takes double
+		Do("drag 300 300 0 34 0.5");
+		int iHealth = Health(boss);
+		Do(SHOT);
+		Assert.Equal(iDamage, iHealth - Health(boss));
+		S.Frames(1.3f);
+		iHealth = Health(boss);
+		Do(SHOT);
+		Assert.Equal(2 * iDamage, iHealth - Health(boss));
+		// bossdata 1001: the target stays open 2 s, then the boss hits for 10
+		S.Frames(1.5f);
 		Assert.Equal(iHP, User.m_iHP);
 		S.Frames(0.4f);
 		Assert.Equal(iHP - 10, User.m_iHP);
@@ -133,6 +143,7 @@ public class BossTests : GameTest
 		Assert.Equal(0, S.Global.saveData.GetClearStage(0, 15));
 		Assert.Equal(1, S.Global.saveData.GetMainQuest(0));
 		Assert.Null(Find("m_btnNextGame"));
+		Assert.Equal(2, User.m_iSelectStage);		// back to the world map, where map 2 is now open
 	}
 
 	[Fact]
