@@ -179,6 +179,29 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
+	public void AnElectricPartReachesTheBossButGrenadesDoNot()
+	{
+		StartAt("3.Ranking");
+		S.Global.saveData.RandomParts(0, 0, 30, 0);		// electricity, level 10: 23 %, 130 % of the gun's damage
+		S.Global.saveData.PartsEquip(0, 0, 0);
+		Stage(1, 16);
+		Resume();
+		BossManager boss = Bosses().Single();
+		int iDamage = User.m_iGunDamage;
+		for (int i = 0; i < 3; i++) Do(FIRE);
+		int iTaken = 2000 - Health(boss);
+		Assert.NotEqual(0, iTaken % iDamage);
+		int iSpark = iDamage * 130 / 100;
+		Assert.Contains(Enumerable.Range(1, iTaken / iSpark), n => (iTaken - n * iSpark) % iDamage == 0);
+
+		int iHealth = Health(boss);
+		Do("click m_btnGrenade");
+		S.Frames(0.6f);
+		Assert.Equal(9, S.Global.saveData.GetShopItem(0));
+		Assert.Equal(iHealth, Health(boss));
+	}
+
+	[Fact]
 	public void HellGateWaveFiveBringsABossWithoutAPauseAndTheWavesGoOnAfterIt()
 	{
 		StartAt("3.Ranking");
