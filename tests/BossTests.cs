@@ -1,5 +1,5 @@
 // Bosses: stage 16 of each map and the Hell Gate boss waves (issue 10).
-using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -44,7 +44,7 @@ public class BossTests : GameTest
 	}
 
 	// Turns the view by dragging on the left half of the screen.
-	void Turn(float dx) { Do("drag 300 300 " + (dx * 15f / 14f).ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0 0.5"); }
+	void Turn(float dx) { Do("drag 300 300 " + (dx * 15f / 14f).ToString(CultureInfo.InvariantCulture) + " 0 0.5"); }
 
 	[Fact]
 	public void ABossComesInWithItsEntranceThenPlayResumesWithItsHealthBar()
@@ -130,7 +130,7 @@ public class BossTests : GameTest
 		for (int i = 0; i < 15; i++) S.Global.saveData.StageClear(0, i, 2, 0, 0);
 		Stage(1, 16);
 		Resume();
-		User.m_iGunDamage = 2000;
+		User.m_iGunDamage = 2000;		// one shot, before any minion comes into the line of fire
 		Do(FIRE);
 		Assert.Empty(Bosses());
 		Assert.Equal(0, User.m_iBossNum);
