@@ -41,14 +41,22 @@ public class InGameTests : GameTest
 	}
 
 	// Aims at each enemy's body (or head) and holds fire in the lower right until it dies.
-	void ShootAll(bool head = false)
+	void ShootAll()
 	{
 		for (int guard = 0; guard < 40 && Enemies().Length > 0; guard++)
 		{
 			NpcManager e = Enemies()[0];
-			Aim(head ? e.m_objHeadTarget.transform.position : e.transform.position + Vector3.up);
-			Do("touch 1000 100 0.1");
+			Fire(() => e.transform.position + Vector3.up);
 		}
+	}
+
+	// Aims where a moving target will be when the shot leaves (7 frames on) and fires once.
+	void Fire(Func<Vector3> target)
+	{
+		Vector3 p0 = target();
+		S.Frames(1 / 30f);
+		Aim(target() + (target() - p0) * 7);
+		Do("touch 1000 100 0.1");
 	}
 
 	void WaitForSpawns(int n)
@@ -150,10 +158,7 @@ public class InGameTests : GameTest
 		foreach (NpcManager e in Enemies().Where(e => e.GetComponent<NpcType4>() == null)) Object.Destroy(e.gameObject);
 		Rock rock = null;
 		for (int i = 0; i < 200 && ((rock = Find<Rock>()) == null || rock.transform.position.z > -3); i++) S.Frames(1 / 30f);
-		Vector3 p0 = rock.transform.position;
-		S.Frames(1 / 30f);
-		Aim(rock.transform.position + (rock.transform.position - p0) * 7);
-		Do("touch 1000 100 0.1");
+		Fire(() => rock.transform.position);
 		Assert.True(rock == null);
 		hp = U.m_iHP;
 		for (int i = 0; i < 60 && U.m_iHP == hp; i++) S.Frames(0.1f);
@@ -207,5 +212,156 @@ public class InGameTests : GameTest
 		Assert.Equal(4, U.m_iKillNum);
 		Assert.Equal("9", Label("m_txtGrenade"));
 		Assert.Equal(9, Save.GetShopItem(0));
+	}
+
+	// Clears the wave with a grenade and runs until the result panel is up.
+	Panel_Result ClearByGrenade()
+	{
+		WaitForSpawns(4);
+		Do("click m_btnGrenade");
+		S.Frames(0.5f);
+		Assert.True(Find<ResultManager>().m_bGameEnd);
+		return Result("ClearBar(Clone)");
+	}
+
+	// Runs until the clear or fail bar and then the result panel are up.
+	Panel_Result Result(string bar)
+	{
+		for (int i = 0; i < 60 && Find(bar) == null; i++) S.Frames(1 / 30f);
+		Assert.NotNull(Find(bar));
+		S.Frames(1.2f);
+		return Find<Panel_Result>();
+	}
+
+	[Fact]
+	public void TheResultCountsUpSavesRankAndCoinsAndNextSpendsATicket()
+	{
+		Stage(1, 1);
+		int coin = Save.coin, tickets = Save.ticket;
+		Panel_Result result = ClearByGrenade();
+		Assert.NotNull(result);
+		Assert.True(GlobalData.instance.Pause);
+		Assert.False(result.m_btnReGame.gameObject.activeSelf);
+		Assert.False(result.m_btnShop.gameObject.activeSelf);
+		Assert.Equal("400", result.m_txtScore.text);
+		S.Frames(0.8f);
+		int shown = int.Parse(result.m_txtTotalScore.text);
+		S.Frames(3f);
+		int total = int.Parse(result.m_txtTotalScore.text);
+		Assert.InRange(shown, 1, total - 1);
+		Assert.Equal(total - 400, int.Parse(result.m_txtBonus.text.Substring(2)));
+		Assert.Equal("result_rank_s", result.m_sprRank.spriteName);
+		Assert.True(result.m_sprRank.gameObject.activeSelf);
+		Assert.Equal("STAGE 1-1", result.m_txtGameStage.text);
+		Assert.Equal(total / 10 + 60, int.Parse(result.m_txtGold.text));
+		Assert.Equal(coin + total / 10 + 60, Save.coin);
+		Assert.Equal(0, Save.GetClearStage(0, 0));
+
+		Do("click m_btnTicketPurchase");
+		Assert.NotNull(Find<Panel_TicketPurchase>());
+		Do("click m_btnNextGame");
+		Assert.Equal(tickets - 1, Save.ticket);
+		Assert.Equal("InGame", S.Level);
+		Assert.Equal(2, U.m_iStageIndex);
+		Assert.Null(Find<Panel_Result>());
+		Assert.False(GlobalData.instance.Pause);
+
+		ClearByGrenade();
+		Do("click m_btnBack");
+		Assert.Equal("6.StageSelect", S.Level);
+		Assert.Equal(0, Save.GetClearStage(0, 1));
+	}
+
+	// Waits for the enemies to kill the player and leaves the continue box.
+	Panel_Result Die()
+	{
+		for (int i = 0; i < 600 && Find<Panel_Continue>() == null; i++) S.Frames(0.1f);
+		S.Frames(0.2f);
+		Do("click Panel_Continue(Clone)/m_btnExit");
+		return Result("FailBar(Clone)");
+	}
+
+	[Fact]
+	public void AfterDeathTheResultSavesRankFAndRetryAndShopWork()
+	{
+		Stage(1, 3);
+		int tickets = Save.ticket;
+		Panel_Result result = Die();
+		Assert.True(result.m_bDeath);
+		Assert.False(result.m_btnNextGame.gameObject.activeSelf);
+		Assert.Equal(4, Save.GetClearStage(0, 2));
+		Do("click m_btnReGame");
+		Assert.Equal(tickets - 1, Save.ticket);
+		Assert.Equal("InGame", S.Level);
+		Assert.Equal(3, U.m_iStageIndex);
+
+		Die();
+		Do("click m_btnShop");
+		Assert.Equal("5.Shop", S.Level);
+	}
+
+	[Fact]
+	public void ATamperedScoreEndsInTheGameDataErrorBox()
+	{
+		Stage(1, 1);
+		WaitForSpawns(4);
+		Do("click m_btnGrenade");
+		U.m_iScore += 1000;
+		S.Frames(2.5f);
+		Assert.Null(Find<Panel_Result>());
+		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
+	}
+
+	// One shot at an enemy's body or head.
+	void Shoot(NpcManager e, bool head)
+	{
+		Fire(() => head ? e.m_objHeadTarget.transform.position : e.transform.position + Vector3.up);
+	}
+
+	[Fact]
+	public void HeadShotsAndCriticalsDoubleTheDamageAndArmorTakesHitsBeforeHp()
+	{
+		Stage(1, 1);
+		WaitForSpawns(4);
+		NpcManager[] e = Enemies().OrderBy(x => x.name).ToArray();
+		Shoot(e[0], false);
+		Assert.Equal(50 - 30, e[0].GetComponent<NpcGData>().m_iHealth);
+		Shoot(e[1], true);
+		Assert.False(e[1].collider.enabled);
+		Assert.Equal(1, U.m_iHeadShootNum);
+		Assert.Equal(150, U.m_iScore);
+		U.m_iCriticalPer = 100;
+		Shoot(e[2], false);
+		Assert.False(e[2].collider.enabled);
+		Assert.Equal(1, U.m_iHeadShootNum);
+		Assert.Equal(250, U.m_iScore);
+		Assert.True(Find<UI_MiddleInfo>().m_imgCriticalEf.gameObject.activeSelf);
+		Assert.Equal(U.m_iScore, U.m_iRValue - U.m_iTScore);
+
+		U.m_iArmor = 3;
+		int hp = U.m_iHP;
+		for (int i = 0; i < 300 && U.m_iArmor > 0; i++) S.Frames(0.1f);
+		Assert.Equal(hp - 2, U.m_iHP);
+	}
+
+	[Fact]
+	public void TheEnemyCountFollowsDeathsAndEachRowOfTheStageComesInTurn()
+	{
+		Stage(1, 6);
+		NpcRespawn respawn = Find<NpcRespawn>();
+		Assert.Equal(9, respawn.m_iNpcNum);
+		Assert.InRange(Enemies().Length, 0, 1);
+		WaitForSpawns(9);
+		Do("click m_btnGrenade");
+		S.Frames(0.6f);
+		Assert.Equal(9, respawn.m_iNpcNum);
+		Assert.Equal("02", Label("m_txtWaveNum"));
+		Assert.False(Find<ResultManager>().m_bGameEnd);
+		Assert.Equal(9, U.m_iKillNum);
+		WaitForSpawns(9);
+		Do("click m_btnGrenade");
+		S.Frames(0.6f);
+		Assert.True(Find<ResultManager>().m_bGameEnd);
+		Assert.Equal(110, U.m_iClearBonus);
 	}
 }
