@@ -21,7 +21,6 @@ public static partial class Levels
 		Resources.Register("data/InGame/BackGround/Stage", Prefabs.StageMap);
 		Resources.Register("data/InGame/Object/AmmoBox", Prefabs.AmmoBox);
 		Resources.Register("data/InGame/Panel_Pause", Prefabs.Make<Panel_Pause>("Panel_Pause"));
-		Resources.Register("data/TutorialManager", Prefabs.Make<TutorialManager>("TutorialManager"));
 
 		GameObject root = UIRoot();
 		ResultManager result = new GameObject("ResultManager").AddComponent<ResultManager>();
