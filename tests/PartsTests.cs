@@ -50,6 +50,7 @@ public class PartsTests : GameTest
 		LevelUp(15);
 		Load("8.GunEdit");
 		Assert.Null(Find("m_img30SlotLock"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -88,6 +89,7 @@ public class PartsTests : GameTest
 		S.Frames(0.5f);
 		Assert.Equal("9.PartsSynthesis", S.Level);
 		Assert.Equal("Lv 2", Text("UI_BaseParts/m_txtLevel"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -117,6 +119,7 @@ public class PartsTests : GameTest
 		Assert.Equal("8.GunEdit", S.Level);
 		S.Frames(0.2f);
 		Assert.Equal(new[] { Parts.GetName(item) }, Labels(DOWN + "m_txtName"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -146,6 +149,7 @@ public class PartsTests : GameTest
 		Do("click m_btnBack");
 		S.Frames(0.3f);
 		Assert.Equal("8.GunEdit", S.Level);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -176,6 +180,7 @@ public class PartsTests : GameTest
 		Assert.Equal(-1, Save.GetGunPartsChar(0, 0));
 		Assert.Equal(coin + Parts.GetCost(1), Save.coin);
 		Assert.Equal(4, Labels(UP + "m_txtLevel").Length);
+		Assert.Empty(Engine.Errors);
 	}
 
 	void Mount(int tile, string refusal)
@@ -216,6 +221,7 @@ public class PartsTests : GameTest
 		Do("click m_btnRandomParts");
 		Assert.Equal(Strings.GetPartsInvenFulll(), MsgBox());
 		Assert.Null(Find<Panel_RandomParts>());
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -231,6 +237,7 @@ public class PartsTests : GameTest
 		Assert.Equal(10, Save.coin);
 		PartsRandomData table = S.Global.partsrandomData;
 		Assert.Contains(Enumerable.Range(1, table.GetLength() - 1), i => table.GetType(i) == (int)ePartsRandom.Low && table.GetPartsIndex(i) == Save.GetGunPartsInven(0, 0));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -262,6 +269,7 @@ public class PartsTests : GameTest
 			foreach (var w in weight)
 				Assert.InRange(drawn.Count(l => l == w.Key) / (float)DRAWS, w.Value / (float)weight.Values.Sum() - 0.1f, w.Value / (float)weight.Values.Sum() + 0.1f);
 		}
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -313,5 +321,6 @@ public class PartsTests : GameTest
 		Assert.Equal(Strings.GetPartsLevelMax(), MsgBox());
 		S.Frames(0.5f);
 		Assert.Equal("8.GunEdit", S.Level);
+		Assert.Empty(Engine.Errors);
 	}
 }
