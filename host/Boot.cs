@@ -18,8 +18,10 @@ public static class Boot
 			go.AddComponent<GoogleIABEventListener>();
 			g.purchaseManager.m_objDelayBoxPrefab = Prefabs.DelayBox;
 			g.userData.m_objOneBtnMsgBox = Prefabs.MsgBox;
+			g.gameEffect.m_objEf = Prefabs.Effects;
 			g.soundManager.m_audioClip = Prefabs.Clips(typeof(eSound));
 			g.bgmManager.m_audioClip = Prefabs.Clips(typeof(eBGM));
+			Resources.Register("data/TutorialManager", Prefabs.Tutorial);
 		}
 		return g;
 	}
