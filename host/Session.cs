@@ -1,5 +1,5 @@
 // The host: does Unity's part. It builds the boot object, runs frames, builds each level on LoadLevel,
-// and reads the typed commands (click, key, touch, drag, tilt, wait, show, quit).
+// and reads the typed commands (click, slide, key, touch, drag, tilt, wait, show, quit).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -34,9 +34,15 @@ public class Session
 		switch (w[0])
 		{
 		case "click":
-			GameObject go = Engine.Find(string.Join(" ", w.Skip(1)));
+			GameObject go = Pick(string.Join(" ", w.Skip(1)));
 			if (go == null) return "no active object " + string.Join(" ", w.Skip(1)) + "\n";
 			UICamera.Click(go);
+			Frames(0.1f);
+			return string.Empty;
+		case "slide":
+			UIProgressBar slider = Engine.Find(w[1])?.GetComponent<UIProgressBar>();
+			if (slider == null) return "no slider " + w[1] + "\n";
+			slider.value = F(w[2]);
 			Frames(0.1f);
 			return string.Empty;
 		case "key":
@@ -65,6 +71,15 @@ public class Session
 			return string.Empty;
 		}
 		return "unknown command " + w[0] + "\n";
+	}
+
+	// NAME or PATH, or PATH#N: the N-th active object on that path (e.g. one tile of a list).
+	static GameObject Pick(string path)
+	{
+		int n = path.LastIndexOf('#');
+		if (n < 0) return Engine.Find(path);
+		string tail = "/" + path.Substring(0, n);
+		return Engine.Objects.Where(g => g.activeInHierarchy && ("/" + Path(g.transform)).EndsWith(tail)).ElementAtOrDefault(int.Parse(path.Substring(n + 1)) - 1);
 	}
 
 	public void Frames(float seconds)
@@ -101,6 +116,8 @@ public class Session
 			if (toggle != null) s += " toggle " + (toggle.value ? "on" : "off");
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
 			if (bar != null) s += " bar " + bar.value.ToString("0.##", CultureInfo.InvariantCulture);
+			SmoothMoves.BoneAnimation bone = go.GetComponent<SmoothMoves.BoneAnimation>();
+			if (bone != null && bone.lastClip != null) s += " clip " + bone.lastClip;
 			if (s.Length > 0) sb.Append(Path(go.transform)).Append(':').Append(s).Append('\n');
 		}
 		return sb.ToString();
