@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class Levels
 {
-	static readonly string[] s_strChars = { "1.{0}Valery{1}", "2.{0}Bety{1}", "3.{0}Peper{1}", "4.{0}Selletia{1}" };
+	static readonly string[] s_strCharUI = { "1.UI_Valery", "2.UI_Bety", "3.UI_Peper", "4.UI_Selletia" };
 	static readonly string[] s_strGuns = { "1.ValeryGun", "2.BetyGun", "3.PaperGun", "4.SelletiaGun" };
 
 	[Level("InGame")]
@@ -15,9 +15,9 @@ public static partial class Levels
 			for (int i = 1; i <= 5; i++)
 			{
 				Resources.Register("data/InGame/Gun/" + s_strGuns[c] + i, Prefabs.Gun);
-				Resources.Register("data/InGame/CharUI/" + string.Format(s_strChars[c], "UI_", i), Prefabs.CharUI);
-				Resources.Register("data/InGame/Character/" + string.Format(s_strChars[c], "Character_", i), Prefabs.CharImage);
+				Resources.Register("data/InGame/CharUI/" + s_strCharUI[c] + i, Prefabs.CharUI);
 			}
+		Prefabs.CharacterModels();
 		Resources.Register("data/InGame/BackGround/Stage", Prefabs.StageMap);
 		Resources.Register("data/InGame/Object/AmmoBox", Prefabs.AmmoBox);
 		Resources.Register("data/InGame/Panel_Pause", Prefabs.Make<Panel_Pause>("Panel_Pause"));
@@ -27,8 +27,8 @@ public static partial class Levels
 		result.m_UIRoot = root;
 		result.m_objResult = Prefabs.Make<Panel_Result>("Panel_Result", p =>
 		{
-			p.m_objTicketPurchase = Prefabs.Make<Panel_TicketPurchase>("Panel_TicketPurchase");
-			p.m_objLoading = Prefabs.Make<Panel_Loading>("Panel_Loading");
+			p.m_objTicketPurchase = Prefabs.TicketPurchase;
+			p.m_objLoading = Prefabs.Loading;
 		});
 		result.m_objClearBar = Engine.Prefab("ClearBar");
 		result.m_objFailBar = Engine.Prefab("FailBar");
@@ -75,7 +75,7 @@ public static partial class Levels
 
 public static partial class Prefabs
 {
-	static GameObject s_gun, s_charUI, s_charImage, s_stageMap, s_ammoBox;
+	static GameObject s_gun, s_charUI, s_stageMap, s_ammoBox;
 	static GameObject[] s_npcs, s_effects;
 
 	// A child of a prefab asset, placed locally.
@@ -115,7 +115,6 @@ public static partial class Prefabs
 	}
 
 	public static GameObject CharUI { get { return s_charUI ?? (s_charUI = Make<CharAni>("CharUI")); } }
-	public static GameObject CharImage { get { return s_charImage ?? (s_charImage = Make<UISprite>("CharImage")); } }
 
 	public static GameObject StageMap
 	{

@@ -10,17 +10,18 @@ public class InGameTests : GameTest
 	UserSaveData U { get { return S.Global.userData; } }
 	SaveData Save { get { return S.Global.saveData; } }
 
-	// Past the tutorial, starts map-stage as a stage button does: the loading panel's Start calls GameStart.
+	// Past the tutorial, with the stages before it cleared, clicks the stage's button on stage select.
 	Session Stage(int map, int stage, Action before = null)
 	{
-		StartAt("3.Ranking");
-		U.m_iSelectMapIndex = map;
-		U.m_iStageIndex = stage;
-		U.m_eGameMode = eGameMode.Stage;
+		Start();
+		Save.TutorialComplete(false);
+		for (int i = 0; i < stage - 1; i++) Save.StageClear(map - 1, i, 0, 0, 0);
 		if (before != null) before();
-		Object.Instantiate(Prefabs.Make<Panel_Loading>("Panel_Loading"));
-		S.Frames(0.2f);
+		Application.LoadLevel("6.StageSelect");
+		S.Frames(0.5f);
+		Do("click Stage" + stage);
 		Assert.Equal("InGame", S.Level);
+		Assert.Equal(stage, U.m_iStageIndex);
 		return S;
 	}
 
