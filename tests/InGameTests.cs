@@ -84,8 +84,17 @@ public class InGameTests : GameTest
 		Assert.Equal("400", Label("m_txtScore"));
 		Assert.True(U.m_fESPGage > 3f);
 		Assert.True(Find<ResultManager>().m_bGameEnd);
+		Assert.InRange(Find<UI_MiddleInfo>().m_prgESPBar.value, 0.3f, 0.4f);
 		S.Frames(1.5f);
 		Assert.Empty(Object.FindObjectsOfType<NpcManager>());
+
+		// One-hand mode: a drag anywhere turns the view and fires.
+		U.m_iOneHandPlay = 1;
+		int ammo = Find<Player>().AmmoCount;
+		before = Camera.main.transform.forward;
+		Do("drag 1000 100 -200 0 0.5");
+		Assert.NotEqual(before, Camera.main.transform.forward);
+		Assert.True(Find<Player>().AmmoCount < ammo);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -320,13 +329,14 @@ public class InGameTests : GameTest
 	}
 
 	[Fact]
-	public void HeadShotsAndCriticalsDoubleTheDamageAndArmorTakesHitsBeforeHp()
+	public void ItemsRaiseGunPowerHeadShotsAndCriticalsDoubleItAndArmorTakesHitsBeforeHp()
 	{
-		Stage(1, 1);
+		Stage(1, 1, () => Save.ItemPurchase(0, (int)eShopItem.AtkUp, 0));
+		Assert.Equal(30 + 9, U.m_iGunDamage);
 		WaitForSpawns(4);
 		NpcManager[] e = Enemies().OrderBy(x => x.name).ToArray();
 		Shoot(e[0], false);
-		Assert.Equal(50 - 30, e[0].GetComponent<NpcGData>().m_iHealth);
+		Assert.Equal(50 - 39, e[0].GetComponent<NpcGData>().m_iHealth);
 		Shoot(e[1], true);
 		Assert.False(e[1].collider.enabled);
 		Assert.Equal(1, U.m_iHeadShootNum);
