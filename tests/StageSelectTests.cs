@@ -97,7 +97,7 @@ public class StageSelectTests : GameTest
 		Assert.Equal("InGame", S.Level);
 		Assert.Equal(eGameMode.HellGate, User.m_eGameMode);
 		Assert.Equal(0, User.m_iStageIndex);
-		Assert.Equal(0, User.m_iWaveNum);
+		Assert.Equal(1, User.m_iWaveNum);
 		Assert.Equal(9, Save.ticket);
 
 		Reload();
