@@ -237,7 +237,7 @@ public class InGameTests : GameTest
 	// Runs until the clear or fail bar and then the result panel are up.
 	Panel_Result Result(string bar)
 	{
-		for (int i = 0; i < 60 && Find(bar) == null; i++) S.Frames(1 / 30f);
+		for (int i = 0; i < 200 && Find(bar) == null; i++) S.Frames(1 / 30f);
 		Assert.NotNull(Find(bar));
 		S.Frames(1.2f);
 		return Find<Panel_Result>();
@@ -356,7 +356,7 @@ public class InGameTests : GameTest
 	}
 
 	[Fact]
-	public void TheEnemyCountFollowsDeathsAndEachRowOfTheStageComesInTurn()
+	public void TheEnemyCountFollowsDeathsEachRowComesInTurnAndTheClearChecksStageQuests()
 	{
 		Stage(1, 6);
 		NpcRespawn respawn = Find<NpcRespawn>();
@@ -374,5 +374,11 @@ public class InGameTests : GameTest
 		S.Frames(0.6f);
 		Assert.True(Find<ResultManager>().m_bGameEnd);
 		Assert.Equal(110, U.m_iClearBonus);
+
+		// Clearing stage 6 with stages 1-5 cleared completes the map's first stage quest.
+		Assert.Equal(0, Save.GetSubQuest(0));
+		Result("ClearBar(Clone)");
+		Assert.Equal(1, Save.GetSubQuest(0));
+		Assert.Equal(0, Save.GetClearStage(0, 5));
 	}
 }
