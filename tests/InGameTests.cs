@@ -10,17 +10,18 @@ public class InGameTests : GameTest
 	UserSaveData U { get { return S.Global.userData; } }
 	SaveData Save { get { return S.Global.saveData; } }
 
-	// Past the tutorial, starts map-stage as a stage button does: the loading panel's Start calls GameStart.
+	// Past the tutorial, with the stages before it cleared, clicks the stage's button on stage select.
 	Session Stage(int map, int stage, Action before = null)
 	{
-		StartAt("3.Ranking");
-		U.m_iSelectMapIndex = map;
-		U.m_iStageIndex = stage;
-		U.m_eGameMode = eGameMode.Stage;
+		Start();
+		Save.TutorialComplete(false);
+		for (int i = 0; i < stage - 1; i++) Save.StageClear(map - 1, i, 0, 0, 0);
 		if (before != null) before();
-		Object.Instantiate(Prefabs.Make<Panel_Loading>("Panel_Loading"));
-		S.Frames(0.2f);
+		Application.LoadLevel("6.StageSelect");
+		S.Frames(0.5f);
+		Do("click Stage" + stage);
 		Assert.Equal("InGame", S.Level);
+		Assert.Equal(stage, U.m_iStageIndex);
 		return S;
 	}
 
@@ -83,8 +84,17 @@ public class InGameTests : GameTest
 		Assert.Equal("400", Label("m_txtScore"));
 		Assert.True(U.m_fESPGage > 3f);
 		Assert.True(Find<ResultManager>().m_bGameEnd);
+		Assert.InRange(Find<UI_MiddleInfo>().m_prgESPBar.value, 0.3f, 0.4f);
 		S.Frames(1.5f);
 		Assert.Empty(Object.FindObjectsOfType<NpcManager>());
+
+		// One-hand mode: a drag anywhere turns the view and fires.
+		U.m_iOneHandPlay = 1;
+		int ammo = Find<Player>().AmmoCount;
+		before = Camera.main.transform.forward;
+		Do("drag 1000 100 -200 0 0.5");
+		Assert.NotEqual(before, Camera.main.transform.forward);
+		Assert.True(Find<Player>().AmmoCount < ammo);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -227,7 +237,7 @@ public class InGameTests : GameTest
 	// Runs until the clear or fail bar and then the result panel are up.
 	Panel_Result Result(string bar)
 	{
-		for (int i = 0; i < 60 && Find(bar) == null; i++) S.Frames(1 / 30f);
+		for (int i = 0; i < 200 && Find(bar) == null; i++) S.Frames(1 / 30f);
 		Assert.NotNull(Find(bar));
 		S.Frames(1.2f);
 		return Find<Panel_Result>();
@@ -319,13 +329,14 @@ public class InGameTests : GameTest
 	}
 
 	[Fact]
-	public void HeadShotsAndCriticalsDoubleTheDamageAndArmorTakesHitsBeforeHp()
+	public void ItemsRaiseGunPowerHeadShotsAndCriticalsDoubleItAndArmorTakesHitsBeforeHp()
 	{
-		Stage(1, 1);
+		Stage(1, 1, () => Save.ItemPurchase(0, (int)eShopItem.AtkUp, 0));
+		Assert.Equal(30 + 9, U.m_iGunDamage);
 		WaitForSpawns(4);
 		NpcManager[] e = Enemies().OrderBy(x => x.name).ToArray();
 		Shoot(e[0], false);
-		Assert.Equal(50 - 30, e[0].GetComponent<NpcGData>().m_iHealth);
+		Assert.Equal(50 - 39, e[0].GetComponent<NpcGData>().m_iHealth);
 		Shoot(e[1], true);
 		Assert.False(e[1].collider.enabled);
 		Assert.Equal(1, U.m_iHeadShootNum);
@@ -345,7 +356,7 @@ public class InGameTests : GameTest
 	}
 
 	[Fact]
-	public void TheEnemyCountFollowsDeathsAndEachRowOfTheStageComesInTurn()
+	public void TheEnemyCountFollowsDeathsEachRowComesInTurnAndTheClearChecksStageQuests()
 	{
 		Stage(1, 6);
 		NpcRespawn respawn = Find<NpcRespawn>();
@@ -363,5 +374,11 @@ public class InGameTests : GameTest
 		S.Frames(0.6f);
 		Assert.True(Find<ResultManager>().m_bGameEnd);
 		Assert.Equal(110, U.m_iClearBonus);
+
+		// Clearing stage 6 with stages 1-5 cleared completes the map's first stage quest.
+		Assert.Equal(0, Save.GetSubQuest(0));
+		Result("ClearBar(Clone)");
+		Assert.Equal(1, Save.GetSubQuest(0));
+		Assert.Equal(0, Save.GetClearStage(0, 5));
 	}
 }
