@@ -12,10 +12,12 @@ public class HellGateTests : GameTest
 	static string Sprite(string name) { return Find(name).GetComponent<UISprite>().spriteName; }
 	static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>(); }
 
-	// Past the tutorial, at stage select: mounts parts (part row per slot), then starts Hell Gate or story stage 1-1.
-	void Play(bool hellGate, params int[] parts)
+	// Past the tutorial, at stage select: buys items (shop slot, -1 the random item), mounts parts (part row per
+	// slot), then starts Hell Gate or story stage 1-1.
+	void Play(bool hellGate, int[] items = null, params int[] parts)
 	{
 		StartAt("6.StageSelect");
+		foreach (int slot in items ?? new int[0]) Save.ItemPurchase(0, slot, (int)eRandomItem.AtkUp);
 		for (int i = 0; i < parts.Length; i++)
 		{
 			Save.RandomParts_Coin(0, i, parts[i], 0);
@@ -163,11 +165,7 @@ public class HellGateTests : GameTest
 	[Fact]
 	public void BattleItemsStrengthenTheRunAndTheOneRunItemsAreUsedUpAtTheEnd()
 	{
-		StartAt("6.StageSelect");
-		foreach (int slot in new[] { 1, 2, 4, -1 }) Save.ItemPurchase(0, slot, (int)eRandomItem.AtkUp);
-		Do("click HellGate");
-		Do("click m_btnStartWave");
-		S.Frames(0.5f);
+		Play(true, new[] { 1, 2, 4, -1 });
 		int power = User.m_iGunBaseDamage;
 		Assert.Equal(power + (int)(power / 100f * 30f + power / 100f * 30f), User.m_iGunDamage);
 		Assert.Equal(User.m_iHP, User.m_iArmor);
@@ -187,7 +185,7 @@ public class HellGateTests : GameTest
 	[Fact]
 	public void MountedPartsBuffThePlayer()
 	{
-		Play(true, 110, 150, 60, 130, 170);
+		Play(true, null, 110, 150, 60, 130, 170);
 		Assert.Equal(User.m_iBaseMagazineAll * 140 / 100, Player.m_iMagazineAll);
 		Assert.Equal(Player.m_iMagazineAll, Player.AmmoMaxCount);
 		Assert.Equal(User.m_iGunBaseDamage + (int)(13 / 100f * User.m_iGunBaseDamage), User.m_iGunDamage);
@@ -203,7 +201,7 @@ public class HellGateTests : GameTest
 	[Fact]
 	public void PartsEffectsOnEnemiesRunForTheirTime()
 	{
-		Play(true, 10, 11, 100, 140, 90);
+		Play(true, null, 10, 11, 100, 140, 90);
 		float start = Time.time - 0.2f;
 		while (Enemies().Length < 3) S.Frames(0.1f);
 		NpcManager burnt = Enemies()[0], npc = Enemies()[1], calm = Enemies()[2];
@@ -240,10 +238,7 @@ public class HellGateTests : GameTest
 	[Fact]
 	public void DeathOffersRevivalOnceThenEndsTheStageAtHalfScoreAndRankF()
 	{
-		StartAt("6.StageSelect");
-		Save.ItemPurchase(0, (int)eShopItem.Revival, 0);
-		Do("click Story");
-		Do("click Stage1");
+		Play(false, new[] { (int)eShopItem.Revival });
 		while (Enemies().Length == 0) S.Frames(0.1f);
 		Camera.main.transform.LookAt(Enemies()[0].transform.position + Vector3.up);
 		Fire(0.5f);
@@ -302,10 +297,7 @@ public class HellGateTests : GameTest
 	[Fact]
 	public void PauseStopsPlayChangesSettingsResumesAndQuitsUsingUpTheItems()
 	{
-		StartAt("6.StageSelect");
-		Save.ItemPurchase(0, 1, 0);
-		Do("click HellGate");
-		Do("click m_btnStartWave");
+		Play(true, new[] { 1 });
 		S.Frames(3f);
 		Do("drag 100 400 10 0 0.2");
 		float turn = Camera.main.transform.localEulerAngles.y;
