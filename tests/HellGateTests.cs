@@ -69,6 +69,7 @@ public class HellGateTests : GameTest
 		Assert.Equal(20 + 40, User.m_iClearBonus);
 		Assert.Equal("HellGatemap_01_2", map.materials[1].mainTexture.name);
 		Assert.Null(Player.GetComponent<Animation>().playing);
+		Assert.Null(Find<ProvisionBox>());
 
 		ClearWave();
 		Fire(6f);
