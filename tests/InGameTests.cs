@@ -88,9 +88,12 @@ public class InGameTests : GameTest
 		S.Frames(1.5f);
 		Assert.Empty(Object.FindObjectsOfType<NpcManager>());
 
-		// One-hand mode: a drag anywhere turns the view and fires.
-		U.m_iOneHandPlay = 1;
+		// Only the lower right fires; in one-hand mode a drag anywhere turns the view and fires.
 		int ammo = Find<Player>().AmmoCount;
+		Do("touch 1000 600 0.3");
+		Do("touch 300 100 0.3");
+		Assert.Equal(ammo, Find<Player>().AmmoCount);
+		U.m_iOneHandPlay = 1;
 		before = Camera.main.transform.forward;
 		Do("drag 1000 100 -200 0 0.5");
 		Assert.NotEqual(before, Camera.main.transform.forward);
@@ -208,6 +211,12 @@ public class InGameTests : GameTest
 		Assert.Equal(0, player.AmmoCount + player.AmmoMaxCount);
 		S.Frames(player.m_fFireDelay * 10 + 0.2f);
 		Assert.Equal(1, player.AmmoCount);
+
+		// Another character keeps its own reload time while playing.
+		Stage(1, 1, () => U.m_iCharacterIndex = 1);
+		S.Frames(0.5f);
+		Assert.Equal(2f, Find<Player>().AmmoReloadTime, 3);
+		Assert.Equal(6, Find<Player>().AmmoCount);
 	}
 
 	[Fact]
