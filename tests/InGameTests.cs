@@ -71,9 +71,20 @@ public class InGameTests : GameTest
 	{
 		Stage(1, 1);
 		Assert.Equal("01", Label("m_txtWaveNum"));
+		// Only the lower right fires; in one-hand mode a drag anywhere turns the view and fires.
+		int ammo = Find<Player>().AmmoCount;
+		Do("touch 1000 600 0.3");
+		Do("touch 300 100 0.3");
+		Assert.Equal(ammo, Find<Player>().AmmoCount);
+		U.m_iOneHandPlay = 1;
+		Vector3 before = Camera.main.transform.forward;
+		Do("drag 1000 100 -200 0 0.5");
+		Assert.NotEqual(before, Camera.main.transform.forward);
+		Assert.True(Find<Player>().AmmoCount < ammo);
+		U.m_iOneHandPlay = 0;
 		WaitForSpawns(4);
 		Assert.Equal(4, Find<NpcRespawn>().m_iNpcNum);
-		Vector3 before = Camera.main.transform.forward;
+		before = Camera.main.transform.forward;
 		Do("drag 300 300 200 0 0.3");
 		Assert.NotEqual(before, Camera.main.transform.forward);
 
@@ -87,17 +98,6 @@ public class InGameTests : GameTest
 		Assert.InRange(Find<UI_MiddleInfo>().m_prgESPBar.value, 0.3f, 0.4f);
 		S.Frames(1.5f);
 		Assert.Empty(Object.FindObjectsOfType<NpcManager>());
-
-		// Only the lower right fires; in one-hand mode a drag anywhere turns the view and fires.
-		int ammo = Find<Player>().AmmoCount;
-		Do("touch 1000 600 0.3");
-		Do("touch 300 100 0.3");
-		Assert.Equal(ammo, Find<Player>().AmmoCount);
-		U.m_iOneHandPlay = 1;
-		before = Camera.main.transform.forward;
-		Do("drag 1000 100 -200 0 0.5");
-		Assert.NotEqual(before, Camera.main.transform.forward);
-		Assert.True(Find<Player>().AmmoCount < ammo);
 		Assert.Empty(Engine.Errors);
 	}
 
