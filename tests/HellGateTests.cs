@@ -12,11 +12,12 @@ public class HellGateTests : GameTest
 	static string Sprite(string name) { return Find(name).GetComponent<UISprite>().spriteName; }
 	static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>(); }
 
-	// Past the tutorial, at stage select: buys items (shop slot, -1 the random item), mounts parts (part row per
-	// slot), then starts Hell Gate or story stage 1-1.
-	void Play(bool hellGate, int[] items = null, params int[] parts)
+	// Past the tutorial, at stage select: buys items (shop slot, -1 the random item), hires and picks a character,
+	// mounts parts (part row per slot), then starts Hell Gate or story stage 1-1.
+	void Play(bool hellGate, int[] items = null, int character = 0, params int[] parts)
 	{
 		StartAt("6.StageSelect");
+		if (character > 0) Save.EmployCharacter(0, User.m_iCharacterIndex = character);
 		foreach (int slot in items ?? new int[0]) Save.ItemPurchase(0, slot, (int)eRandomItem.AtkUp);
 		for (int i = 0; i < parts.Length; i++)
 		{
@@ -161,6 +162,18 @@ public class HellGateTests : GameTest
 		Assert.Null(Find<EspModeGage>());
 		Assert.Null(Find("EspOn(Clone)"));
 		Assert.False(loop.isPlaying);
+
+		Play(true, null, (int)eCharacterKind.Selletia);
+		while (User.m_eESPMode == eEspMode.None) ClearWave();
+		Assert.Equal(eEspMode.BloodHeal, User.m_eESPMode);
+		User.CharacterDamage(50, eGameEf.UserDamagePunch);
+		while (!Enemies().Any(n => n.GetComponent<NpcGData>().m_iHealth > 0)) S.Frames(0.1f);
+		int kills = User.m_iKillNum;
+		Do("click m_btnGrenade");
+		S.Frames(1f);
+		Assert.Equal(eEspMode.BloodHeal, User.m_eESPMode);
+		Assert.True(User.m_iKillNum > kills);
+		Assert.Equal(User.m_iBaseHP - 50 + (User.m_iKillNum - kills) * (User.m_iBaseHP / 10), User.m_iHP);
 	}
 
 	[Fact]
@@ -186,7 +199,7 @@ public class HellGateTests : GameTest
 	[Fact]
 	public void MountedPartsBuffThePlayer()
 	{
-		Play(true, null, 110, 150, 60, 130, 170);
+		Play(true, null, 0, 110, 150, 60, 130, 170);
 		Assert.Equal(User.m_iBaseMagazineAll * 140 / 100, Player.m_iMagazineAll);
 		Assert.Equal(Player.m_iMagazineAll, Player.AmmoMaxCount);
 		Assert.Equal(User.m_iGunBaseDamage + (int)(13 / 100f * User.m_iGunBaseDamage), User.m_iGunDamage);
@@ -202,7 +215,7 @@ public class HellGateTests : GameTest
 	[Fact]
 	public void PartsEffectsOnEnemiesRunForTheirTime()
 	{
-		Play(true, null, 10, 11, 100, 140, 90);
+		Play(true, null, 0, 10, 11, 100, 140, 90);
 		float start = Time.time - 0.2f;
 		while (Enemies().Length < 3) S.Frames(0.1f);
 		NpcManager burnt = Enemies()[0], npc = Enemies()[1], calm = Enemies()[2];
