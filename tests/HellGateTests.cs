@@ -285,8 +285,17 @@ public class HellGateTests : GameTest
 	}
 
 	[Fact]
-	public void RevivalIsRefusedWithoutJewelsAndTheCountdownEndsTheRun()
+	public void RevivalTakesThreeJewelsIsRefusedWithFewerAndTheCountdownEndsTheRun()
 	{
+		Play(false);
+		Save.CashItemPurchae(1, Save.jewel - 3, 0);
+		Die();
+		Assert.Equal("Resulrection_jewel", Sprite("m_sprBG"));
+		Do("click m_btnRevival");
+		Assert.Null(Find<Panel_Continue>());
+		Assert.Equal(0, Save.jewel);
+		Assert.Equal(User.m_iBaseHP, User.m_iHP);
+
 		Play(false);
 		Save.CashItemPurchae(1, Save.jewel - 2, 0);
 		Die();
@@ -298,6 +307,7 @@ public class HellGateTests : GameTest
 		Assert.Equal(0, User.m_iHP);
 		Assert.NotNull(Find<Panel_Continue>());
 		Do("click m_btnExit");
+		Assert.True(Find<ResultManager>().m_bDeath);
 
 		Play(false);
 		int jewel = Save.jewel;
