@@ -107,6 +107,12 @@ public class Session
 			if (toggle != null) s += " toggle " + (toggle.value ? "on" : "off");
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
 			if (bar != null) s += " bar " + bar.value.ToString("0.##", CultureInfo.InvariantCulture);
+			Collider col = go.GetComponent<Collider>();
+			if (col != null && col.enabled && go.tag.EndsWith("Body") && Camera.main != null)
+			{
+				Vector3 p = Camera.main.WorldToScreenPoint(col.bounds.center);
+				if (p.z > 0) s += " target at " + (int)p.x + " " + (int)p.y;
+			}
 			if (s.Length > 0) sb.Append(Path(go.transform)).Append(':').Append(s).Append('\n');
 		}
 		return sb.ToString();
