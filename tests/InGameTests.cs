@@ -289,6 +289,7 @@ public class InGameTests : GameTest
 		Do("click m_btnBack");
 		Assert.Equal("6.StageSelect", S.Level);
 		Assert.Equal(0, Save.GetClearStage(0, 1));
+		Assert.Empty(Engine.Errors);
 	}
 
 	// Waits for the enemies to kill the player and leaves the continue box.
@@ -317,6 +318,7 @@ public class InGameTests : GameTest
 		Die();
 		Do("click m_btnShop");
 		Assert.Equal("5.Shop", S.Level);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
