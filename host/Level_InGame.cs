@@ -69,6 +69,8 @@ public static partial class Levels
 		middle.m_objEspOnPrefab = Engine.Prefab("EspOn");
 		middle.m_objEspModeGage = Prefabs.Make<EspModeGage>("EspModeGage");
 		middle.m_scriptNpcRespawn = respawn;
+		middle.m_prgESPBar = Add<UIProgressBar>(middle.gameObject, "m_prgESPBar");
+		middle.m_prgESPBar.value = 0;
 		Add<UI_RightInfo>(root, "UI_RightInfo").m_Player = player;
 	}
 }
