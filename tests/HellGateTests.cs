@@ -104,6 +104,7 @@ public class HellGateTests : GameTest
 		Assert.Equal(1, Save.GetMainQuest(6));
 		Assert.Equal(0, Save.GetMainQuest(7));
 		Assert.Equal(6, Save.hellgate_clear_wave);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -120,6 +121,7 @@ public class HellGateTests : GameTest
 		S.Frames(2.5f);
 		Assert.NotNull(Find<Panel_Result>());
 		Assert.False(Find<ResultManager>().m_bDeath);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -139,6 +141,7 @@ public class HellGateTests : GameTest
 			Assert.InRange(row, last - 9, last);
 			Assert.Equal(31 + w, User.m_iWaveNum);
 		}
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -174,6 +177,7 @@ public class HellGateTests : GameTest
 		Assert.Equal(eEspMode.BloodHeal, User.m_eESPMode);
 		Assert.True(User.m_iKillNum > kills);
 		Assert.Equal(User.m_iBaseHP - 50 + (User.m_iKillNum - kills) * (User.m_iBaseHP / 10), User.m_iHP);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -194,6 +198,7 @@ public class HellGateTests : GameTest
 		Assert.NotNull(Find<Panel_Result>());
 		Assert.Equal(0, Save.GetShopItem(1) + Save.GetShopItem(2) + Save.GetShopItem(4));
 		Assert.Equal(-1, Save.random_item);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -210,6 +215,7 @@ public class HellGateTests : GameTest
 		Assert.Equal(User.m_iBaseHP - 50, User.m_iHP);
 		S.Frames(1.5f);
 		Assert.Equal(User.m_iBaseHP - 20, User.m_iHP);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -247,6 +253,7 @@ public class HellGateTests : GameTest
 		Assert.False(User.m_bMonsterAttDown);
 		Assert.Equal(power, calmData.m_iPower);
 		Assert.Equal(Player.m_fReloadTime, Player.AmmoReloadTime);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -282,6 +289,7 @@ public class HellGateTests : GameTest
 		Assert.Equal((score / 2).ToString(), Text("Panel_Result(Clone)/m_txtScore"));
 		Assert.Equal("result_rank_f", Sprite("m_sprRank"));
 		Assert.Equal(4, Save.GetClearStage(0, 0));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -316,6 +324,7 @@ public class HellGateTests : GameTest
 		Assert.Null(Find<Panel_Continue>());
 		Assert.True(Find<ResultManager>().m_bDeath);
 		Assert.Equal(jewel, Save.jewel);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -348,5 +357,6 @@ public class HellGateTests : GameTest
 		Assert.Equal("6.StageSelect", S.Level);
 		Assert.Equal(0, Save.GetShopItem(1));
 		Assert.Equal(1, User.m_iOneHandPlay);
+		Assert.Empty(Engine.Errors);
 	}
 }
