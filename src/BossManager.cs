@@ -130,14 +130,7 @@ public class BossManager : MonoBehaviour
 	{
 		if (m_bDeath) return;
 
-		int iDamage = userData.m_iGunDamage;
-		if (bHitPoint)
-			iDamage = (int)(iDamage * (2f + userData.m_fAddHeadShootDmg));
-		if (Random.Range(0, 100) < userData.m_iCriticalPer)
-		{
-			iDamage = (int)(iDamage * (2f + userData.m_fAddCriticalDmg));
-			userData.m_fCriticalEfTime = 0.3f;
-		}
+		int iDamage = NpcManager.GunDamage(userData, bHitPoint);
 		gameEffect.InstEffect(eGameEf.Blood, vPos, 1f);
 		npcGData.m_iHealth -= iDamage;
 		if (npcGData.m_iHealth <= 0) Kill(bHitPoint);
@@ -157,13 +150,7 @@ public class BossManager : MonoBehaviour
 		collider.enabled = false;
 		if (m_objHitPoint != null) m_objHitPoint.SetActive(false);
 
-		int iScore = bossData.GetScore(m_iRowIndex);
-		userData.m_iScore += iScore;
-		userData.m_iTScore -= iScore;
-		userData.m_iKillNum++;
-		userData.m_fESPGage += 1f;
-		if (bHitPoint) userData.m_iHeadShootNum++;
-		gameEffect.InstKillBox(bHitPoint ? eGameEf.HeadShotBox : eGameEf.KillBox);
+		NpcManager.KillScore(userData, gameEffect, bossData.GetScore(m_iRowIndex), bHitPoint);
 		gameEffect.InstEffect(eGameEf.MonsterExplosion, transform.position);
 		soundManager.PlayOneShot(eSound.BossDie);
 

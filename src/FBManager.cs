@@ -18,11 +18,7 @@ public class FBManager : MonoBehaviour
 
 	void Awake()
 	{
-		FB.Init(InitCallback);
-	}
-
-	private void InitCallback()
-	{
+		FB.Init(null);
 	}
 
 	public void CallFBLogin()

@@ -314,16 +314,12 @@ public enum eGiftDay
 public enum eGiftKind
 {
     Bullet,
-    Day2,
-    Day3,
-    Day4,
-    Jewel
+    Jewel = 4
 };
 
 public enum eQUEST
 {
-    Main,
-    Sub
+    Main
 };
 
 public enum eQUEST_REV_STATE

@@ -3,17 +3,12 @@ using UnityEngine;
 // 총구 화염: 발사 때 보였다가 FadeSpeed씩(프레임마다) 사라진다. 쌍권총은 지연 후 왼쪽에서 한번 더
 public class MuzzleFlash : MonoBehaviour
 {
-	private float m_fFadeSpeed = 0.075f;
+	[HideInInspector] public float FadeSpeed = 0.075f;
+
 	private float m_fAlpha;
 	private float m_fLeftDelay = -1f;
 	private Vector3 m_vLeftPos;
 	private Material m_Material;
-
-	public float FadeSpeed
-	{
-		get { return m_fFadeSpeed; }
-		set { m_fFadeSpeed = value; }
-	}
 
 	private void Awake()
 	{
@@ -34,7 +29,7 @@ public class MuzzleFlash : MonoBehaviour
 		}
 
 		if (m_fAlpha <= 0f) return;
-		SetAlpha(m_fAlpha - m_fFadeSpeed);
+		SetAlpha(m_fAlpha - FadeSpeed);
 	}
 
 	// A negative delay means one gun: only the right muzzle flashes.

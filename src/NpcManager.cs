@@ -93,6 +93,14 @@ public class NpcManager : MonoBehaviour
 	{
 		if (m_bDeath) return;
 
+		int iDamage = GunDamage(userData, bHead);
+		gameEffect.InstEffect(eGameEf.Blood, vPos, 1f);
+		TakeDamage(iDamage, bHead);
+	}
+
+	// 헤드샷(보스는 약점)과 크리티컬: BossManager 도 쓴다
+	public static int GunDamage(UserSaveData userData, bool bHead)
+	{
 		int iDamage = userData.m_iGunDamage;
 		if (bHead)
 			iDamage = (int)(iDamage * (2f + userData.m_fAddHeadShootDmg));
@@ -101,8 +109,7 @@ public class NpcManager : MonoBehaviour
 			iDamage = (int)(iDamage * (2f + userData.m_fAddCriticalDmg));
 			userData.m_fCriticalEfTime = 0.3f;
 		}
-		gameEffect.InstEffect(eGameEf.Blood, vPos, 1f);
-		TakeDamage(iDamage, bHead);
+		return iDamage;
 	}
 
 	// Player 의 수류탄 (SendMessage)
@@ -115,8 +122,7 @@ public class NpcManager : MonoBehaviour
 	// PartsAbilityMonster 의 전기 (SendMessage)
 	public void RangeDamage(int iDamage)
 	{
-		if (m_bDeath) return;
-		TakeDamage(iDamage, false);
+		GrenadeDamage(iDamage);
 	}
 
 	// NpcType8 자폭: no score
@@ -136,21 +142,8 @@ public class NpcManager : MonoBehaviour
 
 	private void Kill(bool bHead)
 	{
-		// m_iTScore goes down by what m_iScore goes up (ResultManager compares them).
-		int iScore = bHead ? npcData.GetHeadScore(m_iNpcIndex) : npcData.GetBodyScore(m_iNpcIndex);
-		userData.m_iScore += iScore;
-		userData.m_iTScore -= iScore;
-		userData.m_iKillNum++;
-		userData.m_fESPGage += 1f;
-
-		if (bHead)
-		{
-			userData.m_iHeadShootNum++;
-			gameEffect.InstKillBox(eGameEf.HeadShotBox);
-			soundManager.PlayOneShot(eSound.HeadShot);
-		}
-		else
-			gameEffect.InstKillBox(eGameEf.KillBox);
+		KillScore(userData, gameEffect, bHead ? npcData.GetHeadScore(m_iNpcIndex) : npcData.GetBodyScore(m_iNpcIndex), bHead);
+		if (bHead) soundManager.PlayOneShot(eSound.HeadShot);
 		soundManager.PlayOneShot(eSound.NpcDie1 + Random.Range(0, 4));
 
 		// ESP 흡혈: a kill gives back a tenth of the base health
@@ -158,6 +151,17 @@ public class NpcManager : MonoBehaviour
 			userData.m_iHP = Mathf.Min(userData.m_iHP + userData.m_iBaseHP / 10, userData.m_iBaseHP);
 
 		Death();
+	}
+
+	// 킬 점수: m_iTScore goes down by what m_iScore goes up (ResultManager compares them). BossManager 도 쓴다
+	public static void KillScore(UserSaveData userData, GameEffect gameEffect, int iScore, bool bHead)
+	{
+		userData.m_iScore += iScore;
+		userData.m_iTScore -= iScore;
+		userData.m_iKillNum++;
+		userData.m_fESPGage += 1f;
+		if (bHead) userData.m_iHeadShootNum++;
+		gameEffect.InstKillBox(bHead ? eGameEf.HeadShotBox : eGameEf.KillBox);
 	}
 
 	private void Death()
