@@ -8,7 +8,7 @@ public class ServerData : MonoBehaviour
     private const string D_KEY = "YOUR_DECODE_KEY";       //인, 디코딩시 사용할 키
     private const string E_KEY = "YOUR_ENCODE_KEY";
 
-    private static string URL_SEVER { get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://api.game-server.example/index.php/"; } }
+    private static string URL_SEVER { get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:5080/"; } }
 
     private const string URL_PURCHASE = "payment_gfg/verify";
     private const string URL_CASH_USE = "payment_gfg/cash_use";
