@@ -48,19 +48,6 @@ public static partial class Levels
 		mid.m_txtNextAbility = Numbered<UILabel>(mid.gameObject, "m_txtNextAbility", 4);
 		mid.m_objPanelHelp = Prefabs.Make<Panel_Help>("Panel_Help");
 	}
-
-	// n children of a prefab named name1..nameN, each carrying a T.
-	public static T[] PrefabNumbered<T>(GameObject prefab, string name, int n) where T : Component
-	{
-		T[] a = new T[n];
-		for (int i = 0; i < n; i++)
-		{
-			GameObject go = Engine.Prefab(name + (i + 1));
-			go.transform.parent = prefab.transform;
-			a[i] = go.AddComponent<T>();
-		}
-		return a;
-	}
 }
 
 public static partial class Prefabs
@@ -95,7 +82,7 @@ public static partial class Prefabs
 			for (int i = 0; i < 4; i++)
 			{
 				int c = i;
-				s_gallery[i] = Make<Panel_Gallery>("Panel_Gallery" + (i + 1), p => { p.m_iCharacterIndex = c; p.m_btnGallery = Levels.PrefabNumbered<UIButton>(p.gameObject, "m_btnGallery", 5); });
+				s_gallery[i] = Make<Panel_Gallery>("Panel_Gallery" + (i + 1), p => { p.m_iCharacterIndex = c; p.m_btnGallery = Levels.Numbered<UIButton>(p.gameObject, "m_btnGallery", 5); });
 			}
 			return s_gallery;
 		}

@@ -20,7 +20,7 @@ public static partial class Levels
 		Prefabs.CharacterModels();
 		Resources.Register("data/InGame/BackGround/Stage", Prefabs.StageMap);
 		Resources.Register("data/InGame/Object/AmmoBox", Prefabs.AmmoBox);
-		Resources.Register("data/InGame/Panel_Pause", Prefabs.Make<Panel_Pause>("Panel_Pause"));
+		Resources.Register("data/InGame/Panel_Pause", Prefabs.Pause);
 
 		GameObject root = UIRoot();
 		ResultManager result = new GameObject("ResultManager").AddComponent<ResultManager>();
@@ -60,7 +60,7 @@ public static partial class Levels
 			respawn.m_trsRespawn[i].parent = respawn.transform;
 			respawn.m_trsRespawn[i].position = new Vector3(-5 + 2 * i, 0, 12);
 		}
-		respawn.m_objPanel_ItemGift = Prefabs.Make<Panel_ItemGift>("Panel_ItemGift");
+		respawn.m_objPanel_ItemGift = Prefabs.ItemGift;
 		respawn.m_objNpc = Prefabs.Npcs;
 
 		UI_LeftInfo left = Add<UI_LeftInfo>(root, "UI_LeftInfo");
@@ -72,7 +72,6 @@ public static partial class Levels
 		middle.m_prgESPBar = Add<UIProgressBar>(middle.gameObject, "m_prgESPBar");
 		middle.m_prgESPBar.value = 0;
 		Add<UI_RightInfo>(root, "UI_RightInfo").m_Player = player;
-		InGameHellGate();
 	}
 }
 
@@ -201,7 +200,6 @@ public static partial class Prefabs
 		go.transform.position = new Vector3(0, 0, 8);
 		BossDirect direct = go.AddComponent<BossDirect>();
 		direct.m_iBossIndex = index;
-		direct.m_objHealthBarPrefab = Make<BossHealthBar>("BossHealthBar");
 		direct.m_objNamePrefab = Make<UILabel>("BossName");
 		direct.m_objTargetNamePrefab = Make<UISprite>("TargetName");
 		go.AddComponent<NpcGData>();

@@ -1,16 +1,6 @@
 // Level InGame, the Hell Gate, ESP, death and pause part: the panels those jobs instantiate.
 using UnityEngine;
 
-public static partial class Levels
-{
-	// Wires this part's prefabs into the InGame scene being built.
-	static void InGameHellGate()
-	{
-		Resources.Register("data/InGame/Panel_Pause", Prefabs.Pause);
-		Object.FindObjectOfType<NpcRespawn>().m_objPanel_ItemGift = Prefabs.ItemGift;
-	}
-}
-
 public static partial class Prefabs
 {
 	static GameObject s_itemGift, s_pause;
