@@ -183,8 +183,7 @@ public class CharacterEditTests : GameTest
 	public void BackAndTheBackKeyReturnToTheShopButTheKeyAsksToQuitDuringTheTutorial()
 	{
 		Start();
-		Application.LoadLevel("4.CharacterEdit");
-		Do("wait 0.5");
+		Load("4.CharacterEdit");
 		Do("key escape");
 		Do("wait 0.3");
 		Assert.Equal("4.CharacterEdit", S.Level);
@@ -194,13 +193,11 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnBack");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
-		Application.LoadLevel("4.CharacterEdit");
-		Do("wait 0.5");
+		Load("4.CharacterEdit");
 		Do("key escape");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
-		Application.LoadLevel("11.GunUpgrade");
-		Do("wait 0.5");
+		Load("11.GunUpgrade");
 		Do("key escape");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
@@ -212,8 +209,7 @@ public class CharacterEditTests : GameTest
 		StartAt("4.CharacterEdit");
 		for (int i = 1; i < 4; i++) Save.EmployCharacter(0, i);
 		RaiseTo(3, 20);
-		Application.LoadLevel("4.CharacterEdit");
-		Do("wait 0.5");
+		Load("4.CharacterEdit");
 		string[] cost = { "100", "95", "90", "893" };
 		for (int i = 0; i < 4; i++)
 		{
@@ -245,8 +241,7 @@ public class CharacterEditTests : GameTest
 	{
 		StartAt("11.GunUpgrade");
 		Save.UpgradeGunAbility(0, new stGunAbility { iLevel = 1, iPower = 195, iCritical = 195, iSpeed = 195, iReload = 195 });
-		Application.LoadLevel("11.GunUpgrade");
-		Do("wait 0.5");
+		Load("11.GunUpgrade");
 		Do("click m_btnRandom");
 		for (int i = 0; i < 40 && !Text("m_txtNextAbility1").EndsWith("MAX"); i++) Do("click m_btnRetry");
 		int add = Added(Text("m_txtNextAbility1"));
@@ -255,8 +250,7 @@ public class CharacterEditTests : GameTest
 		Assert.Equal(200, Save.GetGunAbility(0).iPower);
 
 		Save.UpgradeGunAbility(0, new stGunAbility { iLevel = 3, iPower = 201 });
-		Application.LoadLevel("11.GunUpgrade");
-		Do("wait 0.5");
+		Load("11.GunUpgrade");
 		int coin = Save.coin;
 		Do("click m_btnRandom");
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -50,9 +51,21 @@ public abstract class GameTest : IDisposable
 	{
 		Start();
 		S.Global.saveData.TutorialComplete(false);
+		Load(level);
+		return S;
+	}
+
+	protected void Load(string level)
+	{
 		Application.LoadLevel(level);
 		S.Frames(0.5f);
-		return S;
+	}
+
+	// Sets a private field of the save; with recheck the checker is redone, as the game's own change does.
+	protected void SetSaveField(string field, int value, bool recheck = false)
+	{
+		typeof(SaveData).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(S.Global.saveData, value);
+		if (recheck) typeof(SaveData).GetMethod("ChangeChecker", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(S.Global.saveData, null);
 	}
 
 	protected string Do(string line) { return S.Do(line); }

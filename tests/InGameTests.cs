@@ -17,8 +17,7 @@ public class InGameTests : GameTest
 		Save.TutorialComplete(false);
 		for (int i = 0; i < stage - 1; i++) Save.StageClear(map - 1, i, 0, 0, 0);
 		if (before != null) before();
-		Application.LoadLevel("6.StageSelect");
-		S.Frames(0.5f);
+		Load("6.StageSelect");
 		Do("click Stage" + stage);
 		Assert.Equal("InGame", S.Level);
 		Assert.Equal(stage, U.m_iStageIndex);

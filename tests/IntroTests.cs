@@ -69,13 +69,11 @@ public class IntroTests : GameTest
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal("3.Ranking", S.Level);
 
-		Application.LoadLevel("2.Intro");
-		S.Frames(0.5f);
+		Load("2.Intro");
 		Do("click m_btnFBLogin");
 		Assert.Equal("3.Ranking", S.Level);
 
-		Application.LoadLevel("2.Intro");
-		S.Frames(0.5f);
+		Load("2.Intro");
 		Do("click m_btnGuestLogin");
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal("3.Ranking", S.Level);

@@ -15,8 +15,6 @@ public class PartsTests : GameTest
 
 	void Give(int inven, int item) { Save.RandomParts_Coin(0, inven, item, Parts.GetXP(item)); }
 
-	void Load(string level) { Application.LoadLevel(level); S.Frames(0.5f); }
-
 	void LevelUp(int n) { for (int i = 0; i < n; i++) Save.UpgradeCharacter(0, 0); }
 
 	// The texts of every active label on that path, in screen order.

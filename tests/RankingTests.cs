@@ -1,22 +1,16 @@
 // The lobby "3.Ranking" (issue: friend ranking, daily gift, quests, options, invite and navigation).
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class RankingTests : GameTest
 {
-	// Boots past the tutorial, notes the coins, enters the lobby and taps the day gift away if it shows.
-	int Lobby()
+	// Boots past the tutorial, enters the lobby and taps the day gift away if it shows.
+	void Lobby()
 	{
-		Start();
-		S.Global.saveData.TutorialComplete(false);
-		int coin = S.Global.saveData.coin;
-		Application.LoadLevel("3.Ranking");
-		S.Frames(0.5f);
+		StartAt("3.Ranking");
 		if (Find<Panel_DayGift>() != null) Do("touch 640 360 0.1");
-		return coin;
 	}
 
 	static T[] Rows<T>(UIGrid grid) where T : Component
@@ -56,17 +50,13 @@ public class RankingTests : GameTest
 	}
 
 	[Fact]
-	public void AGuestSeesAnEmptyRankingAndTheInviteAsksNothing()
+	public void InviteAsksTheStandInForAFriendRequestButAGuestSeesAnEmptyRankingAndAsksNothing()
 	{
 		Lobby();
 		Assert.Empty(Rows<Item_Ranking>(Find<UI_Ranking>().m_Grid));
 		Do("click m_btnInvite");
 		Assert.Empty(FB.AppRequests);
-	}
 
-	[Fact]
-	public void InviteAsksTheStandInForAFriendRequest()
-	{
 		Start();
 		Do("click m_btnFBLogin");
 		Do("click m_btnInvite");
@@ -82,8 +72,7 @@ public class RankingTests : GameTest
 		Assert.Null(Find<Panel_DayGift>());
 
 		S.Global.saveData.TutorialComplete(false);
-		Application.LoadLevel("3.Ranking");
-		S.Frames(0.5f);
+		Load("3.Ranking");
 		Panel_DayGift gift = Find<Panel_DayGift>();
 		Assert.NotNull(gift);
 		Assert.Equal(coin + 100, S.Global.saveData.coin);
@@ -96,8 +85,7 @@ public class RankingTests : GameTest
 		Do("touch 640 360 0.1");
 		Assert.Null(Find<Panel_DayGift>());
 
-		Application.LoadLevel("3.Ranking");
-		S.Frames(0.5f);
+		Load("3.Ranking");
 		Assert.Null(Find<Panel_DayGift>());
 		Assert.Equal(coin + 100, S.Global.saveData.coin);
 	}
@@ -105,18 +93,14 @@ public class RankingTests : GameTest
 	// Moves the saved day of the last gift back by `days` as the save would hold it.
 	void GiftDaysAgo(int days)
 	{
-		SaveData save = S.Global.saveData;
-		int stamp = S.Global.userData.UnixTimeStampFromDateTime(DateTime.Now.AddDays(-days));
-		typeof(SaveData).GetField("m_iDayGiftTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(save, stamp);
-		typeof(SaveData).GetMethod("ChangeChecker", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(save, null);
+		SetSaveField("m_iDayGiftTime", S.Global.userData.UnixTimeStampFromDateTime(DateTime.Now.AddDays(-days)), true);
 	}
 
 	(int coin, int jewel, int day) NextRun()
 	{
 		int coin = S.Global.saveData.coin, jewel = S.Global.saveData.jewel;
 		Start();
-		Application.LoadLevel("3.Ranking");
-		S.Frames(0.5f);
+		Load("3.Ranking");
 		Panel_DayGift gift = Find<Panel_DayGift>();
 		return (S.Global.saveData.coin - coin, S.Global.saveData.jewel - jewel, gift == null ? 0 : Array.FindIndex(gift.m_objRevBack, b => b.activeSelf) + 1);
 	}
@@ -149,8 +133,7 @@ public class RankingTests : GameTest
 		Assert.Null(Find("NewQuestMark(Clone)"));
 		S.Global.questManager.MainQuestCheck(0);
 		S.Global.questManager.SubQuestCheck(0);
-		Application.LoadLevel("3.Ranking");
-		S.Frames(0.5f);
+		Load("3.Ranking");
 		Assert.NotNull(Find("NewQuestMark(Clone)"));
 
 		Do("click m_btnQuest");
@@ -175,8 +158,7 @@ public class RankingTests : GameTest
 
 		Do("click m_btnExit");
 		Assert.Null(Find<Panel_Quest>());
-		Application.LoadLevel("3.Ranking");
-		S.Frames(0.5f);
+		Load("3.Ranking");
 		Assert.Null(Find("NewQuestMark(Clone)"));
 	}
 
@@ -220,8 +202,7 @@ public class RankingTests : GameTest
 	{
 		Lobby();
 		S.Global.questManager.SubQuestCheck(2);
-		Application.LoadLevel("3.Ranking");
-		S.Frames(0.5f);
+		Load("3.Ranking");
 		Do("click m_btnQuest");
 		Panel_Quest panel = Find<Panel_Quest>();
 		Assert.True(panel.m_rtnMode[1].value);

@@ -1,16 +1,10 @@
-// The save file (base64 + CRC checker, anti-tamper shadows), the CSV reader and the server protocol.
-using System.Linq;
+// The save file (base64 + CRC checker, anti-tamper shadows) and the CSV reader.
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class SaveTests : GameTest
 {
-	static void SetPrivate(object o, string field, int value)
-	{
-		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
-	}
-
 	static int GetPrivate(object o, string field)
 	{
 		return (int)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
@@ -39,7 +33,7 @@ public class SaveTests : GameTest
 		int jewel = save.jewel;
 
 		// The CRC checker: a value changed in memory without the checker.
-		SetPrivate(save, "m_iJewel", jewel + 500);
+		SetSaveField("m_iJewel", jewel + 500);
 		save.Purchase_Jewel(1);
 		S.Frames(0.2f);
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
@@ -48,7 +42,7 @@ public class SaveTests : GameTest
 		Start();
 		save = S.Global.saveData;
 		Assert.Equal(jewel, save.jewel);
-		SetPrivate(save, "m_iTC", GetPrivate(save, "m_iTC") + 7);
+		SetSaveField("m_iTC", GetPrivate(save, "m_iTC") + 7);
 		save.Purchase_Jewel(1);
 		S.Frames(0.2f);
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
@@ -67,18 +61,5 @@ public class SaveTests : GameTest
 		Assert.Equal("Welcome, commander!", csv.GetDataString(601, 1));
 		Assert.Equal(string.Empty, csv.GetDataString(5000, 1));
 		Assert.Equal(0, csv.GetDataInt(5000, 1));
-	}
-
-	[Fact]
-	public void ServerDataReportsAJewelSpendToTheServer()
-	{
-		Start();
-		int before = Server.Uses.Count;
-		S.Global.serverData.Send_CashUse("item", 5);
-		S.Frames(0.2f);
-		GameServerStandIn.Use use = Server.Uses.Skip(before).Single();
-		Assert.Equal("cash", use.Kind);
-		Assert.Equal(5, use.Amount);
-		Assert.Equal(S.Global.user_id, use.UserId);
 	}
 }

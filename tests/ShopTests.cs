@@ -77,8 +77,7 @@ public class ShopTests : GameTest
 		S.Frames(0.5f);
 		Assert.Equal(icon, Sprite("m_sprRandomIcon"));
 		Assert.Equal("out_shop_granadeicon", Sprite("m_sprChoiceIcon"));
-		Application.LoadLevel("5.Shop");
-		S.Frames(0.5f);
+		Load("5.Shop");
 		Assert.Equal(icon, Sprite("m_sprRandomIcon"));
 	}
 
@@ -218,14 +217,12 @@ public class ShopTests : GameTest
 		foreach (var (button, level) in new[] { ("m_btnCharEditScene", "4.CharacterEdit"), ("m_btnGunUpgradeScene", "11.GunUpgrade"),
 			("m_btnPartsUpgradeScene", "8.GunEdit"), ("m_btnBack", "3.Ranking"), ("m_btnStart", "6.StageSelect"), ("key escape", "3.Ranking") })
 		{
-			Application.LoadLevel("5.Shop");
-			S.Frames(0.5f);
+			Load("5.Shop");
 			Do(button.StartsWith("key") ? button : "click " + button);
 			S.Frames(0.3f);
 			Assert.Equal(level, S.Level);
 		}
-		Application.LoadLevel("5.Shop");
-		S.Frames(0.5f);
+		Load("5.Shop");
 		Do("click UIControls_Shop/m_btnCoinPurchase");
 		Assert.NotNull(Find<Panel_CoinPurchase>());
 		Do("click m_btnExit");
@@ -247,7 +244,7 @@ public class ShopTests : GameTest
 		Assert.Equal(S.Global.stringData.GetPurchaseFail(), MsgBox());
 		Assert.Equal(S.Global.cashitemData.GetSell5(5), Save.coin);
 
-		typeof(SaveData).GetField("m_iCoin", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Save, 999999);
+		SetSaveField("m_iCoin", 999999);
 		Do("click m_btnOK");
 		Do("click m_btnPurchase");
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());

@@ -14,8 +14,7 @@ public class StageSelectTests : GameTest
 
 	void Reload()
 	{
-		Application.LoadLevel("6.StageSelect");
-		S.Frames(0.5f);
+		Load("6.StageSelect");
 	}
 
 	// Clicks a start button and runs the frame in which the loading screen starts the game.
@@ -198,8 +197,7 @@ public class StageSelectTests : GameTest
 	public void DuringTheTutorialStagesAreFreeHellGateShowsNoCardAndBackAsksToQuit()
 	{
 		Start();
-		Application.LoadLevel("6.StageSelect");
-		S.Frames(0.5f);
+		Load("6.StageSelect");
 		Do("click HellGate");
 		Assert.Null(Find<Panel_HellGateInfo>());
 		Do("key escape");
