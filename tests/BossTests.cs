@@ -17,7 +17,7 @@ public class BossTests : GameTest
 		User.m_iSelectMapIndex = map;
 		User.m_iStageIndex = stage;
 		User.m_eGameMode = stage == 0 ? eGameMode.HellGate : eGameMode.Stage;
-		UnityEngine.Object.Instantiate(Prefabs.Make<Panel_Loading>("Panel_Loading"));
+		UnityEngine.Object.Instantiate(Prefabs.Loading);
 		Engine.Step();
 		User.m_iWaveNum = iWave;
 		S.Frames(0.1f);

@@ -55,6 +55,17 @@ public abstract class GameTest : IDisposable
 		return S;
 	}
 
+	// Boots past the tutorial, sets the save up, opens stage select and clicks the buttons that start play.
+	protected void PlayStage(Action before, params string[] buttons)
+	{
+		Start();
+		S.Global.saveData.TutorialComplete(false);
+		if (before != null) before();
+		Load("6.StageSelect");
+		foreach (string b in buttons) Do("click " + b);
+		Assert.Equal("InGame", S.Level);
+	}
+
 	protected void Load(string level)
 	{
 		Application.LoadLevel(level);

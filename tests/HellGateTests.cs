@@ -16,18 +16,17 @@ public class HellGateTests : GameTest
 	// mounts parts (part row per slot), then starts Hell Gate or story stage 1-1.
 	void Play(bool hellGate, int[] items = null, int character = 0, params int[] parts)
 	{
-		StartAt("6.StageSelect");
-		if (character > 0) Save.EmployCharacter(0, User.m_iCharacterIndex = character);
-		foreach (int slot in items ?? new int[0]) Save.ItemPurchase(0, slot, (int)eRandomItem.AtkUp);
-		for (int i = 0; i < parts.Length; i++)
+		PlayStage(() =>
 		{
-			Save.RandomParts_Coin(0, i, parts[i], 0);
-			Save.PartsEquip(0, i, i);
-		}
-		Do(hellGate ? "click HellGate" : "click Story");
-		Do(hellGate ? "click m_btnStartWave" : "click Stage1");
+			if (character > 0) Save.EmployCharacter(0, User.m_iCharacterIndex = character);
+			foreach (int slot in items ?? new int[0]) Save.ItemPurchase(0, slot, (int)eRandomItem.AtkUp);
+			for (int i = 0; i < parts.Length; i++)
+			{
+				Save.RandomParts_Coin(0, i, parts[i], 0);
+				Save.PartsEquip(0, i, i);
+			}
+		}, hellGate ? "HellGate" : "Story", hellGate ? "m_btnStartWave" : "Stage1");
 		S.Frames(0.2f);
-		Assert.Equal("InGame", S.Level);
 	}
 
 	void Fire(float seconds) { Do("touch 1100 100 " + seconds); }

@@ -10,18 +10,15 @@ public class InGameTests : GameTest
 	UserSaveData U { get { return S.Global.userData; } }
 	SaveData Save { get { return S.Global.saveData; } }
 
-	// Past the tutorial, with the stages before it cleared, clicks the stage's button on stage select.
-	Session Stage(int map, int stage, Action before = null)
+	// Past the tutorial, with the first map's stages before it cleared, clicks the stage's button on stage select.
+	void Stage(int stage, Action before = null)
 	{
-		Start();
-		Save.TutorialComplete(false);
-		for (int i = 0; i < stage - 1; i++) Save.StageClear(map - 1, i, 0, 0, 0);
-		if (before != null) before();
-		Load("6.StageSelect");
-		Do("click Stage" + stage);
-		Assert.Equal("InGame", S.Level);
+		PlayStage(() =>
+		{
+			for (int i = 0; i < stage - 1; i++) Save.StageClear(0, i, 0, 0, 0);
+			if (before != null) before();
+		}, "Stage" + stage);
 		Assert.Equal(stage, U.m_iStageIndex);
-		return S;
 	}
 
 	static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>().Where(e => e.collider.enabled).ToArray(); }
@@ -68,7 +65,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void AStoryStageSpawnsItsWaveAndEndsWhenTheEnemiesAreShot()
 	{
-		Stage(1, 1);
+		Stage(1);
 		Assert.Equal("01", Label("m_txtWaveNum"));
 		// Only the lower right fires; in one-hand mode a drag anywhere turns the view and fires.
 		int ammo = Find<Player>().AmmoCount;
@@ -105,7 +102,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void EnemiesAtTheLineTakeArmorFirstThenHpAndTheHudWarnsBelowThirtyPercent()
 	{
-		Stage(1, 1, () => Save.ItemPurchase(0, 2, 0));
+		Stage(1, () => Save.ItemPurchase(0, 2, 0));
 		Assert.Equal(100, U.m_iArmor);
 		Assert.Equal("100", Label("m_txtArmor"));
 		CharAni face = Find<CharAni>();
@@ -131,7 +128,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void EachEnemyKindMovesAsItsScriptSays()
 	{
-		Stage(1, 1);
+		Stage(1);
 		WaitForSpawns(4);
 		foreach (NpcManager e in Enemies()) Object.Destroy(e.gameObject);
 		NpcRespawn respawn = Find<NpcRespawn>();
@@ -180,7 +177,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void FiringEmptiesTheMagazineAndReloadsByButtonByItselfAndByTilt()
 	{
-		Stage(1, 1);
+		Stage(1);
 		Player player = Find<Player>();
 		Do("touch 1000 100 1");
 		int left = player.AmmoCount;
@@ -212,7 +209,7 @@ public class InGameTests : GameTest
 		Assert.Equal(1, player.AmmoCount);
 
 		// Another character keeps its own reload time while playing.
-		Stage(1, 1, () => U.m_iCharacterIndex = 1);
+		Stage(1, () => U.m_iCharacterIndex = 1);
 		S.Frames(0.5f);
 		Assert.Equal(2f, Find<Player>().AmmoReloadTime, 3);
 		Assert.Equal(6, Find<Player>().AmmoCount);
@@ -221,7 +218,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void TheGrenadeButtonKillsEveryEnemyOnScreen()
 	{
-		Stage(1, 1);
+		Stage(1);
 		WaitForSpawns(4);
 		Assert.Equal("10", Label("m_txtGrenade"));
 		Do("click m_btnGrenade");
@@ -254,7 +251,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void TheResultCountsUpSavesRankAndCoinsAndNextSpendsATicket()
 	{
-		Stage(1, 1);
+		Stage(1);
 		int coin = Save.coin, tickets = Save.ticket;
 		Panel_Result result = ClearByGrenade();
 		Assert.NotNull(result);
@@ -303,7 +300,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void AfterDeathTheResultSavesRankFAndRetryAndShopWork()
 	{
-		Stage(1, 3);
+		Stage(3);
 		int tickets = Save.ticket;
 		Panel_Result result = Die();
 		Assert.True(result.m_bDeath);
@@ -323,7 +320,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void ATamperedScoreEndsInTheGameDataErrorBox()
 	{
-		Stage(1, 1);
+		Stage(1);
 		WaitForSpawns(4);
 		Do("click m_btnGrenade");
 		U.m_iScore += 1000;
@@ -341,7 +338,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void ItemsRaiseGunPowerHeadShotsAndCriticalsDoubleItAndArmorTakesHitsBeforeHp()
 	{
-		Stage(1, 1, () => Save.ItemPurchase(0, (int)eShopItem.AtkUp, 0));
+		Stage(1, () => Save.ItemPurchase(0, (int)eShopItem.AtkUp, 0));
 		Assert.Equal(30 + 9, U.m_iGunDamage);
 		WaitForSpawns(4);
 		NpcManager[] e = Enemies().OrderBy(x => x.name).ToArray();
@@ -368,7 +365,7 @@ public class InGameTests : GameTest
 	[Fact]
 	public void TheEnemyCountFollowsDeathsEachRowComesInTurnAndTheClearChecksStageQuests()
 	{
-		Stage(1, 6);
+		Stage(6);
 		NpcRespawn respawn = Find<NpcRespawn>();
 		Assert.Equal(9, respawn.m_iNpcNum);
 		Assert.InRange(Enemies().Length, 0, 1);
