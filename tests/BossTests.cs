@@ -8,8 +8,6 @@ public class BossTests : GameTest
 {
 	const string FIRE = "touch 1000 100 1", SHOT = "touch 1000 100 0.05";		// the lower right of the screen fires
 
-	UserSaveData User { get { return S.Global.userData; } }
-
 	// Past the tutorial, starts map-stage (stage 0 = Hell Gate from wave iWave + 1) through the loading panel.
 	Session Stage(int map, int stage, int iWave = 0)
 	{

@@ -6,13 +6,9 @@ using Xunit;
 
 public class CharacterEditTests : GameTest
 {
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-
 	static bool Enabled(string path) { return Find(path).GetComponent<UIButton>().isEnabled; }
 
 	static string Model() { return Engine.Objects.Single(g => g.activeInHierarchy && g.name.Contains(".Character_")).GetComponent<UISprite>().spriteName; }
-
-	SaveData Save { get { return S.Global.saveData; } }
 
 	void RaiseTo(int index, int level) { while (Save.GetCharacterLevel(index) < level) Save.UpgradeCharacter(index, 0); }
 

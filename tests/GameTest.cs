@@ -79,6 +79,14 @@ public abstract class GameTest : IDisposable
 		if (recheck) typeof(SaveData).GetMethod("ChangeChecker", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(S.Global.saveData, null);
 	}
 
+	protected SaveData Save { get { return S.Global.saveData; } }
+
+	protected UserSaveData User { get { return S.Global.userData; } }
+
+	protected static string Text(string nameOrPath) { return Find(nameOrPath).GetComponent<UILabel>().text; }
+
+	protected static string Sprite(string nameOrPath) { return Find(nameOrPath).GetComponent<UISprite>().spriteName; }
+
 	protected string Do(string line) { return S.Do(line); }
 
 	protected static GameObject Find(string nameOrPath) { return Engine.Find(nameOrPath); }

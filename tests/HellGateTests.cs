@@ -5,11 +5,7 @@ using Xunit;
 
 public class HellGateTests : GameTest
 {
-	UserSaveData User { get { return S.Global.userData; } }
-	SaveData Save { get { return S.Global.saveData; } }
 	Player Player { get { return Find<Player>(); } }
-	static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
-	static string Sprite(string name) { return Find(name).GetComponent<UISprite>().spriteName; }
 	static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>(); }
 
 	// Past the tutorial, at stage select: buys items (shop slot, -1 the random item), hires and picks a character,

@@ -7,9 +7,6 @@ using Object = UnityEngine.Object;
 
 public class InGameTests : GameTest
 {
-	UserSaveData U { get { return S.Global.userData; } }
-	SaveData Save { get { return S.Global.saveData; } }
-
 	// Past the tutorial, with the first map's stages before it cleared, clicks the stage's button on stage select.
 	void Stage(int stage, Action before = null)
 	{
@@ -18,12 +15,10 @@ public class InGameTests : GameTest
 			for (int i = 0; i < stage - 1; i++) Save.StageClear(0, i, 0, 0, 0);
 			if (before != null) before();
 		}, "Stage" + stage);
-		Assert.Equal(stage, U.m_iStageIndex);
+		Assert.Equal(stage, User.m_iStageIndex);
 	}
 
 	static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>().Where(e => e.collider.enabled).ToArray(); }
-
-	string Label(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 	// Turns the view onto a point by a drag on the left half (a 3-frame drag applies half its move once).
 	void Aim(Vector3 target)
@@ -33,7 +28,7 @@ public class InGameTests : GameTest
 		float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, pitch = -Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg;
 		Vector3 cur = cam.localEulerAngles;
 		float curYaw = cur.y > 180 ? cur.y - 360 : cur.y, curPitch = cur.x > 180 ? cur.x - 360 : cur.x;
-		float sens = U.m_iSensor * 0.002f;
+		float sens = User.m_iSensor * 0.002f;
 		Do(FormattableString.Invariant($"drag 300 300 {2 * (yaw - curYaw) / sens} {2 * (curPitch - pitch) / sens} 0.1"));
 	}
 
@@ -66,18 +61,18 @@ public class InGameTests : GameTest
 	public void AStoryStageSpawnsItsWaveAndEndsWhenTheEnemiesAreShot()
 	{
 		Stage(1);
-		Assert.Equal("01", Label("m_txtWaveNum"));
+		Assert.Equal("01", Text("m_txtWaveNum"));
 		// Only the lower right fires; in one-hand mode a drag anywhere turns the view and fires.
 		int ammo = Find<Player>().AmmoCount;
 		Do("touch 1000 600 0.3");
 		Do("touch 300 100 0.3");
 		Assert.Equal(ammo, Find<Player>().AmmoCount);
-		U.m_iOneHandPlay = 1;
+		User.m_iOneHandPlay = 1;
 		Vector3 before = Camera.main.transform.forward;
 		Do("drag 1000 100 -200 0 0.5");
 		Assert.NotEqual(before, Camera.main.transform.forward);
 		Assert.True(Find<Player>().AmmoCount < ammo);
-		U.m_iOneHandPlay = 0;
+		User.m_iOneHandPlay = 0;
 		WaitForSpawns(4);
 		Assert.Equal(4, Find<NpcRespawn>().m_iNpcNum);
 		before = Camera.main.transform.forward;
@@ -85,11 +80,11 @@ public class InGameTests : GameTest
 		Assert.NotEqual(before, Camera.main.transform.forward);
 
 		ShootAll();
-		Assert.Equal(4, U.m_iKillNum);
+		Assert.Equal(4, User.m_iKillNum);
 		Assert.Equal(0, Find<NpcRespawn>().m_iNpcNum);
-		Assert.Equal(400, U.m_iScore);
-		Assert.Equal("400", Label("m_txtScore"));
-		Assert.True(U.m_fESPGage > 3f);
+		Assert.Equal(400, User.m_iScore);
+		Assert.Equal("400", Text("m_txtScore"));
+		Assert.True(User.m_fESPGage > 3f);
 		Assert.True(Find<ResultManager>().m_bGameEnd);
 		Assert.InRange(Find<UI_MiddleInfo>().m_prgESPBar.value, 0.3f, 0.4f);
 		S.Frames(1.5f);
@@ -103,20 +98,20 @@ public class InGameTests : GameTest
 	public void EnemiesAtTheLineTakeArmorFirstThenHpAndTheHudWarnsBelowThirtyPercent()
 	{
 		Stage(1, () => Save.ItemPurchase(0, 2, 0));
-		Assert.Equal(100, U.m_iArmor);
-		Assert.Equal("100", Label("m_txtArmor"));
+		Assert.Equal(100, User.m_iArmor);
+		Assert.Equal("100", Text("m_txtArmor"));
 		CharAni face = Find<CharAni>();
 		WaitForSpawns(4);
-		for (int i = 0; i < 200 && U.m_iArmor == 100; i++) S.Frames(0.1f);
+		for (int i = 0; i < 200 && User.m_iArmor == 100; i++) S.Frames(0.1f);
 		Assert.True(Enemies().All(e => e.transform.position.z > -11.2f));
-		Assert.Equal(100, U.m_iHP);
-		Assert.Equal(95, U.m_iArmor);
-		Assert.Equal("95", Label("m_txtArmor"));
+		Assert.Equal(100, User.m_iHP);
+		Assert.Equal(95, User.m_iArmor);
+		Assert.Equal("95", Text("m_txtArmor"));
 
-		for (int i = 0; i < 300 && U.m_iHP > 30; i++) S.Frames(0.1f);
+		for (int i = 0; i < 300 && User.m_iHP > 30; i++) S.Frames(0.1f);
 		foreach (NpcManager e in Enemies()) Object.Destroy(e.gameObject);
-		Assert.Equal(0, U.m_iArmor);
-		Assert.Equal(U.m_iHP.ToString(), Label("m_txtHealth"));
+		Assert.Equal(0, User.m_iArmor);
+		Assert.Equal(User.m_iHP.ToString(), Text("m_txtHealth"));
 		S.Frames(0.35f);
 		Assert.True(face.m_sprDanger.gameObject.activeSelf);
 		Assert.True(Playing("HeartBeat"));
@@ -157,11 +152,11 @@ public class InGameTests : GameTest
 		glider.GrenadeDamage(1000);
 		S.Frames(0.1f);
 		Assert.False(glider.m_objMesh.activeSelf);
-		int score = U.m_iScore, hp = U.m_iHP;
+		int score = User.m_iScore, hp = User.m_iHP;
 		for (int i = 0; i < 200 && bomber.collider.enabled; i++) S.Frames(0.1f);
 		Assert.False(bomber.collider.enabled);
-		Assert.Equal(score, U.m_iScore);
-		Assert.True(U.m_iHP <= hp - 15);
+		Assert.Equal(score, User.m_iScore);
+		Assert.True(User.m_iHP <= hp - 15);
 
 		// The thrower's rock hits unless shot down in flight.
 		foreach (NpcManager e in Enemies().Where(e => e.GetComponent<NpcType4>() == null)) Object.Destroy(e.gameObject);
@@ -169,9 +164,9 @@ public class InGameTests : GameTest
 		for (int i = 0; i < 200 && ((rock = Find<Rock>()) == null || rock.transform.position.z > -3); i++) S.Frames(1 / 30f);
 		Fire(() => rock.transform.position);
 		Assert.True(rock == null);
-		hp = U.m_iHP;
-		for (int i = 0; i < 60 && U.m_iHP == hp; i++) S.Frames(0.1f);
-		Assert.Equal(hp - 8, U.m_iHP);
+		hp = User.m_iHP;
+		for (int i = 0; i < 60 && User.m_iHP == hp; i++) S.Frames(0.1f);
+		Assert.Equal(hp - 8, User.m_iHP);
 	}
 
 	[Fact]
@@ -182,18 +177,18 @@ public class InGameTests : GameTest
 		Do("touch 1000 100 1");
 		int left = player.AmmoCount;
 		Assert.InRange(left, 20, 27);
-		Assert.Equal(left.ToString(), Label("m_txtBullet"));
+		Assert.Equal(left.ToString(), Text("m_txtBullet"));
 		Do("click m_btnReload");
 		S.Frames(2f);
 		Assert.Equal(30, player.AmmoCount);
 		Assert.Equal(240 - (30 - left), player.AmmoMaxCount);
-		Assert.Equal(player.AmmoMaxCount.ToString(), Label("m_txtTotalBullet"));
+		Assert.Equal(player.AmmoMaxCount.ToString(), Text("m_txtTotalBullet"));
 
 		Do("touch 1000 100 0.3");
 		left = player.AmmoCount;
 		Do("tilt 0.6");
 		Assert.Equal(left, player.AmmoCount);
-		U.m_iMotionReload = 1;
+		User.m_iMotionReload = 1;
 		S.Frames(0.6f);
 		Do("touch 1000 100 0.3");
 		Assert.True(player.AmmoCount < 30);
@@ -209,7 +204,7 @@ public class InGameTests : GameTest
 		Assert.Equal(1, player.AmmoCount);
 
 		// Another character keeps its own reload time while playing.
-		Stage(1, () => U.m_iCharacterIndex = 1);
+		Stage(1, () => User.m_iCharacterIndex = 1);
 		S.Frames(0.5f);
 		Assert.Equal(2f, Find<Player>().AmmoReloadTime, 3);
 		Assert.Equal(6, Find<Player>().AmmoCount);
@@ -220,12 +215,12 @@ public class InGameTests : GameTest
 	{
 		Stage(1);
 		WaitForSpawns(4);
-		Assert.Equal("10", Label("m_txtGrenade"));
+		Assert.Equal("10", Text("m_txtGrenade"));
 		Do("click m_btnGrenade");
 		S.Frames(0.6f);
 		Assert.Empty(Enemies());
-		Assert.Equal(4, U.m_iKillNum);
-		Assert.Equal("9", Label("m_txtGrenade"));
+		Assert.Equal(4, User.m_iKillNum);
+		Assert.Equal("9", Text("m_txtGrenade"));
 		Assert.Equal(9, Save.GetShopItem(0));
 	}
 
@@ -277,7 +272,7 @@ public class InGameTests : GameTest
 		Do("click m_btnNextGame");
 		Assert.Equal(tickets - 1, Save.ticket);
 		Assert.Equal("InGame", S.Level);
-		Assert.Equal(2, U.m_iStageIndex);
+		Assert.Equal(2, User.m_iStageIndex);
 		Assert.Null(Find<Panel_Result>());
 		Assert.False(GlobalData.instance.Pause);
 
@@ -309,7 +304,7 @@ public class InGameTests : GameTest
 		Do("click m_btnReGame");
 		Assert.Equal(tickets - 1, Save.ticket);
 		Assert.Equal("InGame", S.Level);
-		Assert.Equal(3, U.m_iStageIndex);
+		Assert.Equal(3, User.m_iStageIndex);
 
 		Die();
 		Do("click m_btnShop");
@@ -323,7 +318,7 @@ public class InGameTests : GameTest
 		Stage(1);
 		WaitForSpawns(4);
 		Do("click m_btnGrenade");
-		U.m_iScore += 1000;
+		User.m_iScore += 1000;
 		S.Frames(2.5f);
 		Assert.Null(Find<Panel_Result>());
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
@@ -339,27 +334,27 @@ public class InGameTests : GameTest
 	public void ItemsRaiseGunPowerHeadShotsAndCriticalsDoubleItAndArmorTakesHitsBeforeHp()
 	{
 		Stage(1, () => Save.ItemPurchase(0, (int)eShopItem.AtkUp, 0));
-		Assert.Equal(30 + 9, U.m_iGunDamage);
+		Assert.Equal(30 + 9, User.m_iGunDamage);
 		WaitForSpawns(4);
 		NpcManager[] e = Enemies().OrderBy(x => x.name).ToArray();
 		Shoot(e[0], false);
 		Assert.Equal(50 - 39, e[0].GetComponent<NpcGData>().m_iHealth);
 		Shoot(e[1], true);
 		Assert.False(e[1].collider.enabled);
-		Assert.Equal(1, U.m_iHeadShootNum);
-		Assert.Equal(150, U.m_iScore);
-		U.m_iCriticalPer = 100;
+		Assert.Equal(1, User.m_iHeadShootNum);
+		Assert.Equal(150, User.m_iScore);
+		User.m_iCriticalPer = 100;
 		Shoot(e[2], false);
 		Assert.False(e[2].collider.enabled);
-		Assert.Equal(1, U.m_iHeadShootNum);
-		Assert.Equal(250, U.m_iScore);
+		Assert.Equal(1, User.m_iHeadShootNum);
+		Assert.Equal(250, User.m_iScore);
 		Assert.True(Find<UI_MiddleInfo>().m_imgCriticalEf.gameObject.activeSelf);
-		Assert.Equal(U.m_iScore, U.m_iRValue - U.m_iTScore);
+		Assert.Equal(User.m_iScore, User.m_iRValue - User.m_iTScore);
 
-		U.m_iArmor = 3;
-		int hp = U.m_iHP;
-		for (int i = 0; i < 300 && U.m_iArmor > 0; i++) S.Frames(0.1f);
-		Assert.Equal(hp - 2, U.m_iHP);
+		User.m_iArmor = 3;
+		int hp = User.m_iHP;
+		for (int i = 0; i < 300 && User.m_iArmor > 0; i++) S.Frames(0.1f);
+		Assert.Equal(hp - 2, User.m_iHP);
 	}
 
 	[Fact]
@@ -373,14 +368,14 @@ public class InGameTests : GameTest
 		Do("click m_btnGrenade");
 		S.Frames(0.6f);
 		Assert.Equal(9, respawn.m_iNpcNum);
-		Assert.Equal("02", Label("m_txtWaveNum"));
+		Assert.Equal("02", Text("m_txtWaveNum"));
 		Assert.False(Find<ResultManager>().m_bGameEnd);
-		Assert.Equal(9, U.m_iKillNum);
+		Assert.Equal(9, User.m_iKillNum);
 		WaitForSpawns(9);
 		Do("click m_btnGrenade");
 		S.Frames(0.6f);
 		Assert.True(Find<ResultManager>().m_bGameEnd);
-		Assert.Equal(110, U.m_iClearBonus);
+		Assert.Equal(110, User.m_iClearBonus);
 
 		// Clearing stage 6 with stages 1-5 cleared completes the map's first stage quest.
 		Assert.Equal(0, Save.GetSubQuest(0));

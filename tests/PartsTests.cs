@@ -9,7 +9,6 @@ public class PartsTests : GameTest
 	const int DRAWS = 120;
 	const string DOWN = "UI_PartsDown/m_Grid/Item_PartsIcon(Clone)/", UP = "UI_PartsUp/Item_PartsIcon(Clone)/", MAT = "UI_MaterialParts/m_Grid/Item_PartsIcon(Clone)/";
 
-	SaveData Save { get { return S.Global.saveData; } }
 	PartsData Parts { get { return S.Global.partsData; } }
 	StringData Strings { get { return S.Global.stringData; } }
 
@@ -22,8 +21,6 @@ public class PartsTests : GameTest
 	{
 		return Engine.Objects.Where(g => g.activeInHierarchy && Session.Path(g.transform).EndsWith(path)).Select(g => g.GetComponent<UILabel>().text).ToArray();
 	}
-
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 	[Fact]
 	public void PartsScreenShowsTheSlotsOfTheLevelAndEveryPartWithItsOwner()

@@ -10,8 +10,6 @@ public class ShopTests : GameTest
 	// Byte offset of the coin count in the save (4-byte header, then 273 ints before it; jewels follow).
 	const int COIN = 4 + 4 * (3 + 10 * 7 + 40 + 160);
 
-	SaveData Save { get { return S.Global.saveData; } }
-
 	// Reboots into the shop with a save holding these coins and jewels.
 	void ShopWith(int coin, int jewel)
 	{
@@ -23,19 +21,16 @@ public class ShopTests : GameTest
 		StartAt("5.Shop");
 	}
 
-	static string Label(string path) { return Find(path).GetComponent<UILabel>().text; }
-	static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
-
 	[Fact]
 	public void BattleItemsCostShopCoinsAndAreSavedAndTooFewCoinsLeadsToTheCoinPanel()
 	{
 		StartAt("5.Shop");
 		int coin = Save.coin, armor = Save.GetShopItem(2);
 		Do("click m_rtnItem3");
-		Assert.Equal(S.Global.shopitemData.GetCost(3).ToString(), Label("m_txtPruchaseCost"));
+		Assert.Equal(S.Global.shopitemData.GetCost(3).ToString(), Text("m_txtPruchaseCost"));
 		Do("click m_btnPurchase");
 		Assert.Equal(coin - S.Global.shopitemData.GetCost(3), Save.coin);
-		Assert.Equal((armor + 1).ToString(), Label("m_txtItemNum3"));
+		Assert.Equal((armor + 1).ToString(), Text("m_txtItemNum3"));
 		Start();
 		Assert.Equal(armor + 1, Save.GetShopItem(2));
 
@@ -65,7 +60,7 @@ public class ShopTests : GameTest
 		Assert.Equal("out_shop_randomicon", Sprite("m_sprRandomAni"));
 		Assert.NotNull(Find("m_btnRetry"));
 		Assert.InRange(Save.random_item, 0, 5);
-		Assert.Equal(S.Global.randomitemData.GetDes(Save.random_item + 1), Label("m_txtItemDes"));
+		Assert.Equal(S.Global.randomitemData.GetDes(Save.random_item + 1), Text("m_txtItemDes"));
 		string icon = Sprite("m_sprRandomIcon");
 		Assert.Equal(icon, Sprite("m_sprChoiceIcon"));
 
@@ -87,8 +82,8 @@ public class ShopTests : GameTest
 		StartAt("5.Shop");
 		CashItemData cash = S.Global.cashitemData;
 		Do("click UIControls_Shop/m_btnCoinPurchase");
-		Assert.Equal(cash.GetSell2(5).ToString(), Label("Panel_CoinPurchase(Clone)/m_txtNum2"));
-		Assert.Equal(cash.GetCost5(5).ToString(), Label("Panel_CoinPurchase(Clone)/m_txtCost5"));
+		Assert.Equal(cash.GetSell2(5).ToString(), Text("Panel_CoinPurchase(Clone)/m_txtNum2"));
+		Assert.Equal(cash.GetCost5(5).ToString(), Text("Panel_CoinPurchase(Clone)/m_txtCost5"));
 		int coin = Save.coin, jewel = Save.jewel;
 		Do("click m_btnBuy2");
 		Assert.StartsWith(cash.GetCost2(5).ToString(), MsgBox());
@@ -112,7 +107,7 @@ public class ShopTests : GameTest
 		StartAt("5.Shop");
 		CashItemData cash = S.Global.cashitemData;
 		Do("click ShopBGRight/m_btnTicketPurchase");
-		Assert.Equal(cash.GetSell3(1).ToString(), Label("Panel_TicketPurchase(Clone)/m_txtNum3"));
+		Assert.Equal(cash.GetSell3(1).ToString(), Text("Panel_TicketPurchase(Clone)/m_txtNum3"));
 		int ticket = Save.ticket, jewel = Save.jewel;
 		Do("click m_btnBuy3");
 		Assert.StartsWith(cash.GetCost3(1).ToString(), MsgBox());
@@ -126,9 +121,9 @@ public class ShopTests : GameTest
 	{
 		StartAt("5.Shop");
 		Do("click UIControls_Shop/m_btnJewelPurchase");
-		Assert.Equal("500", Label("m_txtNum4"));
-		Assert.Equal("49.99", Label("m_txtCost4"));
-		Assert.Equal("85", Label("m_txtBouns3"));
+		Assert.Equal("500", Text("m_txtNum4"));
+		Assert.Equal("49.99", Text("m_txtCost4"));
+		Assert.Equal("85", Text("m_txtBouns3"));
 		int jewel = Save.jewel;
 		Do("click m_btnBuy1");
 		Assert.Equal(S.Global.stringData.GetPurchaseFail(), MsgBox());

@@ -7,15 +7,9 @@ using Xunit;
 
 public class StageSelectTests : GameTest
 {
-	UserSaveData User { get { return S.Global.userData; } }
-	SaveData Save { get { return S.Global.saveData; } }
 	string Str(int id) { return S.Global.localData.GetString(id); }
-	static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
 
-	void Reload()
-	{
-		Load("6.StageSelect");
-	}
+	void Reload() { Load("6.StageSelect"); }
 
 	// Clicks a start button and runs the frame in which the loading screen starts the game.
 	Panel_Loading Play(string button)

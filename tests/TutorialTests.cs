@@ -6,8 +6,6 @@ using Object = UnityEngine.Object;
 
 public class TutorialTests : GameTest
 {
-	SaveData Save { get { return S.Global.saveData; } }
-
 	// The first line of the talk on screen, or null.
 	static string Line()
 	{
