@@ -51,13 +51,23 @@ public class TutorialTests : GameTest
 		Go("m_btnBack", "6.StageSelect");
 	}
 
-	// From the stage select after the stage to the last talk, checking the free level-up and draw.
-	void LeadThrough()
+	[Fact]
+	public void ANewPlayerIsLedThroughTheScreensAndTheEndPaysItsRewardKeepsTheSaveAndOpensTheGates()
 	{
+		// The first stage's enemies wait for the lines; the level-up and the draw are free.
 		ToFirstStage();
+		S.Frames(5f);
+		Assert.True(S.Global.Pause);
+		Assert.Equal(0, Enemies());
 		Read(607);
 		Read(610);
+		Assert.Null(Find<TutorialManager>());
+		Assert.False(S.Global.Pause);
+		for (int i = 0; i < 40 && Enemies() == 0; i++) S.Frames(0.5f);
+		Assert.NotEqual(0, Enemies());
 		PlayToEnd();
+		Assert.Equal(0, Save.tutorial);
+		Assert.True(Find("Stage2").GetComponent<UIButton>().isEnabled);
 		Read(613);
 		Assert.Null(Line());
 		Go("m_btnShop", "5.Shop");
@@ -87,38 +97,8 @@ public class TutorialTests : GameTest
 		Assert.Equal(0, Save.GetGunPartsChar(0, 0));
 		Assert.Equal(S.Global.localData.GetString(630), Line());
 		Assert.Equal(0, Save.tutorial);
-	}
-
-	[Fact]
-	public void ANewPlayerIsLedThroughTheScreensWithAFreeLevelUpAndAFreeDraw()
-	{
-		LeadThrough();
 		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void InTheFirstStageTheEnemiesComeOnceTheLinesAreReadAndTheStagePlaysToItsEnd()
-	{
-		ToFirstStage();
-		S.Frames(5f);
-		Assert.True(S.Global.Pause);
-		Assert.Equal(0, Enemies());
-		Read(607);
-		Read(610);
-		Assert.Null(Find<TutorialManager>());
-		Assert.False(S.Global.Pause);
-		for (int i = 0; i < 40 && Enemies() == 0; i++) S.Frames(0.5f);
-		Assert.NotEqual(0, Enemies());
-		PlayToEnd();
-		Assert.Equal(0, Save.tutorial);
-		Assert.True(Find("Stage2").GetComponent<UIButton>().isEnabled);
-	}
-
-	[Fact]
-	public void TheTutorialEndsPaysItsRewardKeepsTheSaveAndOpensTheGates()
-	{
-		LeadThrough();
-		int coin = Save.coin, jewel = Save.jewel;
+		int jewel = Save.jewel;
 		Do("click m_objTalkBox/m_btnNext");
 		Assert.Null(Find<TutorialManager>());
 		Assert.Equal(1, Save.tutorial);
