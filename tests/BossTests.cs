@@ -125,7 +125,7 @@ public class BossTests : GameTest
 	public void ItsDeathScoresEndsTheBossStageWithRankSSavesStage16AndClearsTheBossQuest()
 	{
 		StartAt("3.Ranking");
-		for (int i = 0; i < 15; i++) S.Global.saveData.StageClear(0, i, 2, 0, 0);
+		for (int i = 0; i < 15; i++) Save.StageClear(0, i, 2, 0, 0);
 		Stage(1, 16);
 		Resume();
 		User.m_iGunDamage = 2000;		// one shot, before any minion comes into the line of fire
@@ -134,12 +134,12 @@ public class BossTests : GameTest
 		Assert.Equal(0, User.m_iBossNum);
 		Assert.Equal(5000, User.m_iScore);
 		Assert.True(Find<ResultManager>().m_bGameEnd);
-		Assert.Equal(-1, S.Global.saveData.GetClearStage(0, 15));
+		Assert.Equal(-1, Save.GetClearStage(0, 15));
 		S.Frames(5.5f);
 		Assert.Null(MsgBox());
 		Assert.Contains("m_sprRank: sprite result_rank_s", Do("show"));
-		Assert.Equal(0, S.Global.saveData.GetClearStage(0, 15));
-		Assert.Equal(1, S.Global.saveData.GetMainQuest(0));
+		Assert.Equal(0, Save.GetClearStage(0, 15));
+		Assert.Equal(1, Save.GetMainQuest(0));
 		Assert.Null(Find("m_btnNextGame"));
 		Assert.Equal(2, User.m_iSelectStage);		// back to the world map, where map 2 is now open
 	}
@@ -180,8 +180,8 @@ public class BossTests : GameTest
 	public void AnElectricPartReachesTheBossButGrenadesDoNot()
 	{
 		StartAt("3.Ranking");
-		S.Global.saveData.RandomParts(0, 0, 30, 0);		// electricity, level 10: 23 %, 130 % of the gun's damage
-		S.Global.saveData.PartsEquip(0, 0, 0);
+		Save.RandomParts(0, 0, 30, 0);		// electricity, level 10: 23 %, 130 % of the gun's damage
+		Save.PartsEquip(0, 0, 0);
 		Stage(1, 16);
 		Resume();
 		BossManager boss = Bosses().Single();
@@ -195,7 +195,7 @@ public class BossTests : GameTest
 		int iHealth = Health(boss);
 		Do("click m_btnGrenade");
 		S.Frames(0.6f);
-		Assert.Equal(9, S.Global.saveData.GetShopItem(0));
+		Assert.Equal(9, Save.GetShopItem(0));
 		Assert.Equal(iHealth, Health(boss));
 	}
 
@@ -203,7 +203,7 @@ public class BossTests : GameTest
 	public void HellGateWaveFiveBringsABossWithoutAPauseAndTheWavesGoOnAfterIt()
 	{
 		StartAt("3.Ranking");
-		for (int i = 0; i < GlobalData.instance.MaxPartsInven; i++) S.Global.saveData.RandomParts(0, i, 1, 0);	// no room for the wave's gift
+		for (int i = 0; i < GlobalData.instance.MaxPartsInven; i++) Save.RandomParts(0, i, 1, 0);	// no room for the wave's gift
 		Stage(0, 0, 4);
 		Assert.Equal(5, User.m_iWaveNum);
 		Assert.Empty(Bosses());

@@ -34,7 +34,7 @@ public class IntroTests : GameTest
 	}
 
 	[Fact]
-	public void VersionCheckAsksNothingWhenCurrentAndOffersTheStoreWhenOutdated()
+	public void VersionCheckAsksNothingWhenCurrentOffersTheStoreWhenOutdatedAndWithNoServerShowsTheServerError()
 	{
 		Start();
 		Assert.Null(MsgBox());
@@ -49,12 +49,7 @@ public class IntroTests : GameTest
 			Assert.Equal("market://details?id=newer", Engine.OpenedUrl);
 		}
 		finally { newer.Stop(); }
-	}
 
-	[Fact]
-	public void VersionCheckWithNoServerShowsTheServerErrorBox()
-	{
-		Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
 		Start();
 		Assert.NotNull(MsgBox());
