@@ -34,7 +34,7 @@ public class CharacterEditTests : GameTest
 			Assert.Equal("1", Text("m_txtLevel"));
 			if (i == 0) Assert.Equal(new[] { "60", "130", "48", "5", "0", "0" }, Enumerable.Range(1, 6).Select(n => Text("m_txtStatus" + n)));
 		}
-		Assert.Equal(0, S.Global.userData.m_iCharacterIndex);
+		Assert.Equal(0, User.m_iCharacterIndex);
 		RaiseTo(0, 3);
 		for (int i = 0; i < 4; i++) Next();
 		Assert.Equal(new[] { "38", "130", "256", "1", "1" }, new[] { 1, 2, 3, 5, 6 }.Select(n => Text("m_txtStatus" + n)));
@@ -78,7 +78,7 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnOK");
 		Assert.Equal(jewel - 100, Save.jewel);
 		Assert.Equal(1, Save.GetCharacterLevel(1));
-		Assert.Equal(1, S.Global.userData.m_iCharacterIndex);
+		Assert.Equal(1, User.m_iCharacterIndex);
 		Assert.Equal(1, Save.GetMainQuest(11));
 		Assert.Null(Find("Employ"));
 		Assert.Equal("95", Text("m_txtUpgradeCost"));
@@ -90,7 +90,7 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnOK");
 		Assert.NotNull(Find<Panel_JewelPurchase>());
 		Assert.Equal(0, Save.GetCharacterLevel(2));
-		Assert.Equal(1, S.Global.userData.m_iCharacterIndex);
+		Assert.Equal(1, User.m_iCharacterIndex);
 	}
 
 	[Fact]
@@ -153,7 +153,7 @@ public class CharacterEditTests : GameTest
 
 		Do("click m_btnLock1");
 		Do("click m_btnOK");
-		Assert.Equal(1, S.Global.userData.m_iGunAbilityLock[0]);
+		Assert.Equal(1, User.m_iGunAbilityLock[0]);
 		Save.UpgradeGunCost(Save.coin - 149);
 		Save.GunAbilityLock(Save.jewel);
 		Do("click m_btnRandom");
@@ -165,7 +165,7 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnBack");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
-		Assert.All(S.Global.userData.m_iGunAbilityLock, l => Assert.Equal(0, l));
+		Assert.All(User.m_iGunAbilityLock, l => Assert.Equal(0, l));
 	}
 
 	static int Added(string label)

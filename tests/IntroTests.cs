@@ -14,15 +14,15 @@ public class IntroTests : GameTest
 		Assert.Equal("2.Intro", S.Level);
 		Assert.Equal("m_Font_tha", S.Global.LocalFont.name);
 		Assert.Equal(S.Global.localData.GetString(1041), ThaiSheetRow(1041));
-		S.Global.userData.m_iSensor = 77;
-		S.Global.userData.SaveData();
-		int coin = S.Global.saveData.coin;
+		User.m_iSensor = 77;
+		User.SaveData();
+		int coin = Save.coin;
 
 		Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", "Esperanto");
 		Start();
 		Assert.Equal("m_Font_ko", S.Global.LocalFont.name);
-		Assert.Equal(77, S.Global.userData.m_iSensor);
-		Assert.Equal(coin, S.Global.saveData.coin);
+		Assert.Equal(77, User.m_iSensor);
+		Assert.Equal(coin, Save.coin);
 		Assert.NotEqual(ThaiSheetRow(1041), S.Global.localData.GetString(1041));
 	}
 

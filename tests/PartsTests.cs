@@ -250,7 +250,7 @@ public class PartsTests : GameTest
 			int coin = Save.coin, jewel = Save.jewel;
 			for (int n = 0; n < DRAWS; n++)
 			{
-				S.Global.userData.m_ePartsRandom = grade;
+				User.m_ePartsRandom = grade;
 				Application.LoadLevel("10.PartsRandom");
 				S.Frames(0.1f);
 				int item = Save.GetGunPartsInven(0, 1);
@@ -282,7 +282,7 @@ public class PartsTests : GameTest
 		Do("click " + MAT + "m_btnSlot#1");
 		Do("click " + MAT + "m_btnSlot#1");
 		Assert.Equal("0", Text("m_txtSynthesisCost"));
-		Assert.Equal(0, S.Global.userData.m_iSynthesisAddExp);
+		Assert.Equal(0, User.m_iSynthesisAddExp);
 
 		Save.UpgradeGunCost(Save.coin - 100);
 		Do("click " + MAT + "m_btnSlot#1");

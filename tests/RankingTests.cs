@@ -22,12 +22,12 @@ public class RankingTests : GameTest
 	public void FriendRankingSlidesInAndListsTheStandInScoresBestFirstWithMedalsAndPictures()
 	{
 		Start();
-		S.Global.saveData.TutorialComplete(false);
+		Save.TutorialComplete(false);
 		string[] friends = { "Ann", "Bob", "Cid", "Dan" };
 		int[] scores = { 900, 3000, 100, 50 };
 		for (int i = 0; i < 4; i++) { FB.Names["2000" + i] = friends[i]; FB.Scores["2000" + i] = scores[i]; }
 		Do("click m_btnFBLogin");
-		S.Global.saveData.SetBestScore(1200);
+		Save.SetBestScore(1200);
 		Application.LoadLevel("3.Ranking");
 		S.Frames(1f);
 
@@ -67,15 +67,15 @@ public class RankingTests : GameTest
 	public void DayGiftPaysTheFirstStepOnceARunAndATapClosesItButNotDuringTheTutorial()
 	{
 		Start();
-		int coin = S.Global.saveData.coin;
+		int coin = Save.coin;
 		Do("click m_btnGuestLogin");
 		Assert.Null(Find<Panel_DayGift>());
 
-		S.Global.saveData.TutorialComplete(false);
+		Save.TutorialComplete(false);
 		Load("3.Ranking");
 		Panel_DayGift gift = Find<Panel_DayGift>();
 		Assert.NotNull(gift);
-		Assert.Equal(coin + 100, S.Global.saveData.coin);
+		Assert.Equal(coin + 100, Save.coin);
 		Assert.Equal(new[] { "100", "200", "500", "1000", "1" }, gift.m_txtRevNum.Select(l => l.text));
 		Assert.Equal(new[] { "out_Suple1day", "out_Suple2day2", "out_Suple3day2", "out_Suple4day2", "out_Suple5day2" }, gift.m_sprRevDay.Select(s => s.spriteName));
 		Assert.True(gift.m_objRevBack[0].activeSelf);
@@ -87,22 +87,22 @@ public class RankingTests : GameTest
 
 		Load("3.Ranking");
 		Assert.Null(Find<Panel_DayGift>());
-		Assert.Equal(coin + 100, S.Global.saveData.coin);
+		Assert.Equal(coin + 100, Save.coin);
 	}
 
 	// Moves the saved day of the last gift back by `days` as the save would hold it.
 	void GiftDaysAgo(int days)
 	{
-		SetSaveField("m_iDayGiftTime", S.Global.userData.UnixTimeStampFromDateTime(DateTime.Now.AddDays(-days)), true);
+		SetSaveField("m_iDayGiftTime", User.UnixTimeStampFromDateTime(DateTime.Now.AddDays(-days)), true);
 	}
 
 	(int coin, int jewel, int day) NextRun()
 	{
-		int coin = S.Global.saveData.coin, jewel = S.Global.saveData.jewel;
+		int coin = Save.coin, jewel = Save.jewel;
 		Start();
 		Load("3.Ranking");
 		Panel_DayGift gift = Find<Panel_DayGift>();
-		return (S.Global.saveData.coin - coin, S.Global.saveData.jewel - jewel, gift == null ? 0 : Array.FindIndex(gift.m_objRevBack, b => b.activeSelf) + 1);
+		return (Save.coin - coin, Save.jewel - jewel, gift == null ? 0 : Array.FindIndex(gift.m_objRevBack, b => b.activeSelf) + 1);
 	}
 
 	[Fact]
@@ -140,13 +140,13 @@ public class RankingTests : GameTest
 		Assert.Null(Find("NewQuestMark(Clone)"));
 		Panel_Quest panel = Find<Panel_Quest>();
 		Assert.True(panel.m_rtnMode[0].value);
-		int jewel = S.Global.saveData.jewel, coin = S.Global.saveData.coin;
+		int jewel = Save.jewel, coin = Save.coin;
 		Item_Quest row = Rows<Item_Quest>(panel.m_Grid)[0];
 		Assert.Equal(S.Global.mainquestData.GetTitle(1), row.m_txtQuestTitle.text);
 		Assert.Equal("x 10", row.m_txtCompensateNum.text);
 		Do("click m_btnCompensateRev");
-		Assert.Equal(jewel + 10, S.Global.saveData.jewel);
-		Assert.Equal(2, (int)S.Global.saveData.GetMainQuest(0));
+		Assert.Equal(jewel + 10, Save.jewel);
+		Assert.Equal(2, (int)Save.GetMainQuest(0));
 		Assert.False(row.m_btnCompensateRev.activeSelf);
 		Assert.Equal("pop_jj_list_btn02", row.m_imgQuestState.spriteName);
 
@@ -154,7 +154,7 @@ public class RankingTests : GameTest
 		Assert.True(panel.m_rtnMode[1].value);
 		Assert.Equal(S.Global.subquestData.GetTitle(1), Rows<Item_Quest>(panel.m_Grid)[0].m_txtQuestTitle.text);
 		Do("click m_btnCompensateRev");
-		Assert.Equal(coin + 500, S.Global.saveData.coin);
+		Assert.Equal(coin + 500, Save.coin);
 
 		Do("click m_btnExit");
 		Assert.Null(Find<Panel_Quest>());
@@ -166,11 +166,10 @@ public class RankingTests : GameTest
 	public void QuestRowsGroupByStateAndOnlyAClearedUnclaimedQuestPays()
 	{
 		Lobby();
-		SaveData save = S.Global.saveData;
-		save.MainQuestUpdate(6, 1);
-		save.MainQuestUpdate(11, 1);
-		save.MainQuestUpdate(2, 3);
-		save.MainQuestUpdate(3, 2);
+		Save.MainQuestUpdate(6, 1);
+		Save.MainQuestUpdate(11, 1);
+		Save.MainQuestUpdate(2, 3);
+		Save.MainQuestUpdate(3, 2);
 		Do("click m_btnQuest");
 		Panel_Quest panel = Find<Panel_Quest>();
 		Item_Quest[] rows = Rows<Item_Quest>(panel.m_Grid);
@@ -183,14 +182,14 @@ public class RankingTests : GameTest
 		Assert.Equal("pop_jj_list_btn01", rows[17].m_imgQuestState.spriteName);
 		Assert.Equal("pop_jj_list_btn02", rows[18].m_imgQuestState.spriteName);
 
-		int ticket = save.ticket, bombs = save.GetShopItem(0), jewel = save.jewel;
+		int ticket = Save.ticket, bombs = Save.GetShopItem(0), jewel = Save.jewel;
 		UICamera.Click(rows[0].m_btnCompensateRev);
 		UICamera.Click(rows[1].m_btnCompensateRev);
 		UICamera.Click(rows[2].m_btnCompensateRev);
-		Assert.Equal(ticket + 5, save.ticket);
-		Assert.Equal(bombs + 3, save.GetShopItem(0));
-		Assert.Equal(jewel, save.jewel);
-		Assert.Equal(0, (int)save.GetMainQuest(0));
+		Assert.Equal(ticket + 5, Save.ticket);
+		Assert.Equal(bombs + 3, Save.GetShopItem(0));
+		Assert.Equal(jewel, Save.jewel);
+		Assert.Equal(0, (int)Save.GetMainQuest(0));
 
 		Do("click Main");
 		titles = Rows<Item_Quest>(panel.m_Grid).Select(r => r.m_txtQuestTitle.text).ToArray();
@@ -211,7 +210,7 @@ public class RankingTests : GameTest
 		Assert.Equal(S.Global.subquestData.GetTitle(3), Rows<Item_Quest>(panel.m_Grid)[0].m_txtQuestTitle.text);
 		Do("click m_btnExit");
 		S.Global.questManager.SubQuestCheck(2);
-		Assert.Equal(0, S.Global.userData.m_iSubQuestNewMark);
+		Assert.Equal(0, User.m_iSubQuestNewMark);
 	}
 
 	[Fact]
@@ -219,24 +218,23 @@ public class RankingTests : GameTest
 	{
 		Lobby();
 		Do("click m_btnOption");
-		Assert.Equal("version  " + S.Global.userData.client_version, Find<Panel_Option>().m_txtVersion.text);
+		Assert.Equal("version  " + User.client_version, Find<Panel_Option>().m_txtVersion.text);
 		Assert.Equal(0.5f, Find<Panel_Option>().m_sldSensor.value, 3);
 		foreach (string t in new[] { "m_togSound", "m_togBGM", "m_togVibrate", "m_togMotionReload", "m_togOneHand" }) Do("click " + t);
 		AudioSource[] sources = S.Global.GetComponents<AudioSource>();
 		Assert.All(sources, a => Assert.Equal(0f, a.volume));
 		Do("click m_btnPlus");
-		Assert.Equal(55, S.Global.userData.m_iSensor);
+		Assert.Equal(55, User.m_iSensor);
 		Do("click m_btnMinus");
 		Do("click m_btnMinus");
-		Assert.Equal(45, S.Global.userData.m_iSensor);
+		Assert.Equal(45, User.m_iSensor);
 		Do("slide m_sldSensor 0.8");
-		Assert.Equal(80, S.Global.userData.m_iSensor);
+		Assert.Equal(80, User.m_iSensor);
 		Do("click m_btnExit");
 		Assert.Null(Find<Panel_Option>());
 
 		Lobby();
-		UserSaveData user = S.Global.userData;
-		Assert.Equal((0, 0, 0, 1, 1, 80), (user.m_iSound, user.m_iBGM, user.m_iVibrate, user.m_iMotionReload, user.m_iOneHandPlay, user.m_iSensor));
+		Assert.Equal((0, 0, 0, 1, 1, 80), (User.m_iSound, User.m_iBGM, User.m_iVibrate, User.m_iMotionReload, User.m_iOneHandPlay, User.m_iSensor));
 		Do("click m_btnOption");
 		Panel_Option option = Find<Panel_Option>();
 		Assert.Equal((false, true, 0.8f), (option.m_togSound.value, option.m_togOneHand.value, option.m_sldSensor.value));
@@ -251,10 +249,10 @@ public class RankingTests : GameTest
 		Do("click m_btnOption");
 		Do("slide m_sldSensor 0.05");
 		Do("click m_btnMinus");
-		Assert.Equal(5, S.Global.userData.m_iSensor);
+		Assert.Equal(5, User.m_iSensor);
 		Do("slide m_sldSensor 0.97");
 		Do("click m_btnPlus");
-		Assert.Equal(100, S.Global.userData.m_iSensor);
+		Assert.Equal(100, User.m_iSensor);
 		Assert.Equal(1f, Find<Panel_Option>().m_sldSensor.value);
 	}
 

@@ -14,13 +14,13 @@ public class SaveTests : GameTest
 	public void SaveRoundTripsThroughPlayerPrefs()
 	{
 		Start();
-		int jewel = S.Global.saveData.jewel;
-		S.Global.saveData.TutorialComplete(true);
-		S.Global.saveData.Purchase_Jewel(30);
+		int jewel = Save.jewel;
+		Save.TutorialComplete(true);
+		Save.Purchase_Jewel(30);
 
 		Start();
-		Assert.Equal(1, S.Global.saveData.tutorial);
-		Assert.Equal(jewel + 32, S.Global.saveData.jewel);
+		Assert.Equal(1, Save.tutorial);
+		Assert.Equal(jewel + 32, Save.jewel);
 		Assert.Null(MsgBox());
 	}
 
@@ -28,26 +28,24 @@ public class SaveTests : GameTest
 	public void AChangeMadeBehindTheSavesBackEndsInTheGameDataErrorBox()
 	{
 		Start();
-		SaveData save = S.Global.saveData;
-		save.TutorialComplete(false);
-		int jewel = save.jewel;
+		Save.TutorialComplete(false);
+		int jewel = Save.jewel;
 
 		// The CRC checker: a value changed in memory without the checker.
 		SetSaveField("m_iJewel", jewel + 500);
-		save.Purchase_Jewel(1);
+		Save.Purchase_Jewel(1);
 		S.Frames(0.2f);
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
 
 		// The shadow value: the checker agrees but the shadow does not.
 		Start();
-		save = S.Global.saveData;
-		Assert.Equal(jewel, save.jewel);
-		SetSaveField("m_iTC", GetPrivate(save, "m_iTC") + 7);
-		save.Purchase_Jewel(1);
+		Assert.Equal(jewel, Save.jewel);
+		SetSaveField("m_iTC", GetPrivate(Save, "m_iTC") + 7);
+		Save.Purchase_Jewel(1);
 		S.Frames(0.2f);
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());
 		Start();
-		Assert.Equal(jewel, S.Global.saveData.jewel);
+		Assert.Equal(jewel, Save.jewel);
 	}
 
 	[Fact]

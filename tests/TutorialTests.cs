@@ -119,7 +119,7 @@ public class TutorialTests : GameTest
 		Object.Destroy(Find<Panel_HellGateInfo>().gameObject);
 		Do("click Story");
 		Go("Stage1", "InGame");
-		S.Global.userData.m_iHP = 0;
+		User.m_iHP = 0;
 		S.Frames(0.5f);
 		Assert.NotNull(Find<Panel_Continue>());
 	}
