@@ -87,6 +87,9 @@ public abstract class GameTest : IDisposable
 
 	protected static string Sprite(string nameOrPath) { return Find(nameOrPath).GetComponent<UISprite>().spriteName; }
 
+	// Every enemy on the field, dying ones included.
+	protected static NpcManager[] Enemies() { return UnityEngine.Object.FindObjectsOfType<NpcManager>(); }
+
 	protected string Do(string line) { return S.Do(line); }
 
 	protected static GameObject Find(string nameOrPath) { return Engine.Find(nameOrPath); }

@@ -6,7 +6,6 @@ using Xunit;
 public class HellGateTests : GameTest
 {
 	Player Player { get { return Find<Player>(); } }
-	static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>(); }
 
 	// Past the tutorial, at stage select: buys items (shop slot, -1 the random item), hires and picks a character,
 	// mounts parts (part row per slot), then starts Hell Gate or story stage 1-1.

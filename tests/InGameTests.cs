@@ -18,7 +18,8 @@ public class InGameTests : GameTest
 		Assert.Equal(stage, User.m_iStageIndex);
 	}
 
-	static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>().Where(e => e.collider.enabled).ToArray(); }
+	// Only the enemies still to be shot.
+	new static NpcManager[] Enemies() { return Object.FindObjectsOfType<NpcManager>().Where(e => e.collider.enabled).ToArray(); }
 
 	// Turns the view onto a point by a drag on the left half (a 3-frame drag applies half its move once).
 	void Aim(Vector3 target)

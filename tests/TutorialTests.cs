@@ -21,8 +21,6 @@ public class TutorialTests : GameTest
 		Assert.NotEqual(S.Global.localData.GetString(first), Line());
 	}
 
-	static int Enemies() { return Object.FindObjectsOfType<NpcManager>().Length; }
-
 	void Go(string click, string level)
 	{
 		Do("click " + click);
@@ -58,13 +56,13 @@ public class TutorialTests : GameTest
 		ToFirstStage();
 		S.Frames(5f);
 		Assert.True(S.Global.Pause);
-		Assert.Equal(0, Enemies());
+		Assert.Equal(0, Enemies().Length);
 		Read(607);
 		Read(610);
 		Assert.Null(Find<TutorialManager>());
 		Assert.False(S.Global.Pause);
-		for (int i = 0; i < 40 && Enemies() == 0; i++) S.Frames(0.5f);
-		Assert.NotEqual(0, Enemies());
+		for (int i = 0; i < 40 && Enemies().Length == 0; i++) S.Frames(0.5f);
+		Assert.NotEqual(0, Enemies().Length);
 		PlayToEnd();
 		Assert.Equal(0, Save.tutorial);
 		Assert.True(Find("Stage2").GetComponent<UIButton>().isEnabled);
@@ -142,7 +140,7 @@ public class TutorialTests : GameTest
 		Assert.Equal(coin, Save.coin);
 		Assert.Equal(jewel, Save.jewel);
 		Assert.False(S.Global.Pause);
-		for (int i = 0; i < 40 && Enemies() == 0; i++) S.Frames(0.5f);
-		Assert.NotEqual(0, Enemies());
+		for (int i = 0; i < 40 && Enemies().Length == 0; i++) S.Frames(0.5f);
+		Assert.NotEqual(0, Enemies().Length);
 	}
 }
