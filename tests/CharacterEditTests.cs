@@ -10,8 +10,6 @@ public class CharacterEditTests : GameTest
 
 	static string Model() { return Engine.Objects.Single(g => g.activeInHierarchy && g.name.Contains(".Character_")).GetComponent<UISprite>().spriteName; }
 
-	void RaiseTo(int index, int level) { while (Save.GetCharacterLevel(index) < level) Save.UpgradeCharacter(index, 0); }
-
 	void Upgrade() { Do("click m_btnUpgrade"); Do("wait 0.8"); }
 
 	void Next() { Do("click m_btnNext"); Do("wait 0.3"); }

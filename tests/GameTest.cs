@@ -87,6 +87,9 @@ public abstract class GameTest : IDisposable
 
 	protected static string Sprite(string nameOrPath) { return Find(nameOrPath).GetComponent<UISprite>().spriteName; }
 
+	// Levels a character up for free, as far as level.
+	protected void RaiseTo(int index, int level) { while (Save.GetCharacterLevel(index) < level) Save.UpgradeCharacter(index, 0); }
+
 	// Every enemy on the field, dying ones included.
 	protected static NpcManager[] Enemies() { return UnityEngine.Object.FindObjectsOfType<NpcManager>(); }
 

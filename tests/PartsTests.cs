@@ -14,8 +14,6 @@ public class PartsTests : GameTest
 
 	void Give(int inven, int item) { Save.RandomParts_Coin(0, inven, item, Parts.GetXP(item)); }
 
-	void LevelUp(int n) { for (int i = 0; i < n; i++) Save.UpgradeCharacter(0, 0); }
-
 	// The texts of every active label on that path, in screen order.
 	static string[] Labels(string path)
 	{
@@ -38,11 +36,11 @@ public class PartsTests : GameTest
 		Assert.NotNull(Find("m_img15SlotLock"));
 		Assert.NotNull(Find("m_img30SlotLock"));
 
-		LevelUp(14);
+		RaiseTo(0, 15);
 		Load("8.GunEdit");
 		Assert.Null(Find("m_img15SlotLock"));
 		Assert.NotNull(Find("m_img30SlotLock"));
-		LevelUp(15);
+		RaiseTo(0, 30);
 		Load("8.GunEdit");
 		Assert.Null(Find("m_img30SlotLock"));
 		Assert.Empty(Engine.Errors);
@@ -159,11 +157,11 @@ public class PartsTests : GameTest
 		Mount(3, null);
 		Mount(4, null);
 		Mount(5, Strings.GetPartsMountFull());
-		LevelUp(14);
+		RaiseTo(0, 15);
 		Load("8.GunEdit");
 		Mount(5, null);
 		Mount(6, Strings.GetPartsMountFull());
-		LevelUp(15);
+		RaiseTo(0, 30);
 		Load("8.GunEdit");
 		Mount(6, null);
 		Assert.Equal(new[] { 0, 2, 3, 4, 5 }, Enumerable.Range(0, 5).Select(j => Save.GetGunPartsChar(0, j)));
