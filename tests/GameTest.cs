@@ -50,7 +50,7 @@ public abstract class GameTest : IDisposable
 	protected Session StartAt(string level)
 	{
 		Start();
-		S.Global.saveData.TutorialComplete(false);
+		Save.TutorialComplete(false);
 		Load(level);
 		return S;
 	}
@@ -59,7 +59,7 @@ public abstract class GameTest : IDisposable
 	protected void PlayStage(Action before, params string[] buttons)
 	{
 		Start();
-		S.Global.saveData.TutorialComplete(false);
+		Save.TutorialComplete(false);
 		if (before != null) before();
 		Load("6.StageSelect");
 		foreach (string b in buttons) Do("click " + b);
@@ -75,8 +75,8 @@ public abstract class GameTest : IDisposable
 	// Sets a private field of the save; with recheck the checker is redone, as the game's own change does.
 	protected void SetSaveField(string field, int value, bool recheck = false)
 	{
-		typeof(SaveData).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(S.Global.saveData, value);
-		if (recheck) typeof(SaveData).GetMethod("ChangeChecker", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(S.Global.saveData, null);
+		typeof(SaveData).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Save, value);
+		if (recheck) typeof(SaveData).GetMethod("ChangeChecker", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Save, null);
 	}
 
 	protected SaveData Save { get { return S.Global.saveData; } }

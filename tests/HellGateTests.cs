@@ -7,8 +7,8 @@ public class HellGateTests : GameTest
 {
 	Player Player { get { return Find<Player>(); } }
 
-	// Past the tutorial, at stage select: buys items (shop slot, -1 the random item), hires and picks a character,
-	// mounts parts (part row per slot), then starts Hell Gate or story stage 1-1.
+	// Past the tutorial: buys items (shop slot, -1 the random item), hires and picks a character,
+	// mounts parts (part row per slot), then starts Hell Gate or story stage 1-1 from stage select.
 	void Play(bool hellGate, int[] items = null, int character = 0, params int[] parts)
 	{
 		PlayStage(() =>
