@@ -6,15 +6,9 @@ using Xunit;
 
 public class CharacterEditTests : GameTest
 {
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-
 	static bool Enabled(string path) { return Find(path).GetComponent<UIButton>().isEnabled; }
 
 	static string Model() { return Engine.Objects.Single(g => g.activeInHierarchy && g.name.Contains(".Character_")).GetComponent<UISprite>().spriteName; }
-
-	SaveData Save { get { return S.Global.saveData; } }
-
-	void RaiseTo(int index, int level) { while (Save.GetCharacterLevel(index) < level) Save.UpgradeCharacter(index, 0); }
 
 	void Upgrade() { Do("click m_btnUpgrade"); Do("wait 0.8"); }
 
@@ -38,7 +32,7 @@ public class CharacterEditTests : GameTest
 			Assert.Equal("1", Text("m_txtLevel"));
 			if (i == 0) Assert.Equal(new[] { "60", "130", "48", "5", "0", "0" }, Enumerable.Range(1, 6).Select(n => Text("m_txtStatus" + n)));
 		}
-		Assert.Equal(0, S.Global.userData.m_iCharacterIndex);
+		Assert.Equal(0, User.m_iCharacterIndex);
 		RaiseTo(0, 3);
 		for (int i = 0; i < 4; i++) Next();
 		Assert.Equal(new[] { "38", "130", "256", "1", "1" }, new[] { 1, 2, 3, 5, 6 }.Select(n => Text("m_txtStatus" + n)));
@@ -82,7 +76,7 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnOK");
 		Assert.Equal(jewel - 100, Save.jewel);
 		Assert.Equal(1, Save.GetCharacterLevel(1));
-		Assert.Equal(1, S.Global.userData.m_iCharacterIndex);
+		Assert.Equal(1, User.m_iCharacterIndex);
 		Assert.Equal(1, Save.GetMainQuest(11));
 		Assert.Null(Find("Employ"));
 		Assert.Equal("95", Text("m_txtUpgradeCost"));
@@ -94,7 +88,7 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnOK");
 		Assert.NotNull(Find<Panel_JewelPurchase>());
 		Assert.Equal(0, Save.GetCharacterLevel(2));
-		Assert.Equal(1, S.Global.userData.m_iCharacterIndex);
+		Assert.Equal(1, User.m_iCharacterIndex);
 	}
 
 	[Fact]
@@ -157,7 +151,7 @@ public class CharacterEditTests : GameTest
 
 		Do("click m_btnLock1");
 		Do("click m_btnOK");
-		Assert.Equal(1, S.Global.userData.m_iGunAbilityLock[0]);
+		Assert.Equal(1, User.m_iGunAbilityLock[0]);
 		Save.UpgradeGunCost(Save.coin - 149);
 		Save.GunAbilityLock(Save.jewel);
 		Do("click m_btnRandom");
@@ -169,7 +163,7 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnBack");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
-		Assert.All(S.Global.userData.m_iGunAbilityLock, l => Assert.Equal(0, l));
+		Assert.All(User.m_iGunAbilityLock, l => Assert.Equal(0, l));
 	}
 
 	static int Added(string label)
@@ -183,8 +177,7 @@ public class CharacterEditTests : GameTest
 	public void BackAndTheBackKeyReturnToTheShopButTheKeyAsksToQuitDuringTheTutorial()
 	{
 		Start();
-		Application.LoadLevel("4.CharacterEdit");
-		Do("wait 0.5");
+		Load("4.CharacterEdit");
 		Do("key escape");
 		Do("wait 0.3");
 		Assert.Equal("4.CharacterEdit", S.Level);
@@ -194,13 +187,11 @@ public class CharacterEditTests : GameTest
 		Do("click m_btnBack");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
-		Application.LoadLevel("4.CharacterEdit");
-		Do("wait 0.5");
+		Load("4.CharacterEdit");
 		Do("key escape");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
-		Application.LoadLevel("11.GunUpgrade");
-		Do("wait 0.5");
+		Load("11.GunUpgrade");
 		Do("key escape");
 		Do("wait 0.3");
 		Assert.Equal("5.Shop", S.Level);
@@ -212,8 +203,7 @@ public class CharacterEditTests : GameTest
 		StartAt("4.CharacterEdit");
 		for (int i = 1; i < 4; i++) Save.EmployCharacter(0, i);
 		RaiseTo(3, 20);
-		Application.LoadLevel("4.CharacterEdit");
-		Do("wait 0.5");
+		Load("4.CharacterEdit");
 		string[] cost = { "100", "95", "90", "893" };
 		for (int i = 0; i < 4; i++)
 		{
@@ -245,8 +235,7 @@ public class CharacterEditTests : GameTest
 	{
 		StartAt("11.GunUpgrade");
 		Save.UpgradeGunAbility(0, new stGunAbility { iLevel = 1, iPower = 195, iCritical = 195, iSpeed = 195, iReload = 195 });
-		Application.LoadLevel("11.GunUpgrade");
-		Do("wait 0.5");
+		Load("11.GunUpgrade");
 		Do("click m_btnRandom");
 		for (int i = 0; i < 40 && !Text("m_txtNextAbility1").EndsWith("MAX"); i++) Do("click m_btnRetry");
 		int add = Added(Text("m_txtNextAbility1"));
@@ -255,8 +244,7 @@ public class CharacterEditTests : GameTest
 		Assert.Equal(200, Save.GetGunAbility(0).iPower);
 
 		Save.UpgradeGunAbility(0, new stGunAbility { iLevel = 3, iPower = 201 });
-		Application.LoadLevel("11.GunUpgrade");
-		Do("wait 0.5");
+		Load("11.GunUpgrade");
 		int coin = Save.coin;
 		Do("click m_btnRandom");
 		Assert.Equal(S.Global.stringData.GetErrorGameData(), MsgBox());

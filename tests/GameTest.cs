@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -49,11 +50,48 @@ public abstract class GameTest : IDisposable
 	protected Session StartAt(string level)
 	{
 		Start();
-		S.Global.saveData.TutorialComplete(false);
-		Application.LoadLevel(level);
-		S.Frames(0.5f);
+		Save.TutorialComplete(false);
+		Load(level);
 		return S;
 	}
+
+	// Boots past the tutorial, sets the save up, opens stage select and clicks the buttons that start play.
+	protected void PlayStage(Action before, params string[] buttons)
+	{
+		Start();
+		Save.TutorialComplete(false);
+		if (before != null) before();
+		Load("6.StageSelect");
+		foreach (string b in buttons) Do("click " + b);
+		Assert.Equal("InGame", S.Level);
+	}
+
+	protected void Load(string level)
+	{
+		Application.LoadLevel(level);
+		S.Frames(0.5f);
+	}
+
+	// Sets a private field of the save; with recheck the checker is redone, as the game's own change does.
+	protected void SetSaveField(string field, int value, bool recheck = false)
+	{
+		typeof(SaveData).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Save, value);
+		if (recheck) typeof(SaveData).GetMethod("ChangeChecker", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Save, null);
+	}
+
+	protected SaveData Save { get { return S.Global.saveData; } }
+
+	protected UserSaveData User { get { return S.Global.userData; } }
+
+	protected static string Text(string nameOrPath) { return Find(nameOrPath).GetComponent<UILabel>().text; }
+
+	protected static string Sprite(string nameOrPath) { return Find(nameOrPath).GetComponent<UISprite>().spriteName; }
+
+	// Levels a character up for free, as far as level.
+	protected void RaiseTo(int index, int level) { while (Save.GetCharacterLevel(index) < level) Save.UpgradeCharacter(index, 0); }
+
+	// Every enemy on the field, dying ones included.
+	protected static NpcManager[] Enemies() { return UnityEngine.Object.FindObjectsOfType<NpcManager>(); }
 
 	protected string Do(string line) { return S.Do(line); }
 

@@ -14,15 +14,15 @@ public class IntroTests : GameTest
 		Assert.Equal("2.Intro", S.Level);
 		Assert.Equal("m_Font_tha", S.Global.LocalFont.name);
 		Assert.Equal(S.Global.localData.GetString(1041), ThaiSheetRow(1041));
-		S.Global.userData.m_iSensor = 77;
-		S.Global.userData.SaveData();
-		int coin = S.Global.saveData.coin;
+		User.m_iSensor = 77;
+		User.SaveData();
+		int coin = Save.coin;
 
 		Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", "Esperanto");
 		Start();
 		Assert.Equal("m_Font_ko", S.Global.LocalFont.name);
-		Assert.Equal(77, S.Global.userData.m_iSensor);
-		Assert.Equal(coin, S.Global.saveData.coin);
+		Assert.Equal(77, User.m_iSensor);
+		Assert.Equal(coin, Save.coin);
 		Assert.NotEqual(ThaiSheetRow(1041), S.Global.localData.GetString(1041));
 	}
 
@@ -34,7 +34,7 @@ public class IntroTests : GameTest
 	}
 
 	[Fact]
-	public void VersionCheckAsksNothingWhenCurrentAndOffersTheStoreWhenOutdated()
+	public void VersionCheckAsksNothingWhenCurrentOffersTheStoreWhenOutdatedAndWithNoServerShowsTheServerError()
 	{
 		Start();
 		Assert.Null(MsgBox());
@@ -49,12 +49,7 @@ public class IntroTests : GameTest
 			Assert.Equal("market://details?id=newer", Engine.OpenedUrl);
 		}
 		finally { newer.Stop(); }
-	}
 
-	[Fact]
-	public void VersionCheckWithNoServerShowsTheServerErrorBox()
-	{
-		Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
 		Start();
 		Assert.NotNull(MsgBox());
@@ -69,13 +64,11 @@ public class IntroTests : GameTest
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal("3.Ranking", S.Level);
 
-		Application.LoadLevel("2.Intro");
-		S.Frames(0.5f);
+		Load("2.Intro");
 		Do("click m_btnFBLogin");
 		Assert.Equal("3.Ranking", S.Level);
 
-		Application.LoadLevel("2.Intro");
-		S.Frames(0.5f);
+		Load("2.Intro");
 		Do("click m_btnGuestLogin");
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal("3.Ranking", S.Level);

@@ -9,23 +9,16 @@ public class PartsTests : GameTest
 	const int DRAWS = 120;
 	const string DOWN = "UI_PartsDown/m_Grid/Item_PartsIcon(Clone)/", UP = "UI_PartsUp/Item_PartsIcon(Clone)/", MAT = "UI_MaterialParts/m_Grid/Item_PartsIcon(Clone)/";
 
-	SaveData Save { get { return S.Global.saveData; } }
 	PartsData Parts { get { return S.Global.partsData; } }
 	StringData Strings { get { return S.Global.stringData; } }
 
 	void Give(int inven, int item) { Save.RandomParts_Coin(0, inven, item, Parts.GetXP(item)); }
-
-	void Load(string level) { Application.LoadLevel(level); S.Frames(0.5f); }
-
-	void LevelUp(int n) { for (int i = 0; i < n; i++) Save.UpgradeCharacter(0, 0); }
 
 	// The texts of every active label on that path, in screen order.
 	static string[] Labels(string path)
 	{
 		return Engine.Objects.Where(g => g.activeInHierarchy && Session.Path(g.transform).EndsWith(path)).Select(g => g.GetComponent<UILabel>().text).ToArray();
 	}
-
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 	[Fact]
 	public void PartsScreenShowsTheSlotsOfTheLevelAndEveryPartWithItsOwner()
@@ -43,11 +36,11 @@ public class PartsTests : GameTest
 		Assert.NotNull(Find("m_img15SlotLock"));
 		Assert.NotNull(Find("m_img30SlotLock"));
 
-		LevelUp(14);
+		RaiseTo(0, 15);
 		Load("8.GunEdit");
 		Assert.Null(Find("m_img15SlotLock"));
 		Assert.NotNull(Find("m_img30SlotLock"));
-		LevelUp(15);
+		RaiseTo(0, 30);
 		Load("8.GunEdit");
 		Assert.Null(Find("m_img30SlotLock"));
 		Assert.Empty(Engine.Errors);
@@ -164,11 +157,11 @@ public class PartsTests : GameTest
 		Mount(3, null);
 		Mount(4, null);
 		Mount(5, Strings.GetPartsMountFull());
-		LevelUp(14);
+		RaiseTo(0, 15);
 		Load("8.GunEdit");
 		Mount(5, null);
 		Mount(6, Strings.GetPartsMountFull());
-		LevelUp(15);
+		RaiseTo(0, 30);
 		Load("8.GunEdit");
 		Mount(6, null);
 		Assert.Equal(new[] { 0, 2, 3, 4, 5 }, Enumerable.Range(0, 5).Select(j => Save.GetGunPartsChar(0, j)));
@@ -255,7 +248,7 @@ public class PartsTests : GameTest
 			int coin = Save.coin, jewel = Save.jewel;
 			for (int n = 0; n < DRAWS; n++)
 			{
-				S.Global.userData.m_ePartsRandom = grade;
+				User.m_ePartsRandom = grade;
 				Application.LoadLevel("10.PartsRandom");
 				S.Frames(0.1f);
 				int item = Save.GetGunPartsInven(0, 1);
@@ -287,7 +280,7 @@ public class PartsTests : GameTest
 		Do("click " + MAT + "m_btnSlot#1");
 		Do("click " + MAT + "m_btnSlot#1");
 		Assert.Equal("0", Text("m_txtSynthesisCost"));
-		Assert.Equal(0, S.Global.userData.m_iSynthesisAddExp);
+		Assert.Equal(0, User.m_iSynthesisAddExp);
 
 		Save.UpgradeGunCost(Save.coin - 100);
 		Do("click " + MAT + "m_btnSlot#1");
