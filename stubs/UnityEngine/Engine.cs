@@ -1,4 +1,4 @@
-// Unity engine stand-in: the runtime the host drives (frames, lifecycle, coroutines, Invoke, destruction, level loads, cloning).
+// Unity engine stand-in: the runtime the host drives (frames, lifecycle, coroutines, destruction, level loads, cloning).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> s_objects = new List<GameObject>();
 		internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-		internal static readonly List<Invocation> s_invokes = new List<Invocation>();
 		static readonly List<(Object obj, double time)> s_doomed = new List<(Object, double)>();
 		static List<Component> s_building;
 		static int s_buildDepth;
@@ -28,7 +27,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in s_objects) { g.m_destroyed = true; foreach (Component c in g.m_components) c.m_destroyed = true; }
-			s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_doomed.Clear();
+			s_objects.Clear(); s_coroutines.Clear(); s_doomed.Clear();
 			s_building = null; s_buildDepth = 0; s_pendingLevel = null; s_fixedAccum = 0;
 			QuitRequested = false; OpenedUrl = null; Errors.Clear(); Handheld.vibrations = 0;
 			Time.Reset();
@@ -76,7 +75,6 @@ namespace UnityEngine
 			ForEachLive(c => c.m_started, "Update");
 			RunCoroutines(false);
 			ForEachLive(c => c.m_started, "LateUpdate");
-			RunInvokes();
 			RunCoroutines(true);
 			for (int i = 0; i < s_doomed.Count; i++)
 				if (s_doomed[i].time <= Time.timeAsDouble) { Object o = s_doomed[i].obj; s_doomed.RemoveAt(i--); DestroyNow(o); }
@@ -131,7 +129,7 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(c, args);
-				if (coroutineOk && r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, name);
+				if (coroutineOk && r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
 			}
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); }
 			return true;
@@ -149,9 +147,6 @@ namespace UnityEngine
 		internal static Component AddComponent(GameObject g, Type type)
 		{
 			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) { Debug.LogError("AddComponent: bad type " + type); return null; }
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1 })
-					if (t != null && g.GetComponent(t) == null) AddComponent(g, t);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = g;
 			g.m_components.Add(c);
@@ -206,7 +201,7 @@ namespace UnityEngine
 					foreach (Component c in t.gameObject.m_components.ToList())
 					{
 						Sleep(c);
-						if (c is MonoBehaviour mb) StopCoroutines(mb, x => true);
+						if (c is MonoBehaviour mb) StopCoroutines(mb);
 					}
 			}
 		}
@@ -297,11 +292,10 @@ namespace UnityEngine
 		{
 			c.m_destroyed = true;
 			s_coroutines.RemoveAll(x => x.m_owner == c);
-			s_invokes.RemoveAll(x => x.owner == c);
 		}
 
 		// ---- coroutines and Invoke ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (owner.m_destroyed || !owner.m_gameObject.activeInHierarchy || owner.m_gameObject.m_asset)
@@ -309,15 +303,15 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { m_owner = owner, m_root = routine, m_method = method };
+			var co = new Coroutine { m_owner = owner };
 			co.m_stack.Push(routine);
 			s_coroutines.Add(co);
 			Advance(co);
 			return co;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
-			foreach (Coroutine co in s_coroutines.Where(x => x.m_owner == owner && which(x)).ToList()) { co.m_done = true; s_coroutines.Remove(co); }
+			foreach (Coroutine co in s_coroutines.Where(x => x.m_owner == owner).ToList()) { co.m_done = true; s_coroutines.Remove(co); }
 		}
 		static void Advance(Coroutine co)
 		{
@@ -354,18 +348,6 @@ namespace UnityEngine
 					_ => true,
 				};
 				if (ready) Advance(co);
-			}
-		}
-		internal sealed class Invocation { public MonoBehaviour owner; public string method; public double time; public float repeat; }
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
-			s_invokes.Add(new Invocation { owner = owner, method = method, time = Time.timeAsDouble + time, repeat = repeat });
-		static void RunInvokes()
-		{
-			foreach (Invocation i in s_invokes.OrderBy(i => i.time).ToList())
-			{
-				if (i.time > Time.timeAsDouble + 1e-7 || !s_invokes.Contains(i)) continue;
-				if (i.repeat > 0) i.time += i.repeat; else s_invokes.Remove(i);
-				if (!i.owner.m_destroyed && !Call(i.owner, i.method, null, false)) Debug.LogError("Trying to Invoke method: " + i.method + " couldn't be called.");
 			}
 		}
 
@@ -456,23 +438,19 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static double s_time, s_unscaled;
+		static double s_time;
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = Engine.FixedDelta;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float smoothDeltaTime => deltaTime;
 		public static float time => (float)s_time;
 		internal static double timeAsDouble => s_time;
-		public static float realtimeSinceStartup => (float)s_unscaled;
 		public static int frameCount { get; private set; }
-		internal static void Reset() { s_time = s_unscaled = 0; timeScale = 1; fixedDeltaTime = Engine.FixedDelta; deltaTime = unscaledDeltaTime = 0; frameCount = 0; }
+		internal static void Reset() { s_time = 0; timeScale = 1; fixedDeltaTime = Engine.FixedDelta; deltaTime = 0; frameCount = 0; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
-			s_unscaled += dt;
 			s_time += deltaTime;
 		}
 	}
@@ -483,8 +461,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
-		internal IEnumerator m_root;
-		internal string m_method;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
 		internal object m_wait;
@@ -495,10 +471,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		// DEBUG_LOG=1 prints Debug.Log and LogWarning too; errors always go to stderr and Engine.Errors.
+		// DEBUG_LOG=1 prints Debug.Log; errors always go to stderr and Engine.Errors.
 		static readonly bool s_verbose = Environment.GetEnvironmentVariable("DEBUG_LOG") == "1";
 		public static void Log(object message) { if (s_verbose) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) => Log(message);
 		public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception ex) => LogError(ex.ToString());
 	}

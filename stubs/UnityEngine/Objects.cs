@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool m_destroyed;
 		string m_name = "";
 		public virtual string name { get => m_name; set => m_name = value; }
-		public int GetInstanceID() => m_id;
 		public override string ToString() => name + " (" + GetType().Name + ")";
 		public override int GetHashCode() => m_id;
 		public override bool Equals(object o) => o is Object x ? this == x : o == null && m_destroyed;
@@ -25,10 +24,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object obj) { GameObject g = obj as GameObject ?? (obj as Component)?.gameObject; if (g != null) g.transform.root.gameObject.m_keep = true; }
 		public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
@@ -57,7 +54,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components) : this(name, false)
 		{
 			foreach (Type t in components) AddComponent(t);
@@ -74,16 +70,11 @@ namespace UnityEngine
 
 		public Transform transform => m_transform;
 		public GameObject gameObject => this;
-		public Collider collider => GetComponent<Collider>();
 		public Renderer renderer => GetComponent<Renderer>();
-		public Animation animation => GetComponent<Animation>();
-		public AudioSource audio => GetComponent<AudioSource>();
-		public Camera camera => GetComponent<Camera>();
 		public Light light => GetComponent<Light>();
 		public bool activeSelf => m_active;
 		public bool activeInHierarchy => m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => Engine.SetActive(this, value);
-		public bool CompareTag(string t) => tag == t;
 
 		public static GameObject Find(string name) => Engine.Find(name);
 
@@ -98,32 +89,14 @@ namespace UnityEngine
 		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
 			m_transform.SelfAndDescendants(!includeInactive).SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(type) is Component c) return c;
-			return null;
-		}
-		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
 
-		public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
-		public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string method, object value, SendMessageOptions options)
 		{
 			if (!Engine.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
-		}
-		public void BroadcastMessage(string method) => BroadcastMessage(method, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
-		public void BroadcastMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (Transform t in m_transform.SelfAndDescendants(true).ToList()) any |= Engine.Send(t.gameObject, method, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver on " + name);
 		}
 	}
 
@@ -135,74 +108,29 @@ namespace UnityEngine
 		public Transform transform => m_gameObject?.m_transform;
 		public override string name { get => m_gameObject?.name; set { if (m_gameObject != null) m_gameObject.name = value; } }
 		public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
-		public bool CompareTag(string t) => m_gameObject.tag == t;
 		public Collider collider => GetComponent<Collider>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();
-		public Camera camera => GetComponent<Camera>();
-		public Light light => GetComponent<Light>();
 
 		public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
 		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-		public Component GetComponent(string type) => m_gameObject.GetComponent(type);
-		public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
 		public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentInChildren(type, includeInactive);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentsInChildren(type, includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
-		public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
-		public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
-		public void SendMessage(string method) => m_gameObject.SendMessage(method);
-		public void SendMessage(string method, object value) => m_gameObject.SendMessage(method, value);
-		public void SendMessage(string method, SendMessageOptions options) => m_gameObject.SendMessage(method, options);
 		public void SendMessage(string method, object value, SendMessageOptions options) => m_gameObject.SendMessage(method, value, options);
-		public void BroadcastMessage(string method) => m_gameObject.BroadcastMessage(method);
-		public void BroadcastMessage(string method, SendMessageOptions options) => m_gameObject.BroadcastMessage(method, options);
-		public void BroadcastMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_gameObject.BroadcastMessage(method, value, options);
 	}
 
 	public class Behaviour : Component
 	{
 		[SerializeField] internal bool m_enabled = true;
 		public bool enabled { get => m_enabled; set => Engine.SetEnabled(this, value); }
-		public bool isActiveAndEnabled => m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-		public static void print(object message) => Debug.Log(message);
-
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started"); return null; }
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
-		}
-		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.m_method == methodName);
-		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.m_root == routine);
-		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
-
-		public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-		public void CancelInvoke() => Engine.s_invokes.RemoveAll(i => i.owner == this);
-		public void CancelInvoke(string methodName) => Engine.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => Engine.s_invokes.Any(i => i.owner == this && i.method == methodName);
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute
-	{
-		public readonly Type m_Type0, m_Type1;
-		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-	}
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 }
