@@ -7,7 +7,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
@@ -19,7 +18,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static SystemLanguage systemLanguage { get; private set; } = SystemLanguage.English;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int targetFrameRate = -1;
 		internal static void Read()
@@ -38,13 +36,11 @@ namespace UnityEngine
 		}
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
-
 	public static class Screen
 	{
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout = -2; // Unity's SleepTimeout.SystemSetting
 		internal static void Read()
 		{
 			width = int.TryParse(Environment.GetEnvironmentVariable("SCREEN_WIDTH"), out int w) ? w : 1280;
@@ -64,10 +60,10 @@ namespace UnityEngine
 		public static void Vibrate() { vibrations++; }
 	}
 
-	// Kept in PLAYERPREFS_FILE (default playerprefs.txt): one "type key value" line per key, tab-separated and escaped.
+	// Kept in PLAYERPREFS_FILE (default playerprefs.txt): one "key value" line per key, tab-separated and escaped.
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+		static readonly Dictionary<string, string> s_values = new Dictionary<string, string>();
 		static bool s_loaded;
 		static string Path => Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") is string p && p != "" ? p : "playerprefs.txt";
 
@@ -79,20 +75,13 @@ namespace UnityEngine
 			foreach (string line in File.ReadAllLines(Path, Encoding.UTF8))
 			{
 				string[] f = line.Split('\t');
-				if (f.Length != 3) continue;
-				string k = Unescape(f[1]), v = Unescape(f[2]);
-				s_values[k] = f[0] == "i" ? int.Parse(v) : f[0] == "f" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
+				if (f.Length == 2) s_values[Unescape(f[0])] = Unescape(f[1]);
 			}
 		}
-		public static void Save()
+		static void Save()
 		{
 			var sb = new StringBuilder();
-			foreach (var kv in s_values)
-			{
-				string t = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string v = kv.Value is float fv ? fv.ToString("R", System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
-				sb.Append(t).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
-			}
+			foreach (var kv in s_values) sb.Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
 			File.WriteAllText(Path, sb.ToString(), new UTF8Encoding(false));
 		}
 		static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
@@ -107,17 +96,8 @@ namespace UnityEngine
 			}
 			return sb.ToString();
 		}
-		static T Get<T>(string key, T def) { if (!s_loaded) Load(); return s_values.TryGetValue(key, out object v) && v is T t ? t : def; }
-		static void Set(string key, object value) { if (!s_loaded) Load(); s_values[key] = value; Save(); }
-		public static int GetInt(string key, int def = 0) => Get(key, def);
-		public static float GetFloat(string key, float def = 0) => Get(key, def);
-		public static string GetString(string key, string def = "") => Get(key, def);
-		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
-		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static bool HasKey(string key) { if (!s_loaded) Load(); return s_values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (!s_loaded) Load(); if (s_values.Remove(key)) Save(); }
-		public static void DeleteAll() { if (!s_loaded) Load(); s_values.Clear(); Save(); }
+		public static string GetString(string key, string def = "") { if (!s_loaded) Load(); return s_values.TryGetValue(key, out string v) ? v : def; }
+		public static void SetString(string key, string value) { if (!s_loaded) Load(); s_values[key] = value ?? ""; Save(); }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -149,17 +129,14 @@ namespace UnityEngine
 		static readonly Dictionary<string, (int start, int end, float value)> s_presses = new Dictionary<string, (int, int, float)>();
 		static readonly List<(int finger, int start, int frames, Vector2 from, Vector2 move)> s_touches = new List<(int, int, int, Vector2, Vector2)>();
 		static Touch[] s_current = new Touch[0];
-		static Vector3 s_mouse;
 		public static bool multiTouchEnabled = true;
 		public static Vector3 acceleration { get; private set; } = new Vector3(0, 0, -1);
 
-		internal static void Clear() { s_frame = 0; s_presses.Clear(); s_touches.Clear(); s_current = new Touch[0]; s_mouse = Vector3.zero; acceleration = new Vector3(0, 0, -1); }
+		internal static void Clear() { s_frame = 0; s_presses.Clear(); s_touches.Clear(); s_current = new Touch[0]; acceleration = new Vector3(0, 0, -1); }
 
 		// Held for `frames` frames: the first is GetKeyDown, the frame after the last is GetKeyUp.
 		public static void SetKey(KeyCode key, int frames = 1) => Press("k" + key, frames, 1);
-		public static void SetButton(string name, int frames = 1) => Press("b" + name, frames, 1);
 		public static void SetAxis(string name, float value, int frames = 1) => Press("a" + name, frames, value);
-		public static void SetMouseButton(int button, Vector3 position, int frames = 1) { s_mouse = position; Press("m" + button, frames, 1); }
 		public static void SetAcceleration(Vector3 value) { acceleration = value; }
 		// A finger down at `from` for `frames` frames (at least 2), moving by `move` in all: Began, Moved/Stationary..., Ended.
 		public static void SetTouch(Vector2 from, Vector2 move, int frames, int fingerId = 0) =>
@@ -180,23 +157,20 @@ namespace UnityEngine
 			}
 			s_touches.RemoveAll(t => s_frame - t.start >= t.frames);
 			s_current = list.ToArray();
-			if (s_current.Length > 0) s_mouse = s_current[0].position;
 		}
 		static bool Held(string id) => s_presses.TryGetValue(id, out var p) && s_frame >= p.start && s_frame <= p.end;
 		static bool Down(string id) => s_presses.TryGetValue(id, out var p) && s_frame == p.start;
 		static bool Up(string id) => s_presses.TryGetValue(id, out var p) && s_frame == p.end + 1;
 
-		public static bool GetKey(KeyCode key) => Held("k" + key);
 		public static bool GetKeyDown(KeyCode key) => Down("k" + key);
 		public static bool GetKeyUp(KeyCode key) => Up("k" + key);
 		// "Fire1" is also mouse button 0, which a touch stands in for.
-		public static bool GetButton(string name) => Held("b" + name) || name == "Fire1" && GetMouseButton(0);
-		public static bool GetButtonDown(string name) => Down("b" + name) || name == "Fire1" && (Down("m0") || Finger0?.phase == TouchPhase.Began);
+		public static bool GetButton(string name) => name == "Fire1" && GetMouseButton(0);
+		public static bool GetButtonDown(string name) => name == "Fire1" && Finger0?.phase == TouchPhase.Began;
 		public static float GetAxisRaw(string name) => Held("a" + name) ? s_presses["a" + name].value : 0;
 
 		static Touch? Finger0 => s_current.Length > 0 ? s_current[0] : null;
-		public static bool GetMouseButton(int b) => Held("m" + b) || b == 0 && Finger0 != null;
-		public static Vector3 mousePosition => s_mouse;
+		public static bool GetMouseButton(int b) => b == 0 && Finger0 != null;
 
 		public static int touchCount => s_current.Length;
 		public static Touch GetTouch(int index) => s_current[index];

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal Quaternion m_localRotation = Quaternion.identity;
 
 		public Transform parent { get => m_parent; set => SetParent(value, true); }
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_parent) return;
@@ -34,14 +33,7 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) => b == 0 ? a : a / b;
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
-		public int childCount => m_children.Count;
-		public Transform GetChild(int i) => m_children[i];
 		public IEnumerator GetEnumerator() => new List<Transform>(m_children).GetEnumerator();
-		public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-		public void SetSiblingIndex(int i) { if (m_parent == null) return; m_parent.m_children.Remove(this); m_parent.m_children.Insert(Mathf.Clamp(i, 0, m_parent.m_children.Count), this); }
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 		public void DetachChildren() { foreach (Transform c in new List<Transform>(m_children)) c.parent = null; }
 		public Transform Find(string path)
 		{
@@ -53,7 +45,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
 		internal IEnumerable<Transform> SelfAndDescendants(bool activeOnly = false)
 		{
 			if (activeOnly && !gameObject.activeInHierarchy) yield break;
@@ -63,7 +54,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
-		public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
 		public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
 		public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => m_localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
@@ -79,8 +69,6 @@ namespace UnityEngine
 			set => m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value);
 		}
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -88,14 +76,9 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-		public void Translate(Vector3 d) => Translate(d, Space.Self);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
 		public void Translate(Vector3 d, Space space) => position += space == Space.Self ? rotation * d : d;
-		public void Translate(Vector3 d, Transform relativeTo) => position += relativeTo != null ? relativeTo.rotation * d : d;
 		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
 		public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
@@ -105,20 +88,6 @@ namespace UnityEngine
 			if (space == Space.Self) m_localRotation = m_localRotation * q;
 			else rotation = q * rotation;
 		}
-		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-		public void Rotate(Vector3 axis, float angle, Space space)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (space == Space.Self) m_localRotation = m_localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
 		public void LookAt(Vector3 target, Vector3 worldUp) { if (target != position) rotation = Quaternion.LookRotation(target - position, worldUp); }
 	}
