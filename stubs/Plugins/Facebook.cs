@@ -81,7 +81,7 @@ public static class FB
 		}
 		else if (edge == "picture" && Names.ContainsKey(id))
 		{
-			Answer(callback, null, "\u0089PNG\r\n\u001a\n", new Texture2D(50, 50));
+			Answer(callback, null, "\u0089PNG\r\n\u001a\n", new Texture2D());
 		}
 		else if (edge == "" && Names.ContainsKey(id))
 		{

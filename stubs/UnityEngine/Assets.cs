@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal static void Clear() { s_registered.Clear(); s_cache.Clear(); }
 
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type type)
 		{
 			if (s_registered.TryGetValue(path, out Object reg) && type.IsInstanceOfType(reg)) return reg;
@@ -44,22 +43,13 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] m_bytes;
-		public TextAsset() : this(new byte[0]) { }
 		public TextAsset(byte[] bytes) { m_bytes = bytes; }
-		public byte[] bytes => m_bytes;
 		public string text => new UTF8Encoding(false).GetString(m_bytes).TrimStart('\uFEFF');
 		public override string ToString() => text;
 	}
 
-	public class Texture : Object
-	{
-		public int width, height;
-	}
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
 	public class Shader : Object
 	{
 		public static Shader Find(string name) => new Shader { name = name };
@@ -84,7 +74,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public string playing;
-		public bool isPlaying => playing != null;
 		public bool Play(string clip) { playing = clip; return true; }
 		public void Stop() { playing = null; }
 	}
@@ -97,14 +86,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		[SerializeField] internal bool m_playing;
 		[SerializeField] internal double m_startedAt;
 		public AudioClip lastOneShot;
 		public bool isPlaying => m_playing && clip != null && (loop || Time.timeAsDouble - m_startedAt < clip.length);
 		public void Play() { m_playing = true; m_startedAt = Time.timeAsDouble; }
 		public void Stop() { m_playing = false; }
-		public void Pause() { m_playing = false; }
 		public void PlayOneShot(AudioClip c) { lastOneShot = c; }
 		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
 		void Awake() { if (playOnAwake && clip != null) Play(); }
@@ -113,7 +101,7 @@ namespace UnityEngine
 	// Screen <-> world is a plain mapping through the camera's transform: orthographic by orthographicSize, else by fieldOfView at depth z.
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5, depth;
+		public float fieldOfView = 60, orthographicSize = 5;
 		public bool orthographic;
 		public static Camera main => Engine.Objects.Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 		float HalfHeight(float z) => orthographic ? orthographicSize : z * MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2);
@@ -130,5 +118,5 @@ namespace UnityEngine
 			return new Vector3(local.x * k + Screen.width / 2f, local.y * k + Screen.height / 2f, local.z);
 		}
 	}
-	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1, range = 10; }
+	public class Light : Behaviour { public Color color = Color.white; }
 }

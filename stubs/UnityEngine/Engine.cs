@@ -467,7 +467,7 @@ namespace UnityEngine
 		internal double m_until;
 		internal int m_frame;
 	}
-	public class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1; }
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Debug
 	{

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		internal readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string name, string value) => m_fields.Add(new KeyValuePair<string, string>(name, value ?? ""));
-		public void AddField(string name, int value) => AddField(name, value.ToString());
 	}
 
 	public sealed class WWW : YieldInstruction, IDisposable
@@ -20,13 +19,11 @@ namespace UnityEngine
 		readonly Task m_task;
 		byte[] m_bytes = new byte[0];
 		string m_error;
-		public string url { get; }
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, new FormUrlEncodedContent(form.m_fields)) { }
 		WWW(string url, HttpContent content)
 		{
-			this.url = url;
 			m_task = Task.Run(async () =>
 			{
 				try
@@ -38,10 +35,8 @@ namespace UnityEngine
 				catch (Exception ex) { m_error = ex.InnerException?.Message ?? ex.Message; }
 			});
 		}
-		public bool isDone => m_task.IsCompleted;
 		public string error { get { Wait(); return m_error; } }
 		public string text { get { Wait(); return Encoding.UTF8.GetString(m_bytes); } }
-		public byte[] bytes { get { Wait(); return m_bytes; } }
 		void Wait() { try { m_task.Wait(); } catch { } }
 		internal override bool keepWaiting { get { Wait(); return false; } }
 		public void Dispose() { }

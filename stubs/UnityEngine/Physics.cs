@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 		// Distance along the ray to the first hit, or -1.
 		internal virtual float Hit(Ray ray) => -1;
@@ -35,10 +35,9 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider { get; internal set; }
-		public Transform transform => collider?.transform;
 	}
 
 	public static class Physics
@@ -50,8 +49,6 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
 			Colliders(layerMask).Where(c => c.Overlaps(position, radius)).ToArray();
 
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			RaycastAll(new Ray(origin, direction), distance, layerMask);
 		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			var hits = new List<RaycastHit>();
@@ -59,8 +56,7 @@ namespace UnityEngine
 			{
 				float t = c.Hit(ray);
 				if (t < 0 || t > distance) continue;
-				Vector3 p = ray.GetPoint(t);
-				hits.Add(new RaycastHit { collider = c, distance = t, point = p, normal = (p - c.bounds.center).normalized });
+				hits.Add(new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
