@@ -18,12 +18,11 @@ public sealed class GameServerStandIn
 	readonly HttpListener m_listener = new HttpListener();
 	readonly List<Use> m_uses = new List<Use>();
 	readonly string m_version, m_store;
-	public int Port { get; }
 	public IReadOnlyList<Use> Uses { get { lock (m_uses) return m_uses.ToArray(); } }
 
 	GameServerStandIn(int port, string version, string store)
 	{
-		Port = port; m_version = version; m_store = store;
+		m_version = version; m_store = store;
 		m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		m_listener.Start();
 		Task.Run(Loop);

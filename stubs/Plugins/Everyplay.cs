@@ -7,11 +7,10 @@ public static class Everyplay
 	public static event Action RecordingStarted, RecordingStopped;
 	// Every call made, in order ("StartRecording", "StopRecording", "Show", "ShowSharingModal", "PlayLastRecording", "FaceCamStartSession"...).
 	public static readonly List<string> Calls = new List<string>();
-	static bool s_bRecording, s_bFaceCam, s_bHasRecording;
+	static bool s_bRecording, s_bFaceCam;
 
 	public static bool IsSupported() { return true; }
 	public static bool IsRecording() { return s_bRecording; }
-	public static bool HasRecording() { return s_bHasRecording; }
 	public static bool FaceCamIsVideoRecordingSupported() { return true; }
 	public static bool FaceCamIsSessionRunning() { return s_bFaceCam; }
 
@@ -28,7 +27,6 @@ public static class Everyplay
 		Calls.Add("StopRecording");
 		if (!s_bRecording) return;
 		s_bRecording = false;
-		s_bHasRecording = true;
 		RecordingStopped?.Invoke();
 	}
 
@@ -39,5 +37,5 @@ public static class Everyplay
 	public static void FaceCamStopSession() { Calls.Add("FaceCamStopSession"); s_bFaceCam = false; }
 
 	// Host/test-facing, right after Engine.Reset (which runs no OnDisable): a fresh recorder with no subscribers.
-	public static void Reset() { Calls.Clear(); s_bRecording = s_bFaceCam = s_bHasRecording = false; RecordingStarted = RecordingStopped = null; }
+	public static void Reset() { Calls.Clear(); s_bRecording = s_bFaceCam = false; RecordingStarted = RecordingStopped = null; }
 }

@@ -22,10 +22,9 @@ public class FBResult
 
 public static class FB
 {
-	public static bool IsInitialized, IsLoggedIn;
+	public static bool IsLoggedIn;
+	static bool s_bInitialized;
 	public static string UserId = "";
-	// Who the sign-in stand-in logs in as (a test may change it before Login).
-	public static string LoginUserId = "10001", LoginUserName = "Player";
 	// Known users (id -> name) and the scores they posted (id -> score); a test may add friends here.
 	public static readonly Dictionary<string, string> Names = new Dictionary<string, string>();
 	public static readonly Dictionary<string, int> Scores = new Dictionary<string, int>();
@@ -35,16 +34,16 @@ public static class FB
 
 	public static void Init(InitDelegate onInitComplete)
 	{
-		IsInitialized = true;
+		s_bInitialized = true;
 		if (onInitComplete != null) onInitComplete();
 	}
 
 	public static void Login(string scope, FacebookDelegate callback)
 	{
-		if (!IsInitialized) { Answer(callback, "FB.Init was not called", null); return; }
+		if (!s_bInitialized) { Answer(callback, "FB.Init was not called", null); return; }
 		IsLoggedIn = true;
-		UserId = LoginUserId;
-		Names[UserId] = LoginUserName;
+		UserId = "10001";
+		Names[UserId] = "Player";
 		Answer(callback, null, "{\"is_logged_in\":true,\"user_id\":\"" + UserId + "\"}");
 	}
 
@@ -100,7 +99,7 @@ public static class FB
 	// Host/test-facing, right after Engine.Reset: signed out, no users, scores or records.
 	public static void Reset()
 	{
-		IsInitialized = IsLoggedIn = false;
+		s_bInitialized = IsLoggedIn = false;
 		UserId = "";
 		Names.Clear(); Scores.Clear(); AppRequests.Clear(); Queries.Clear();
 	}

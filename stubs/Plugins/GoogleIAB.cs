@@ -10,10 +10,7 @@ public class GooglePurchase
 	public long purchaseTime;
 }
 
-public class GoogleSkuInfo
-{
-	public string productId;
-}
+public class GoogleSkuInfo { }
 
 public static class GoogleIABManager
 {
@@ -44,19 +41,16 @@ public static class GoogleIAB
 {
 	// Purchases the store counts as owned and not yet consumed. Empty unless a test put one in.
 	public static readonly List<GooglePurchase> ownedPurchases = new List<GooglePurchase>();
-	public static string publicKey;
 
 	// Host/test-facing, right after Engine.Reset (which runs no OnDisable): nothing owned, no subscribers left.
 	public static void Reset()
 	{
 		ownedPurchases.Clear();
-		publicKey = null;
 		GoogleIABManager.Clear();
 	}
 
 	public static void init(string publicKey)
 	{
-		GoogleIAB.publicKey = publicKey;
 		GoogleIABManager.BillingSupported();
 	}
 

@@ -17,8 +17,6 @@ namespace SimpleJSON
 		public JSONNode this[int index] { get { return index >= 0 && index < m_items.Count ? m_items[index] : new JSONNode(); } }
 		public int Count { get { return m_items.Count; } }
 		public int AsInt { get { double d; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0; } }
-		public float AsFloat { get { float f; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f; } }
-		public bool AsBool { get { bool b; return bool.TryParse(Value, out b) ? b : AsInt != 0; } }
 		public JSONArray AsArray { get { return this as JSONArray; } }
 
 		public static implicit operator string(JSONNode node) { return node == null ? null : node.Value; }
