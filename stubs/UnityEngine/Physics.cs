@@ -60,13 +60,11 @@ namespace UnityEngine
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
-			RaycastHit[] all = RaycastAll(ray, distance, layerMask);
+			RaycastHit[] all = RaycastAll(new Ray(origin, direction), distance, layerMask);
 			hit = all.FirstOrDefault();
 			return all.Length > 0;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(new Ray(origin, direction), out hit, distance, layerMask);
 	}
 }
