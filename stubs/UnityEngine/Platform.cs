@@ -106,8 +106,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -153,7 +151,7 @@ namespace UnityEngine
 				if (i < 0 || i >= t.frames) continue;
 				Vector2 pos = t.from + t.move * ((float)i / (t.frames - 1)), prev = t.from + t.move * ((float)Math.Max(i - 1, 0) / (t.frames - 1));
 				TouchPhase ph = i == 0 ? TouchPhase.Began : i == t.frames - 1 ? TouchPhase.Ended : pos != prev ? TouchPhase.Moved : TouchPhase.Stationary;
-				list.Add(new Touch { fingerId = t.finger, position = pos, deltaPosition = pos - prev, deltaTime = Time.deltaTime, tapCount = 1, phase = ph });
+				list.Add(new Touch { fingerId = t.finger, position = pos, deltaPosition = pos - prev, phase = ph });
 			}
 			s_touches.RemoveAll(t => s_frame - t.start >= t.frames);
 			s_current = list.ToArray();
