@@ -63,7 +63,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material sharedMaterial;
 		[SerializeField] Material[] m_materials;
 		public Material material { get => sharedMaterial ??= new Material { name = name }; set { sharedMaterial = value; m_materials = null; } }
