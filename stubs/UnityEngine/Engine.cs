@@ -294,7 +294,7 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(x => x.m_owner == c);
 		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
