@@ -471,9 +471,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		// DEBUG_LOG=1 prints Debug.Log; errors always go to stderr and Engine.Errors.
-		static readonly bool s_verbose = Environment.GetEnvironmentVariable("DEBUG_LOG") == "1";
-		public static void Log(object message) { if (s_verbose) Console.Error.WriteLine(message); }
+		// Errors go to stderr and Engine.Errors.
 		public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception ex) => LogError(ex.ToString());
 	}
