@@ -13,6 +13,8 @@ namespace UnityEngine
 		public static Action<string> LevelLoader;
 		public static bool QuitRequested;
 		public static string OpenedUrl;
+		// Set by the start program: Run paces its frames at the wall clock, a frame of FixedDelta taking that long, as in Unity.
+		public static bool WallClock;
 		public static readonly List<string> Errors = new List<string>();
 		public static IEnumerable<GameObject> Objects => s_objects.Where(g => !g.m_destroyed).ToList();
 
@@ -55,7 +57,13 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			for (int i = 0, n = (int)Math.Round(seconds / FixedDelta); i < n; i++) Step();
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0, n = (int)Math.Round(seconds / FixedDelta); i < n; i++)
+			{
+				Step();
+				double ahead = (i + 1) * FixedDelta - clock.Elapsed.TotalSeconds;
+				if (WallClock && ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+			}
 		}
 
 		public static void Step()
