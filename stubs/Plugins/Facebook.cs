@@ -1,7 +1,10 @@
 // Stand-in for the Facebook SDK (FB.* calls): a plain local sign-in. Login/Logout set FB.IsLoggedIn; FB.API serves
 // the scores posted with "/me/scores" back from "/app/scores" (Graph JSON shape) and pictures as blank textures.
+// Posted scores and their users' names are kept in SaveFile (set by the start program) and read back at the next start.
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -31,6 +34,8 @@ public static class FB
 	// Every AppRequest message sent, and every API query asked, in order.
 	public static readonly List<string> AppRequests = new List<string>();
 	public static readonly List<string> Queries = new List<string>();
+	// The file posted scores are kept in ("id<TAB>score<TAB>name" lines); null keeps them in memory only.
+	public static string SaveFile;
 
 	public static void Init(InitDelegate onInitComplete)
 	{
@@ -65,6 +70,8 @@ public static class FB
 			&& int.TryParse(formData["score"], NumberStyles.Integer, CultureInfo.InvariantCulture, out score))
 		{
 			Scores[id] = score;
+			if (SaveFile != null)
+				File.WriteAllLines(SaveFile, Scores.Select(s => s.Key + "\t" + s.Value + "\t" + (Names.ContainsKey(s.Key) ? Names[s.Key] : "")));
 			Answer(callback, null, "true");
 		}
 		else if (edge == "scores" && method == Facebook.HttpMethod.GET)
@@ -96,12 +103,18 @@ public static class FB
 		Answer(callback, null, "{\"request\":\"" + AppRequests.Count + "\",\"to\":[]}");
 	}
 
-	// Host/test-facing, right after Engine.Reset: signed out, no users, scores or records.
+	// Host/test-facing, right after Engine.Reset: signed out, no records, and only the users and scores kept in SaveFile.
 	public static void Reset()
 	{
 		s_bInitialized = IsLoggedIn = false;
 		UserId = "";
 		Names.Clear(); Scores.Clear(); AppRequests.Clear(); Queries.Clear();
+		if (SaveFile == null || !File.Exists(SaveFile)) return;
+		foreach (string[] f in File.ReadAllLines(SaveFile).Select(l => l.Split('\t')).Where(f => f.Length == 3))
+		{
+			Scores[f[0]] = int.Parse(f[1], CultureInfo.InvariantCulture);
+			Names[f[0]] = f[2];
+		}
 	}
 
 	static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\"", "\\\""); }
