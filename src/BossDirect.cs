@@ -406,7 +406,7 @@ public class BossDirect : MonoBehaviour
 
 
 				// 명중지점 빨간색으로 표시될 때 사운드.
-				if (m_bHitPointShow)
+				if (!m_bHitPointShow)
 				{
 					soundManager.PlayOneShot( eSound.BossTarget );
 				}

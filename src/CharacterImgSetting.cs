@@ -9,6 +9,8 @@ public class CharacterImgSetting : MonoBehaviour
 
     private GameObject m_objImage;
     private int m_iLevel = -1;
+    private int m_iIndex = -1;
+    private int m_iSkin = -1;
 
     private Vector3 m_vCharPos = new Vector3(-329, -169, -2);
 
@@ -36,7 +38,7 @@ public class CharacterImgSetting : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (m_iLevel == saveData.GetCharacterLevel(userData.m_iCharacterIndex))
+        if (m_iIndex == userData.m_iCharacterIndex && m_iLevel == saveData.GetCharacterLevel(m_iIndex) && m_iSkin == saveData.GetCharacterSkin(m_iIndex))
             return;
 
         ImgSetting();
@@ -62,9 +64,9 @@ public class CharacterImgSetting : MonoBehaviour
     /// </summary>
     private void ImgSetting()
     {
-        int index = userData.m_iCharacterIndex;
+        int index = m_iIndex = userData.m_iCharacterIndex;
         m_iLevel = saveData.GetCharacterLevel(index);
-        int skin = saveData.GetCharacterSkin(index);
+        int skin = m_iSkin = saveData.GetCharacterSkin(index);
 
         if (m_objImage != null)
             Destroy(m_objImage);

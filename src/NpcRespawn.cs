@@ -644,7 +644,7 @@ public class NpcRespawn : MonoBehaviour {
 
 		GameObject ammobox = Instantiate(Resources.Load(DATA_AMMOBOX)) as GameObject;
 		Vector3 vPos = ammobox.transform.position;
-		vPos.x = m_iRespawnPos[0];
+		vPos.x = m_trsRespawn[m_iRespawnPos[0]].position.x;
 		ammobox.transform.position = vPos;
 		Destroy(ammobox, 5);
 	}

@@ -171,7 +171,7 @@ public class Panel_Continue : MonoBehaviour
 		
 		int iCount = (int)m_fCountTime;
 
-		if (iCount < 0)
+		if (m_fCountTime < 0f)
 		{
 			ExitClick();
 		}

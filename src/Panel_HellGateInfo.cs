@@ -44,5 +44,6 @@ public class Panel_HellGateInfo : MonoBehaviour
              ,  "time", 0.3f, "delay", 0 ) );
 		
 		Destroy( gameObject, 0.4f );
+		enabled = false;
 	}
 }

@@ -603,16 +603,16 @@ public class Panel_Result : MonoBehaviour
     {
         if (Input.GetKeyUp(KeyCode.Escape))
         {
+            if (GlobalData.instance.GetServerDelayBox())
+            {
+                return;
+            }
+
             if (m_bAndroidBackBtn)
             {
                 return;
             }
             m_bAndroidBackBtn = true;
-
-            if (GlobalData.instance.GetServerDelayBox())
-            {
-                return;
-            }
 
             // 결과를 저장하고 게임 끝내기
             bgmManager.Stop(1);

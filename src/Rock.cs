@@ -70,7 +70,7 @@ public class Rock : MonoBehaviour
 	{
 		if(m_bRotation == false) return;
 		
-		m_vRot.x += Time.deltaTime * 5;
+		m_vRot.x = Time.deltaTime * 5;
 		transform.Rotate(m_vRot);	
 	}
 	

@@ -35,7 +35,7 @@ public class SaveData : MonoBehaviour
 	private int				m_iMainQuestIndex;		// 메인 퀘스트 인덱스
 	private int				m_iSubQuestIndex;		// 서브 퀘스트 인덱스
 
-	private int[,]			m_iClearStage = new int[MAX_MAP_TYPE, MAX_MAP_FIELD_COUNT];			// 클리어 스테이지  -1 클리어 안됨 0~2 랭크 3 퍼펙트
+	private int[,]			m_iClearStage = new int[MAX_MAP_TYPE, MAX_MAP_FIELD_COUNT];			// 클리어 스테이지  -1 클리어 안됨 0(S)~4(F) 랭크, 작을수록 좋음
 
 	private int[]			m_iShopItem = new int[MAX_SHOP_TYPE];							// 상점 아이템 보유수
 
@@ -249,8 +249,8 @@ public class SaveData : MonoBehaviour
 		//기본 등록해야할 아이템
 		m_iCharacterLevel[0] = 1;
 
-		m_iJewel = 88888888;
-		m_iCoin = 88888888;
+		m_iJewel = 0;
+		m_iCoin = 0;
 		m_iTicket = 10;
 		m_iShopItem[0] = 10;
 		ChangeChecker();

@@ -99,8 +99,13 @@ public class ServerData : MonoBehaviour
         if (result.Equals(KEY_SUCCESS))
         {
 
+#if UNITY_IPHONE
+            GlobalData.instance.userData.m_strServerVersion = jNode[KEY_IOS_VER];
+            GlobalData.instance.userData.m_strStoreUrl = jNode[KEY_IOS_URL];
+#else
             GlobalData.instance.userData.m_strServerVersion = jNode[KEY_ANDROID_VER];
             GlobalData.instance.userData.m_strStoreUrl = jNode[KEY_ANDROID_URL];
+#endif
             GlobalData.instance.userData.VersionCheck();
         }
     }

@@ -59,7 +59,7 @@ public class SoundManager : MonoBehaviour
 
 	public void AllStop()
 	{
-		for( int i = 0 ; i < 36 ; i++ )
+		for( int i = 0 ; i < m_audioClip.Length ; i++ )
 		{
 			m_audioSource[0].clip = m_audioClip[i];
 			m_audioSource[0].Stop();

@@ -152,15 +152,15 @@ public class UIControls_CharacterEdit : MonoBehaviour
 				return;
 			}
 			
+			if(GlobalData.instance.GetServerDelayBox())
+			{
+				return;
+			}
 			if(m_bAndroidBackBtn)
 			{
 				return;
 			}
 			m_bAndroidBackBtn = true;
-			if(GlobalData.instance.GetServerDelayBox())
-			{
-				return;
-			}
 			
 			m_StatusBoxAni.SceneOut();
 			StartCoroutine(RankingScene());

@@ -158,10 +158,10 @@ public class UIControls_GunEdit : MonoBehaviour {
 				userData.MsgBoxOneBtn(eOneBtnMsgBox.GameExit, GlobalData.instance.stringData.GetGameExit(), string.Empty, 0, 0);
 			else
 			{
-				if(m_bAndroidBackBtn) return;
-				m_bAndroidBackBtn = true;
 				if(GlobalData.instance.GetServerDelayBox() == true)
 					return;
+				if(m_bAndroidBackBtn) return;
+				m_bAndroidBackBtn = true;
 				StartCoroutine(ShopScene());
 			}
 		}

@@ -174,17 +174,23 @@ public class UIControls_GunUpgrade : MonoBehaviour
                 return;
             }
 
+            if (GlobalData.instance.GetServerDelayBox())
+            {
+                return;
+            }
+
             if (m_bAndroidBackBtn)
             {
                 return;
             }
             m_bAndroidBackBtn = true;
-
-            if (GlobalData.instance.GetServerDelayBox())
-            {
-                return;
-            }
             StartCoroutine(ShopScene());
+
+            // <AbilityLock>
+            for (int i = 0; i < 4; i++ )
+            {
+                userData.m_iGunAbilityLock[i] = 0;
+            }
         }
     }
 }

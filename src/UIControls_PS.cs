@@ -160,10 +160,10 @@ public class UIControls_PS : MonoBehaviour
                 return;
             }
             
+            if( GlobalData.instance.GetServerDelayBox() ) return;
+
             if( m_bAndroidBackBtn == true ) return;
             m_bAndroidBackBtn = true;
-            
-            if( GlobalData.instance.GetServerDelayBox() ) return;
 
             this.userData.m_iSynthesisCost = 0;
             this.userData.m_iSynthesisAddExp = 0;

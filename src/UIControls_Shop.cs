@@ -182,11 +182,6 @@ public class UIControls_Shop : MonoBehaviour
 			}
 			else
 			{
-				if( m_bAndroidBackBtn )
-					return;
-				
-				m_bAndroidBackBtn = true;
-				
 				#if UNITY_EDITOR
 				#elif UNITY_ANDROID
 				if( GlobalData.instance.GetServerDelayBox() )
@@ -195,6 +190,11 @@ public class UIControls_Shop : MonoBehaviour
 				if( GlobalData.instance.GetServerDelayBox() )
 					return;
 				#endif
+				
+				if( m_bAndroidBackBtn )
+					return;
+				
+				m_bAndroidBackBtn = true;
 				
 				m_ShopBoxScene.SceneOut();
 				StartCoroutine( RankingScene() );

@@ -98,12 +98,16 @@ public class UI_BaseParts : MonoBehaviour
         this.m_txtDes2.text = this.partsData.GetDes2(this.m_iItemIndex);
         this.m_txtSynthesisCost.text = this.userData.m_iSynthesisCost.ToString();
 
-        int iMinXp = this.partsData.GetXP(this.m_iItemIndex);
-        int iMaxXp = this.partsData.GetXP(this.m_iItemIndex+1);
-        this.m_iEXP = this.saveData.GetGunPartsInven(1, this.m_iInvenIndex);
-        int iValue1 = iMaxXp - iMinXp;
-        int iValue2 = this.m_iEXP - iMinXp;
-        float fValue = (float)iValue2 / (float)iValue1;
+        float fValue = 0f;
+        if( this.m_iLevel < GlobalData.instance.MaxPartsLevel )
+        {
+            int iMinXp = this.partsData.GetXP(this.m_iItemIndex);
+            int iMaxXp = this.partsData.GetXP(this.m_iItemIndex+1);
+            this.m_iEXP = this.saveData.GetGunPartsInven(1, this.m_iInvenIndex);
+            int iValue1 = iMaxXp - iMinXp;
+            int iValue2 = this.m_iEXP - iMinXp;
+            fValue = (float)iValue2 / (float)iValue1;
+        }
         this.m_prgEXP.value = fValue;
         this.m_fPrgValue = fValue;
     }

@@ -183,9 +183,11 @@ public class UI_LeftInfo : MonoBehaviour
                 soundManager.Play(eSound.HeartBeat);
 			}
 
-			// At 0 HP the heartbeat is stopped again, even if it was just started above.
+			// At 0 HP the heartbeat is stopped again, even if it was just started above, and starts
+			// again when a revival leaves the health in danger.
 			if(userData.m_iHP <= 0)
 			{
+				m_bHealthWarningSound = false;
                 soundManager.Stop(eSound.HeartBeat);
 			}
 		}

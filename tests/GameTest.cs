@@ -46,11 +46,14 @@ public abstract class GameTest : IDisposable
 		return S;
 	}
 
-	// Boots, leaves the tutorial behind as the game's own SaveData does, and loads the level.
+	// Boots, leaves the tutorial behind as the game's own SaveData does, earns coins and jewels as a
+	// Hell Gate run and a jewel purchase do (a new game has none), and loads the level.
 	protected Session StartAt(string level)
 	{
 		Start();
 		Save.TutorialComplete(false);
+		Save.StageClear(0, 0, -1, 10000000, 0);
+		Save.Purchase_Jewel(10000000);
 		Load(level);
 		return S;
 	}

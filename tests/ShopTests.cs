@@ -18,7 +18,8 @@ public class ShopTests : GameTest
 		BitConverter.GetBytes(coin).CopyTo(save, COIN);
 		BitConverter.GetBytes(jewel).CopyTo(save, COIN + 4);
 		PlayerPrefs.SetString("gfguserdata", Convert.ToBase64String(save));
-		StartAt("5.Shop");
+		Start();
+		Load("5.Shop");
 	}
 
 	[Fact]
@@ -174,7 +175,7 @@ public class ShopTests : GameTest
 		Paid("wiz.gfg.proa_100");
 		S.Frames(0.5f);
 		Assert.Equal("2.Intro", S.Level);
-		Assert.Equal(88888888 + 100, Save.jewel);
+		Assert.Equal(100, Save.jewel);
 		Assert.Equal(S.Global.stringData.GetPurchaseSuccess(), MsgBox());
 		Assert.Empty(GoogleIAB.ownedPurchases);
 	}

@@ -119,7 +119,7 @@ public class StageSelectTests : GameTest
 		GiftTimeAgo(Save.ticket_gift_delay * 60 + 20);
 		Assert.Equal(8, Save.ticket);
 		Assert.Equal("+ 08", Text("m_txtTicketNum"));
-		Assert.Equal("02:00", Text("m_txtTicketTime"));
+		Assert.Equal("01:40", Text("m_txtTicketTime"));
 		Do("click m_btnPurchase");
 		Assert.NotNull(Find<Panel_TicketPurchase>());
 		Assert.Empty(Engine.Errors);

@@ -54,6 +54,7 @@ public class TutorialTests : GameTest
 	{
 		// The first stage's enemies wait for the lines; the level-up and the draw are free.
 		ToFirstStage();
+		Assert.Equal((0, 0), (Save.coin, Save.jewel));
 		S.Frames(5f);
 		Assert.True(S.Global.Pause);
 		Assert.Equal(0, Enemies().Length);
