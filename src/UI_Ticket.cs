@@ -76,7 +76,7 @@ public class UI_Ticket : MonoBehaviour
 					ticketNum = saveData.max_ticket_gift - saveData.ticket;
 				}
 				saveData.GiftTicket(ticketNum);
-				userData.m_iTicketGiftTime = uiTime + (int)temp.TotalMinutes / saveData.ticket_gift_delay * saveData.ticket_gift_delay * 60;
+				userData.m_iTicketGiftTime = uiTime + ticketNum * saveData.ticket_gift_delay * 60;
 				userData.SaveData();
 			}
 
