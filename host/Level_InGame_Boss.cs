@@ -1,4 +1,4 @@
-// InGame's boss prefabs (issue 10): the entrance's UI prefabs, timings and clips, the health bar, the last boss's summons.
+// InGame's boss prefabs: the entrance's UI prefabs, timings and clips, the health bar, the last boss's summons.
 using UnityEngine;
 
 public static partial class Prefabs

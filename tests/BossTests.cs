@@ -1,4 +1,4 @@
-// Bosses: stage 16 of each map and the Hell Gate boss waves (issue 10).
+// Bosses: stage 16 of each map and the Hell Gate boss waves.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Character edit (browse, level up, hire, skins, back) and gun upgrade (issue: character edit and gun upgrade).
+// Character edit (browse, level up, hire, skins, back) and gun upgrade.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;

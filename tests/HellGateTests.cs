@@ -1,4 +1,4 @@
-// In-game: Hell Gate, ESP, battle items, gun parts in play, death and continue, pause (issue 9).
+// In-game: Hell Gate, ESP, battle items, gun parts in play, death and continue, pause.
 using System.Linq;
 using UnityEngine;
 using Xunit;

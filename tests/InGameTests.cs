@@ -1,4 +1,4 @@
-// In-game: a story stage from the loading screen to the result (issue 8).
+// In-game: a story stage from the loading screen to the result.
 using System;
 using System.Linq;
 using UnityEngine;

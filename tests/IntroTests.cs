@@ -1,4 +1,4 @@
-// Boot and the Intro screen (issue: build, CI and the start).
+// Boot and the Intro screen (build and start).
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Gun parts: the parts screen, the part popup, the random draw and synthesis (issue 6).
+// Gun parts: the parts screen, the part popup, the random draw and synthesis.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The lobby "3.Ranking" (issue: friend ranking, daily gift, quests, options, invite and navigation).
+// The lobby "3.Ranking": friend ranking, daily gift, quests, options, invite and navigation.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stage select (issue: modes, maps, stages, tickets, Hell Gate start and loading into play).
+// Stage select: modes, maps, stages, tickets, Hell Gate start and loading into play.
 using System;
 using System.Linq;
 using System.Threading;

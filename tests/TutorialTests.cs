@@ -1,4 +1,4 @@
-// The first-run tutorial (issue 11): a new player is led through the screens, plays the first stage, and the tutorial ends.
+// The first-run tutorial: a new player is led through the screens, plays the first stage, and the tutorial ends.
 using System.Linq;
 using UnityEngine;
 using Xunit;
