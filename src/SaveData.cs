@@ -1297,8 +1297,8 @@ public class SaveData : MonoBehaviour
 	{
 		string str_checker = string.Empty;
 
-		Crc32 ss = new Crc32();
-		foreach (byte b in ss.ComputeHash(data))
+		Crc32 crc = new Crc32();
+		foreach (byte b in crc.ComputeHash(data))
 		{
 			str_checker += b.ToString("x2").ToLower();
 		}
