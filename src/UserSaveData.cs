@@ -328,13 +328,13 @@ public class UserSaveData : MonoBehaviour
 	/// <param name="iLevel">I level.</param>
 	public int GetCharImgIndex(int iLevel)
 	{
-		int iTemp = 0;
-		if( iLevel < 7 )	{ iTemp = 0; }
-		else if( iLevel < 15 )	{ iTemp = 1; }
-		else if( iLevel < 30 )	{ iTemp = 2; }
-		else if( iLevel < 50 )	{ iTemp = 3; }
-		else					{ iTemp = 4; }
-		return iTemp;
+		int iImgIndex = 0;
+		if( iLevel < 7 )	{ iImgIndex = 0; }
+		else if( iLevel < 15 )	{ iImgIndex = 1; }
+		else if( iLevel < 30 )	{ iImgIndex = 2; }
+		else if( iLevel < 50 )	{ iImgIndex = 3; }
+		else					{ iImgIndex = 4; }
+		return iImgIndex;
 	}
 
 	/// <summary>
@@ -344,31 +344,31 @@ public class UserSaveData : MonoBehaviour
 	void GunPartsAbilitySetting()
 	{
 		m_bMonsterAttDown = false;
-        for (int iTemp = 0; iTemp < m_stPartsMountAbility.Length; iTemp++)
+        for (int iSlot = 0; iSlot < m_stPartsMountAbility.Length; iSlot++)
         {
-            m_stPartsMountAbility[iTemp].iType = 0;					// 파츠타입 0:없음
-            m_stPartsMountAbility[iTemp].bOccurrence = false;		// 발생했는지 여부
-            m_stPartsMountAbility[iTemp].fChance = 0.0f;			// 확율
-            m_stPartsMountAbility[iTemp].fTime = 0.0f;				// 파츠가 가지고있는 지속시간
-            m_stPartsMountAbility[iTemp].iPower = 0;				// 파츠력
-            m_stPartsMountAbility[iTemp].fTemp = 0.0f;				// 임의의 계산용
-            m_stPartsMountAbility[iTemp].fChancePer = 0.0f;			// 확율에 0.01f하여 계산용
-            m_stPartsMountAbility[iTemp].iAddPower = 0;				// 파츠력 즉 추가데미지
+            m_stPartsMountAbility[iSlot].iType = 0;					// 파츠타입 0:없음
+            m_stPartsMountAbility[iSlot].bOccurrence = false;		// 발생했는지 여부
+            m_stPartsMountAbility[iSlot].fChance = 0.0f;			// 확율
+            m_stPartsMountAbility[iSlot].fTime = 0.0f;				// 파츠가 가지고있는 지속시간
+            m_stPartsMountAbility[iSlot].iPower = 0;				// 파츠력
+            m_stPartsMountAbility[iSlot].fTemp = 0.0f;				// 임의의 계산용
+            m_stPartsMountAbility[iSlot].fChancePer = 0.0f;			// 확율에 0.01f하여 계산용
+            m_stPartsMountAbility[iSlot].iAddPower = 0;				// 파츠력 즉 추가데미지
         }
 
-		for(int iTemp = 0; iTemp < GlobalData.instance.MaxPartsMount; iTemp++)
+		for(int iSlot = 0; iSlot < GlobalData.instance.MaxPartsMount; iSlot++)
 		{
-            int iPartsChar = GlobalData.instance.saveData.GetGunPartsChar(m_iCharacterIndex, iTemp);		// 무기에 장착된 파츠찾기
+            int iPartsChar = GlobalData.instance.saveData.GetGunPartsChar(m_iCharacterIndex, iSlot);		// 무기에 장착된 파츠찾기
             if (iPartsChar >= 0)
             {
                 int iPartsInven = GlobalData.instance.saveData.GetGunPartsInven(0, iPartsChar);		// 인벤안에있는 파츠값 찾기
                 if (iPartsInven > 0)
                 {
-                    m_stPartsMountAbility[iTemp].iType = GlobalData.instance.partsData.GetSkillType(iPartsInven);			// 파츠의 능력
-                    m_stPartsMountAbility[iTemp].fChance = GlobalData.instance.partsData.GetChance(iPartsInven);			// 파츠의 확율
-                    m_stPartsMountAbility[iTemp].fTime = GlobalData.instance.partsData.GetTime(iPartsInven);			// 파츠가 가지고있는 지속시간
-                    m_stPartsMountAbility[iTemp].iPower = GlobalData.instance.partsData.GetPower(iPartsInven);			// 파츠력 즉 추가데미지						
-                    m_stPartsMountAbility[iTemp].fChancePer = (GlobalData.instance.partsData.GetChance(iPartsInven)) * 0.01f;			// 확율에 0.01f 곱한값
+                    m_stPartsMountAbility[iSlot].iType = GlobalData.instance.partsData.GetSkillType(iPartsInven);			// 파츠의 능력
+                    m_stPartsMountAbility[iSlot].fChance = GlobalData.instance.partsData.GetChance(iPartsInven);			// 파츠의 확율
+                    m_stPartsMountAbility[iSlot].fTime = GlobalData.instance.partsData.GetTime(iPartsInven);			// 파츠가 가지고있는 지속시간
+                    m_stPartsMountAbility[iSlot].iPower = GlobalData.instance.partsData.GetPower(iPartsInven);			// 파츠력 즉 추가데미지						
+                    m_stPartsMountAbility[iSlot].fChancePer = (GlobalData.instance.partsData.GetChance(iPartsInven)) * 0.01f;			// 확율에 0.01f 곱한값
                 }
             }
 		}
@@ -440,8 +440,8 @@ public class UserSaveData : MonoBehaviour
 		GameObject clone;		
 
 		clone = Instantiate(m_objOneBtnMsgBox) as GameObject;
-        MsgBoxOneBtn scene = clone.GetComponent<MsgBoxOneBtn>();
-        scene.SetInfo(kind, message, uid, cost, num);
+        MsgBoxOneBtn msgBox = clone.GetComponent<MsgBoxOneBtn>();
+        msgBox.SetInfo(kind, message, uid, cost, num);
 
 		GameObject parent = GameObject.Find("UI Root");
 
@@ -454,9 +454,9 @@ public class UserSaveData : MonoBehaviour
 		GameObject clone;		
 		
 		clone = Instantiate(m_objOneBtnMsgBox) as GameObject;
-        MsgBoxOneBtn scene = clone.GetComponent<MsgBoxOneBtn>();
-		scene.SetInfo(kind, message, uid, cost, num);
-		scene.SetNoBtn();
+        MsgBoxOneBtn msgBox = clone.GetComponent<MsgBoxOneBtn>();
+		msgBox.SetInfo(kind, message, uid, cost, num);
+		msgBox.SetNoBtn();
 		
 		GameObject parent = GameObject.Find("UI Root");
 		
@@ -469,9 +469,9 @@ public class UserSaveData : MonoBehaviour
 		GameObject clone;		
 		
 		clone = Instantiate(m_objOneBtnMsgBox) as GameObject;
-        MsgBoxOneBtn scene = clone.GetComponent<MsgBoxOneBtn>();
-		scene.SetInfo(kind, message, uid, cost, num);
-		scene.SetExitNoBtn();
+        MsgBoxOneBtn msgBox = clone.GetComponent<MsgBoxOneBtn>();
+		msgBox.SetInfo(kind, message, uid, cost, num);
+		msgBox.SetExitNoBtn();
 		
 		GameObject parent = GameObject.Find("UI Root");
 		
