@@ -207,8 +207,7 @@ public class PurchaseManager : MonoBehaviour
 	
 	public string GetCost(int index)
 	{
-		string cost = jewelData[index].m_strCash;
-		return cost;
+		return jewelData[index].m_strCash;
 	}
 	
 	public string GetNum(int index)
