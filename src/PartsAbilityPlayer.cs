@@ -38,7 +38,7 @@ public class PartsAbilityPlayer : MonoBehaviour
 
 	private void Start()
 	{
-		playerData = base.GetComponent<Player>();
+		playerData = GetComponent<Player>();
 		for (int i = 0; i < GlobalData.instance.MaxPartsMount; i++)
 		{
 			m_bInvoke_ReloadBuff[i] = false;
@@ -67,38 +67,38 @@ public class PartsAbilityPlayer : MonoBehaviour
 		// Bonus damage as a percent of the current gun damage, e.g. iPower 20 with m_iGunDamage
 		// 150 gives 30. Re-reading also restores fChance, fTime and fTemp, so a timed ability
 		// starts a fresh cycle.
-		m_stBaseAbility[iIndex].iAddPower = (int)((float)m_stBaseAbility[iIndex].iPower / 100f * (float)userData.m_iGunDamage);
+		m_stBaseAbility[iIndex].iAddPower = (int)(m_stBaseAbility[iIndex].iPower / 100f * userData.m_iGunDamage);
 	}
 
 	private void OneCheck()
 	{
 		for (int i = 0; i < GlobalData.instance.MaxPartsMount; i++)
 		{
-			if (m_stBaseAbility[i].iType == 0)
+			if (m_stBaseAbility[i].iType == (int)eGunPartsAbility.None)
 			{
 				continue;
 			}
 			switch (m_stBaseAbility[i].iType)
 			{
-			case 11:
+			case (int)eGunPartsAbility.TotalAmmoUp:
 				TotalAmmoUpCheck(i);
 				break;
-			case 12:
+			case (int)eGunPartsAbility.MountAmmoUp:
 				MountAmmoUpCheck(i);
 				break;
-			case 13:
+			case (int)eGunPartsAbility.TwoFire:
 				TwoFireCheck(i);
 				break;
-			case 15:
+			case (int)eGunPartsAbility.AttackUp:
 				AttackUpCheck(i);
 				break;
-			case 16:
+			case (int)eGunPartsAbility.CriticalUp:
 				CriticalUpCheck(i);
 				break;
-			case 17:
+			case (int)eGunPartsAbility.CriticalDmgUp:
 				CriticalDmgUpCheck(i);
 				break;
-			case 18:
+			case (int)eGunPartsAbility.HeadShootDmgUp:
 				HeadShootDmgUpCheck(i);
 				break;
 			}
@@ -109,37 +109,37 @@ public class PartsAbilityPlayer : MonoBehaviour
 	{
 		for (int i = 0; i < GlobalData.instance.MaxPartsMount; i++)
 		{
-			if (m_stBaseAbility[i].iType == 0)
+			if (m_stBaseAbility[i].iType == (int)eGunPartsAbility.None)
 			{
 				continue;
 			}
 			switch (m_stBaseAbility[i].iType)
 			{
-			case 6:
+			case (int)eGunPartsAbility.HPRecovery:
 				HPRecoveryContinue(i);
 				break;
-			case 7:
+			case (int)eGunPartsAbility.BulletCreate:
 				BulletCreateContinue(i);
 				break;
-			case 8:
+			case (int)eGunPartsAbility.AttBuff:
 				AttBuffContinue(i);
 				break;
-			case 9:
+			case (int)eGunPartsAbility.ReloadBuff:
 				m_bInvoke_ReloadBuff[i] = ReloadBuffContinue(i);
 				break;
-			case 10:
+			case (int)eGunPartsAbility.MonsterAttDown:
 				MonsterAttDownContinue(i);
 				break;
 			}
 		}
 		// Reload time stays at zero while any slot's buff is active and is restored only when none
 		// is; m_bRelodNoTime leaves it untouched either way.
-		bool flag = false;
+		bool bReloadBuffOn = false;
 		for (int i = 0; i < GlobalData.instance.MaxPartsMount; i++)
 		{
 			if (m_bInvoke_ReloadBuff[i])
 			{
-				flag = true;
+				bReloadBuffOn = true;
 				break;
 			}
 		}
@@ -147,7 +147,7 @@ public class PartsAbilityPlayer : MonoBehaviour
 		{
 			return;
 		}
-		if (flag)
+		if (bReloadBuffOn)
 		{
 			playerData.AmmoReloadTime = 0f;
 			// With the reload time at zero, an empty magazine reloads at once.
@@ -276,16 +276,16 @@ public class PartsAbilityPlayer : MonoBehaviour
 	{
 		// Percent of the current total, e.g. iPower 50 with m_iMagazineAll 120 adds 60 to both the
 		// total and the live reserve.
-		int num = (int)((float)m_stBaseAbility[iIndex].iPower / 100f * (float)playerData.m_iMagazineAll);
-		playerData.m_iMagazineAll += num;
-		playerData.AmmoMaxCount += num;
+		int iAddAmmo = (int)(m_stBaseAbility[iIndex].iPower / 100f * playerData.m_iMagazineAll);
+		playerData.m_iMagazineAll += iAddAmmo;
+		playerData.AmmoMaxCount += iAddAmmo;
 	}
 
 	private void MountAmmoUpCheck(int iIndex)
 	{
-		int num = (int)((float)m_stBaseAbility[iIndex].iPower / 100f * (float)playerData.m_iMagazine);
-		playerData.m_iMagazine += num;
-		playerData.AmmoCount += num;
+		int iAddAmmo = (int)(m_stBaseAbility[iIndex].iPower / 100f * playerData.m_iMagazine);
+		playerData.m_iMagazine += iAddAmmo;
+		playerData.AmmoCount += iAddAmmo;
 	}
 
 	private void TwoFireCheck(int iIndex)
@@ -295,8 +295,8 @@ public class PartsAbilityPlayer : MonoBehaviour
 
 	private void AttackUpCheck(int iIndex)
 	{
-		int num = (int)((float)m_stBaseAbility[iIndex].iPower / 100f * (float)userData.m_iGunDamage);
-		userData.m_iGunDamage += num;
+		int iAddDamage = (int)(m_stBaseAbility[iIndex].iPower / 100f * userData.m_iGunDamage);
+		userData.m_iGunDamage += iAddDamage;
 	}
 
 	private void CriticalUpCheck(int iIndex)
@@ -307,13 +307,13 @@ public class PartsAbilityPlayer : MonoBehaviour
 
 	private void CriticalDmgUpCheck(int iIndex)
 	{
-		userData.m_fAddCriticalDmg += (float)m_stBaseAbility[iIndex].iPower * 0.01f;
+		userData.m_fAddCriticalDmg += m_stBaseAbility[iIndex].iPower * 0.01f;
 	}
 
 	private void HeadShootDmgUpCheck(int iIndex)
 	{
 		// Assigns rather than adds, so with several such slots the last one wins.
-		userData.m_fAddHeadShootDmg = (float)m_stBaseAbility[iIndex].iPower * 0.01f;
+		userData.m_fAddHeadShootDmg = m_stBaseAbility[iIndex].iPower * 0.01f;
 	}
 
 }
