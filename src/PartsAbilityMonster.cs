@@ -63,14 +63,14 @@ public class PartsAbilityMonster : MonoBehaviour
     {
         for (int index = 0; index < GlobalData.instance.MaxPartsMount; ++index)
         {
-            if (m_stBaseAbility[index].iType == 0)
+            if (m_stBaseAbility[index].iType == (int)eGunPartsAbility.None)
             {
                 continue;
             }
 
             switch (m_stBaseAbility[index].iType)
             {
-                case 14:
+                case (int)eGunPartsAbility.ElectricityRelfect:
                     ElectricityRelfectCheck(index);
                     break;
             }
@@ -82,20 +82,20 @@ public class PartsAbilityMonster : MonoBehaviour
     {
         for (int index = 0; index < GlobalData.instance.MaxPartsMount; ++index)
         {
-            if (m_stBaseAbility[index].iType == 0)
+            if (m_stBaseAbility[index].iType == (int)eGunPartsAbility.None)
             {
                 continue;
             }
 
             switch (m_stBaseAbility[index].iType)
             {
-                case 1:
+                case (int)eGunPartsAbility.FireBullet:
                     FireContinue(index);
                     break;
-                case 2:
+                case (int)eGunPartsAbility.IceBullet:
                     IceContinue(index);
                     break;
-                case 10:
+                case (int)eGunPartsAbility.MonsterAttDown:
                     AttDownContinue(index);
                     break;
             }
@@ -197,20 +197,20 @@ public class PartsAbilityMonster : MonoBehaviour
     {
         for (int index = 0; index < GlobalData.instance.MaxPartsMount; ++index)
         {
-            if (m_stBaseAbility[index].iType == 0)
+            if (m_stBaseAbility[index].iType == (int)eGunPartsAbility.None)
             {
                 continue;
             }
 
             switch (m_stBaseAbility[index].iType)
             {
-                case 1:
+                case (int)eGunPartsAbility.FireBullet:
                     FireOccurrence(index, vPos);
                     break;
-                case 2:
+                case (int)eGunPartsAbility.IceBullet:
                     IceOccurrence(index);
                     break;
-                case 3:
+                case (int)eGunPartsAbility.ElectricityBullet:
                     ElectricityOccurrence(index, vPos);
                     break;
             }
@@ -268,10 +268,10 @@ public class PartsAbilityMonster : MonoBehaviour
             {
                 col.collider.SendMessage("RangeDamage", m_stBaseAbility[iIndex].iAddPower, SendMessageOptions.DontRequireReceiver);
 
-                Vector3 temp = col.transform.position;
-                temp.z -= 1.5f;
+                Vector3 vEffectPos = col.transform.position;
+                vEffectPos.z -= 1.5f;
 
-                gameEffect.InstEffect(eGameEf.ElectricityBall, temp, col.gameObject, 1f);
+                gameEffect.InstEffect(eGameEf.ElectricityBall, vEffectPos, col.gameObject, 1f);
             }
         }
     }
