@@ -151,7 +151,7 @@ public class Player : MonoBehaviour
 		m_iBaseMagazineAll = charData.GetMagazineAll(iCharIndex);
 		m_fBounsAmmoDelay = m_fFireDelay * 10;
 		
-		if(saveData.random_item == 3)
+		if(saveData.random_item == (int)eRandomItem.ReloadNoTime)
 		{
 			userData.m_bRelodNoTime = true;
 			m_fReloadTime = 0;
@@ -166,7 +166,7 @@ public class Player : MonoBehaviour
 			m_iBaseMagazineAll	+= levelData.GetMagazineAll(i);
 		}
 		
-		if(userData.m_iCharacterIndex == 1)
+		if(userData.m_iCharacterIndex == (int)eCharacterKind.Bety)
 		{
 			m_iMagazine = m_iMagazine / 6;
 			m_iBaseMagazineAll = m_iBaseMagazineAll / 6;
@@ -177,19 +177,19 @@ public class Player : MonoBehaviour
 		userData.m_iBaseMagazineAll = m_iBaseMagazineAll;          
         userData.m_iGunBaseDamage   = m_iBasePower;
 		
-		if(saveData.GetShopItem(2) > 0) userData.m_iArmor = userData.m_iHP;   
-		if(saveData.random_item == 1) userData.m_iHP = m_iBaseHP * 2;
+		if(saveData.GetShopItem((int)eShopItem.Armor) > 0) userData.m_iArmor = userData.m_iHP;   
+		if(saveData.random_item == (int)eRandomItem.LifeUp) userData.m_iHP = m_iBaseHP * 2;
 		
 		float fPowerUp = 0;		
-		if(saveData.random_item == 0) fPowerUp += (m_iBasePower / 100.0f) * 30.0f;
-		if(saveData.GetShopItem(1) > 0) fPowerUp += (m_iBasePower / 100.0f) * 30.0f;		
+		if(saveData.random_item == (int)eRandomItem.AtkUp) fPowerUp += (m_iBasePower / 100.0f) * 30.0f;
+		if(saveData.GetShopItem((int)eShopItem.AtkUp) > 0) fPowerUp += (m_iBasePower / 100.0f) * 30.0f;		
 		
 		userData.m_iGunDamage = m_iBasePower + (int)fPowerUp;
 
-		int iMagDamage = 0;
-		if(saveData.GetShopItem(4) > 0) iMagDamage = m_iBaseMagazineAll;            
+		int iAddMagazine = 0;
+		if(saveData.GetShopItem((int)eShopItem.Magazine) > 0) iAddMagazine = m_iBaseMagazineAll;            
 		
-		m_iMagazineAll = m_iBaseMagazineAll + iMagDamage;		
+		m_iMagazineAll = m_iBaseMagazineAll + iAddMagazine;		
 	}
 	
 	public void InputUpdate()
@@ -224,13 +224,13 @@ public class Player : MonoBehaviour
 	
 	public void GrenadeFire()
 	{
-		if(saveData.GetShopItem(0) + userData.m_iCharacterAbility_Grenade <= 0) return;
+		if(saveData.GetShopItem((int)eShopItem.Grenade) + userData.m_iCharacterAbility_Grenade <= 0) return;
 		if(m_bGrenadeFireUITime == true) return;
 		
 		if(userData.m_iCharacterAbility_Grenade > 0)
 			userData.m_iCharacterAbility_Grenade -= 1;
 		else
-			saveData.UseShopItem(0,1);
+			saveData.UseShopItem((int)eShopItem.Grenade,1);
 		
 		m_bGrenadeFireUITime = true;
 		
