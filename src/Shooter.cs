@@ -133,7 +133,7 @@ public class Shooter : MonoBehaviour
         m_MuzzleFlashComponent.FadeSpeed = m_fMuzzleFlashFadeSpeed;           
 
 		m_Weapon = transform.GetComponent<Weapon>();
-        m_BoneAnimation = base.gameObject.GetComponentInChildren(typeof(SmoothMoves.BoneAnimation)) as SmoothMoves.BoneAnimation;
+        m_BoneAnimation = gameObject.GetComponentInChildren(typeof(SmoothMoves.BoneAnimation)) as SmoothMoves.BoneAnimation;
 	}
 
 	void Update()
@@ -322,9 +322,9 @@ public class Shooter : MonoBehaviour
 			m_iAmmoMaxCount -= iBulletCount;
         }
 
-		// When this save flag is 2, the reserve is refilled to the player's full total after every
+		// When the random item is BulletLimit, the reserve is refilled to the player's full total after every
 		// reload.
-		if (saveData.random_item == 2)	//무한 장전
+		if (saveData.random_item == (int)eRandomItem.BulletLimit)	//무한 장전
 			m_iAmmoMaxCount = m_Player.m_iMagazineAll;
 
 		// play the reload sound
