@@ -45,8 +45,8 @@ public class ResultManager : MonoBehaviour
 	private void Start()
 	{
 		userData.m_GameStartTime = System.DateTime.Now;
-		bgmManager.Stop(0);
-		bgmManager.Play(1);
+		bgmManager.Stop((int)eBGM.Basic);
+		bgmManager.Play((int)eBGM.InGame);
 	}
 
 	// Update is called once per frame
@@ -107,7 +107,7 @@ public class ResultManager : MonoBehaviour
 				Panel_Result panel_result = game_object.GetComponent<Panel_Result>();    
 				panel_result.m_bDeath = m_bDeath;				
 				
-				bgmManager.Stop(1);
+				bgmManager.Stop((int)eBGM.InGame);
 				soundManager.PlayOneShot(eSound.Result);
 			}
 			
