@@ -104,8 +104,8 @@ public class BackGround : MonoBehaviour
             if( iIndex == 5 )
             {
                 // 암하르식당.
-                GameObject obj2 = Instantiate( Resources.Load(DATA_SNOW_EFFECT) ) as GameObject;
-                obj2.transform.parent = obj.transform;
+                GameObject objSnow = Instantiate( Resources.Load(DATA_SNOW_EFFECT) ) as GameObject;
+                objSnow.transform.parent = obj.transform;
             }
         }
     }
