@@ -200,26 +200,26 @@ public class NpcType4 : MonoBehaviour, NpcState
 		{
 			m_bRockInst = true;
 
-			GameObject obj = Instantiate(m_NpcManager.m_objRockPrefab) as GameObject;
-			obj.transform.parent = m_NpcManager.m_objHand.transform;
+			GameObject objRock = Instantiate(m_NpcManager.m_objRockPrefab) as GameObject;
+			objRock.transform.parent = m_NpcManager.m_objHand.transform;
 
 			Vector3 v3Position = Vector3.zero;
 			v3Position.y += 1.8f;
-			obj.transform.localPosition  = v3Position;
+			objRock.transform.localPosition  = v3Position;
 
-			StartCoroutine(RockThrow(obj));
+			StartCoroutine(RockThrow(objRock));
 		}
 	}
 
 	/// <summary>
 	/// 돌 던지기 
 	/// </summary>
-	IEnumerator RockThrow(GameObject obj)
+	IEnumerator RockThrow(GameObject objRock)
 	{
 		yield return new WaitForSeconds(m_fRockThrowTime);
-		obj.transform.parent = null;
+		objRock.transform.parent = null;
 
-		Rock script = obj.GetComponent<Rock>();
-		script.Setting(true, npcGData.m_iPower, npcGData.m_fSpeed , 4.5f, 0f);
+		Rock rock = objRock.GetComponent<Rock>();
+		rock.Setting(true, npcGData.m_iPower, npcGData.m_fSpeed , 4.5f, 0f);
 	}
 }
