@@ -102,11 +102,11 @@ public class NpcType7 : MonoBehaviour , NpcState
 		m_Ani          = gameObject.GetComponent<NpcAni>();
 		m_eState       = eNpcState.Walk;
 
-		GameObject lsObj  = GameObject.Find("1Position");
-		GameObject rsObj = GameObject.Find("6Position");
+		GameObject objLeft  = GameObject.Find("1Position");
+		GameObject objRight = GameObject.Find("6Position");
 
-		m_fRespawnLeft  = lsObj.transform.position.x;
-		m_fRespawnRight = rsObj.transform.position.x;
+		m_fRespawnLeft  = objLeft.transform.position.x;
+		m_fRespawnRight = objRight.transform.position.x;
 	}
 	
 	// Update is called once per frame
