@@ -289,8 +289,8 @@ public class NpcType6 : MonoBehaviour , NpcState
 			return;
 
 		// 반사당하는 데미지 
-		int gunDamage = userData.m_iGunDamage * 3;
-		npcGData.m_iHealth -= gunDamage;
+		int reflectDamage = userData.m_iGunDamage * 3;
+		npcGData.m_iHealth -= reflectDamage;
 
 		if (m_NpcManager.m_objHeadTarget == null)
 			return;
