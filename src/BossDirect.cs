@@ -299,8 +299,8 @@ public class BossDirect : MonoBehaviour
 
 			m_objTargetName = Instantiate( m_objTargetNamePrefab ) as GameObject;
 			GlobalData.instance.UIPositionSetting( m_objTargetName, m_objTargetNamePrefab, GlobalData.instance.UIRoot );
-			UISprite txtTargetName = m_objTargetName.GetComponent<UISprite>();
-			txtTargetName.spriteName = m_strTargetName[m_iBossIndex];
+			UISprite sprTargetName = m_objTargetName.GetComponent<UISprite>();
+			sprTargetName.spriteName = m_strTargetName[m_iBossIndex];
 
 
 			// 목표 흔들기 시작.
