@@ -87,7 +87,7 @@ public class BossHealthBar : MonoBehaviour
 		m_iCur = iHealth;
 
 
-		float fPercent = (float)m_iCur / (float)m_iMax;
+		float fPercent = (float)m_iCur / m_iMax;
 
 		m_prgNormalBar.value = fPercent;
 		m_prgDamageBar.value = fPercent;
