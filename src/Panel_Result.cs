@@ -81,22 +81,22 @@ public class Panel_Result : MonoBehaviour
 
         for (int i = 0; i < GlobalData.instance.MaxPartsMount; ++i)
         {
-            if (userData.m_stPartsMountAbility[i].iType == 4)
+            if (userData.m_stPartsMountAbility[i].iType == (int)eGunPartsAbility.ScoreBouns)
             {
                 m_iAddScorePer += userData.m_stPartsMountAbility[i].iPower;
             }
-            else if (userData.m_stPartsMountAbility[i].iType == 5)
+            else if (userData.m_stPartsMountAbility[i].iType == (int)eGunPartsAbility.CoinBouns)
             {
                 m_iAddCoinPer += userData.m_stPartsMountAbility[i].iPower;
             }
         }
 
         m_iRandomItem = saveData.random_item;
-        if (m_iRandomItem == 4)
+        if (m_iRandomItem == (int)eRandomItem.ScoreBonus)
         {
             m_iAddScorePer += 30;
         }
-        if (m_iRandomItem == 5)
+        if (m_iRandomItem == (int)eRandomItem.CoinBonus)
         {
             m_iAddCoinPer += 30;
         }
@@ -473,15 +473,15 @@ public class Panel_Result : MonoBehaviour
     {
         if (userData.m_iWaveNum > 5)
         {
-            questManager.MainQuestCheck(6);
+            questManager.MainQuestCheck((int)eMainQuest.HellGateWave_5);
         }
         if (userData.m_iWaveNum > 10)
         {
-            questManager.MainQuestCheck(7);
+            questManager.MainQuestCheck((int)eMainQuest.HellGateWave_10);
         }
         if (userData.m_iWaveNum > 15)
         {
-            questManager.MainQuestCheck(8);
+            questManager.MainQuestCheck((int)eMainQuest.HellGateWave_15);
         }
     }
 
@@ -549,22 +549,22 @@ public class Panel_Result : MonoBehaviour
         switch (userData.m_iSelectMapIndex)
         {
             case 1:
-                StageQuestCheck(0, 1, 2, 0);            
+                StageQuestCheck((int)eSubQuest.Story1Clear_5, (int)eSubQuest.Story1Clear_10, (int)eSubQuest.Story1Clear_15, (int)eMainQuest.Story1Clear_Boss);            
                 break;
             case 2:
-                StageQuestCheck(3, 4, 5, 1);
+                StageQuestCheck((int)eSubQuest.Story2Clear_5, (int)eSubQuest.Story2Clear_10, (int)eSubQuest.Story2Clear_15, (int)eMainQuest.Story2Clear_Boss);
                 break;
             case 3:
-                StageQuestCheck(6, 7, 8, 2);
+                StageQuestCheck((int)eSubQuest.Story3Clear_5, (int)eSubQuest.Story3Clear_10, (int)eSubQuest.Story3Clear_15, (int)eMainQuest.Story3Clear_Boss);
                 break;
             case 4:
-                StageQuestCheck(9, 10, 11, 3);
+                StageQuestCheck((int)eSubQuest.Story4Clear_5, (int)eSubQuest.Story4Clear_10, (int)eSubQuest.Story4Clear_15, (int)eMainQuest.Story4Clear_Boss);
                 break;
             case 5:
-                StageQuestCheck(12, 13, 14, 4);
+                StageQuestCheck((int)eSubQuest.Story5Clear_5, (int)eSubQuest.Story5Clear_10, (int)eSubQuest.Story5Clear_15, (int)eMainQuest.Story5Clear_Boss);
                 break;
             case 6:
-                StageQuestCheck(15, 16, 17, 5);
+                StageQuestCheck((int)eSubQuest.Story6Clear_5, (int)eSubQuest.Story6Clear_10, (int)eSubQuest.Story6Clear_15, (int)eMainQuest.Story6Clear_Boss);
                 break;
         }
     }
