@@ -499,7 +499,7 @@ public class Panel_Result : MonoBehaviour
 
     private void RankSetting(int iCoin)
     {
-        int iRank = 4;
+        int iRank = (int)eRANK.F;
         int iStageIndex = userData.m_iStageIndex;     // 스테이지 번호
         int iMapIndex = userData.m_iSelectMapIndex;       // 맵 번호
 
@@ -511,25 +511,25 @@ public class Panel_Result : MonoBehaviour
 
             if (fPer <= 100f)
             {
-                iRank = 3;
+                iRank = (int)eRANK.C;
             }
             else if (fPer <= 104f)
             {
-                iRank = 2;
+                iRank = (int)eRANK.B;
             }
             else if (fPer <= 109f)
             {
-                iRank = 1;
+                iRank = (int)eRANK.A;
             }
             else
             {
-                iRank = 0;
+                iRank = (int)eRANK.S;
             }
 
             // 최종 점수에 대한 랭크 표시
             if (iStageIndex == 16)
             {
-                iRank = 0;
+                iRank = (int)eRANK.S;
                 userData.m_iSelectStage = 2;
             }
 
@@ -575,7 +575,7 @@ public class Panel_Result : MonoBehaviour
 
         for (int i = 0; i < 16; ++i)
         {
-            if ((saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == -1 || saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == 4)
+            if ((saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == -1 || saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == (int)eRANK.F)
                 && iStageIndex != i)
             {
                 break;
