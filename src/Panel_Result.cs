@@ -165,8 +165,8 @@ public class Panel_Result : MonoBehaviour
         }
         else
         {
-            string text = GlobalData.instance.stringData.GetPurchaseTicketBox();
-            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, text, string.Empty, 0, 0);
+            string strMsg = GlobalData.instance.stringData.GetPurchaseTicketBox();
+            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, strMsg, string.Empty, 0, 0);
         }
     }
 
@@ -187,8 +187,8 @@ public class Panel_Result : MonoBehaviour
         }
         else
         {
-            string text = GlobalData.instance.stringData.GetPurchaseTicketBox();
-            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, text, string.Empty, 0, 0);
+            string strMsg = GlobalData.instance.stringData.GetPurchaseTicketBox();
+            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, strMsg, string.Empty, 0, 0);
         }
     }
 
@@ -251,33 +251,33 @@ public class Panel_Result : MonoBehaviour
     {
         int iSkin = saveData.GetCharacterSkin(userData.m_iCharacterIndex);
 
-        GameObject objTemp = Instantiate(Resources.Load(DATA_CHAR + m_strChar[userData.m_iCharacterIndex, iSkin])) as GameObject;
-        objTemp.transform.parent = transform;
-        objTemp.transform.localScale = Vector3.one;
+        GameObject objChar = Instantiate(Resources.Load(DATA_CHAR + m_strChar[userData.m_iCharacterIndex, iSkin])) as GameObject;
+        objChar.transform.parent = transform;
+        objChar.transform.localScale = Vector3.one;
         // 좌표는 고정값 사용
-        objTemp.transform.localPosition = new Vector3(-329f, -169f, -2f);
+        objChar.transform.localPosition = new Vector3(-329f, -169f, -2f);
 
-        UISprite sprite = objTemp.GetComponent<UISprite>();
+        UISprite sprite = objChar.GetComponent<UISprite>();
         sprite.depth = 13;
 
         // tween
-        Vector3 vTemp1 = objTemp.transform.position;
-        Vector3 vTemp2 = m_UICamera.ScreenToWorldPoint(new Vector3(-800f, 0f, 0f));
-        Vector3 vTemp3 = objTemp.transform.position;
-        vTemp1.x = vTemp2.x;
-        objTemp.transform.position = vTemp1;
-        iTween.MoveTo(objTemp, iTween.Hash("x", vTemp3.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
+        Vector3 vStartPos = objChar.transform.position;
+        Vector3 vOffScreen = m_UICamera.ScreenToWorldPoint(new Vector3(-800f, 0f, 0f));
+        Vector3 vEndPos = objChar.transform.position;
+        vStartPos.x = vOffScreen.x;
+        objChar.transform.position = vStartPos;
+        iTween.MoveTo(objChar, iTween.Hash("x", vEndPos.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
     }
 
     // 결과 판 Tween
     private void BoardSetting()
     {
-        Vector3 vTemp1 = m_imgBoard.transform.position;
-        Vector3 vTemp2 = m_UICamera.ScreenToWorldPoint(new Vector3(Screen.width + 500f, 0f, 0f));
-        Vector3 vTemp3 = m_imgBoard.transform.position;
-        vTemp1.x = vTemp2.x;
-        m_imgBoard.transform.position = vTemp1;
-        iTween.MoveTo(m_imgBoard.gameObject, iTween.Hash("x", vTemp3.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
+        Vector3 vStartPos = m_imgBoard.transform.position;
+        Vector3 vOffScreen = m_UICamera.ScreenToWorldPoint(new Vector3(Screen.width + 500f, 0f, 0f));
+        Vector3 vEndPos = m_imgBoard.transform.position;
+        vStartPos.x = vOffScreen.x;
+        m_imgBoard.transform.position = vStartPos;
+        iTween.MoveTo(m_imgBoard.gameObject, iTween.Hash("x", vEndPos.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
     }
 
     private void TotalScoreCheck()
