@@ -141,7 +141,7 @@ public class Panel_PartsPopup : MonoBehaviour {
 	{
 		bool full = true;
 		bool same = false;
-		int same_index = -1;
+		int empty_slot = -1;
 		int skill_type = partsData.GetSkillType(m_iItemIndex);
 		int max_mount_parts = GlobalData.instance.MaxPartsMount - 2;
 		if(saveData.GetCharacterLevel(userData.m_iCharacterIndex) >= 30)
@@ -159,9 +159,9 @@ public class Panel_PartsPopup : MonoBehaviour {
 			if(inven_index == -1)
 			{
 				full = false;
-				if(same_index < 0)
+				if(empty_slot < 0)
 				{
-					same_index = i;
+					empty_slot = i;
 				}
 			}
 			else
@@ -193,7 +193,7 @@ public class Panel_PartsPopup : MonoBehaviour {
 			}
 			
 			QuestCheck();
-			saveData.PartsEquip(userData.m_iCharacterIndex, same_index, m_iInvenIndex);
+			saveData.PartsEquip(userData.m_iCharacterIndex, empty_slot, m_iInvenIndex);
 			PartsStateSave();
 		}
 	}
@@ -203,11 +203,11 @@ public class Panel_PartsPopup : MonoBehaviour {
 		int level = partsData.GetLevel(m_iItemIndex);
 		if(level >= 5)
 		{
-			questManager.MainQuestCheck(18);
+			questManager.MainQuestCheck((int)eMainQuest.NormalPartsMount_Lv5);
 		}
 		if(level >= 2)
 		{
-			questManager.MainQuestCheck(17);
+			questManager.MainQuestCheck((int)eMainQuest.NormalPartsMount_Lv2);
 		}
 	}
 	
@@ -229,7 +229,7 @@ public class Panel_PartsPopup : MonoBehaviour {
 	
 	void Sell()
 	{
-		bool check = false;
+		bool mounted = false;
 		int add_coin = partsData.GetCost(m_iItemIndex);
 		for(int i = 0; i < GlobalData.instance.MaxCharNum; i++)
 		{
@@ -237,12 +237,12 @@ public class Panel_PartsPopup : MonoBehaviour {
 			{
 				if(saveData.GetGunPartsChar(i, j) == m_iInvenIndex)
 				{
-					check = true;
+					mounted = true;
 					saveData.PartsSell(i, j, m_iInvenIndex, add_coin);
 				}
 			}
 		}
-		if(!check)
+		if(!mounted)
 		{
 			saveData.PartsSell(-1, -1, m_iInvenIndex, add_coin);
 		}
