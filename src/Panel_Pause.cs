@@ -48,7 +48,7 @@ public class Panel_Pause : MonoBehaviour
 	void SetButtonState()
 	{
 		m_togOneHand.value = (userData.m_iOneHandPlay == 1) ?  true : false;
-		m_sldSensor.value = (float)userData.m_iSensor / 100.0f;
+		m_sldSensor.value = userData.m_iSensor / 100.0f;
 	}
 
 	void ContinueBtnEvent(GameObject go)
@@ -58,8 +58,8 @@ public class Panel_Pause : MonoBehaviour
 		Time.timeScale = 1.0f;
 		GlobalData.instance.Pause = false;
 		
-		FPSCamera cs = Camera.main.gameObject.GetComponent<FPSCamera>();
-		cs.MouseSensitivitySetting();
+		FPSCamera fpsCamera = Camera.main.gameObject.GetComponent<FPSCamera>();
+		fpsCamera.MouseSensitivitySetting();
 		
 		userData.SaveData();
 		
@@ -104,7 +104,7 @@ public class Panel_Pause : MonoBehaviour
 			userData.m_iSensor = m_iSensorValue;
 		}
 		
-		m_sldSensor.value = (float)userData.m_iSensor / 100.0f;
+		m_sldSensor.value = userData.m_iSensor / 100.0f;
 	}
 
 	void PlusBtnEvent(GameObject go)
@@ -118,7 +118,7 @@ public class Panel_Pause : MonoBehaviour
 			userData.m_iSensor = 100;
 		}
 		
-		m_sldSensor.value = (float)userData.m_iSensor / 100.0f;
+		m_sldSensor.value = userData.m_iSensor / 100.0f;
 	}
 	
 	public void SensorSliderEvent()
