@@ -10,7 +10,7 @@ public class Panel_MapInfo : MonoBehaviour
 	int[] m_iMapName = {1132, 1133, 1134, 1135, 1136, 1137};
 
 	/*스크립트 접근*/
-	UI_ModeSelect m_script;
+	UI_ModeSelect m_uiModeSelect;
 
 	Vector3 m_vRightPos;
 	Vector3 m_vLeftPos;
@@ -21,7 +21,7 @@ public class Panel_MapInfo : MonoBehaviour
 	void Start ()
 	{
 		/*스크립트 접근*/
-		m_script = GameObject.Find("UI_ModeSelect").GetComponent<UI_ModeSelect>();
+		m_uiModeSelect = GameObject.Find("UI_ModeSelect").GetComponent<UI_ModeSelect>();
 		
 		m_sprMap.spriteName = m_strMapName[GlobalData.instance.userData.m_iSelectMapIndex-1];
 		m_txtMapTitle.text 
@@ -68,6 +68,6 @@ public class Panel_MapInfo : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.3f);
 		GlobalData.instance.userData.m_iSelectStage = 0;
-		m_script.GameModeCheck();
+		m_uiModeSelect.GameModeCheck();
 	}
 }
