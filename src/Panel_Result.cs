@@ -81,22 +81,22 @@ public class Panel_Result : MonoBehaviour
 
         for (int i = 0; i < GlobalData.instance.MaxPartsMount; ++i)
         {
-            if (userData.m_stPartsMountAbility[i].iType == 4)
+            if (userData.m_stPartsMountAbility[i].iType == (int)eGunPartsAbility.ScoreBouns)
             {
                 m_iAddScorePer += userData.m_stPartsMountAbility[i].iPower;
             }
-            else if (userData.m_stPartsMountAbility[i].iType == 5)
+            else if (userData.m_stPartsMountAbility[i].iType == (int)eGunPartsAbility.CoinBouns)
             {
                 m_iAddCoinPer += userData.m_stPartsMountAbility[i].iPower;
             }
         }
 
         m_iRandomItem = saveData.random_item;
-        if (m_iRandomItem == 4)
+        if (m_iRandomItem == (int)eRandomItem.ScoreBonus)
         {
             m_iAddScorePer += 30;
         }
-        if (m_iRandomItem == 5)
+        if (m_iRandomItem == (int)eRandomItem.CoinBonus)
         {
             m_iAddCoinPer += 30;
         }
@@ -165,8 +165,8 @@ public class Panel_Result : MonoBehaviour
         }
         else
         {
-            string text = GlobalData.instance.stringData.GetPurchaseTicketBox();
-            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, text, string.Empty, 0, 0);
+            string strMsg = GlobalData.instance.stringData.GetPurchaseTicketBox();
+            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, strMsg, string.Empty, 0, 0);
         }
     }
 
@@ -187,8 +187,8 @@ public class Panel_Result : MonoBehaviour
         }
         else
         {
-            string text = GlobalData.instance.stringData.GetPurchaseTicketBox();
-            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, text, string.Empty, 0, 0);
+            string strMsg = GlobalData.instance.stringData.GetPurchaseTicketBox();
+            userData.MsgBoxOneBtn(eOneBtnMsgBox.TicketPurchaseBox, strMsg, string.Empty, 0, 0);
         }
     }
 
@@ -251,33 +251,33 @@ public class Panel_Result : MonoBehaviour
     {
         int iSkin = saveData.GetCharacterSkin(userData.m_iCharacterIndex);
 
-        GameObject objTemp = Instantiate(Resources.Load(DATA_CHAR + m_strChar[userData.m_iCharacterIndex, iSkin])) as GameObject;
-        objTemp.transform.parent = transform;
-        objTemp.transform.localScale = Vector3.one;
+        GameObject objChar = Instantiate(Resources.Load(DATA_CHAR + m_strChar[userData.m_iCharacterIndex, iSkin])) as GameObject;
+        objChar.transform.parent = transform;
+        objChar.transform.localScale = Vector3.one;
         // 좌표는 고정값 사용
-        objTemp.transform.localPosition = new Vector3(-329f, -169f, -2f);
+        objChar.transform.localPosition = new Vector3(-329f, -169f, -2f);
 
-        UISprite sprite = objTemp.GetComponent<UISprite>();
+        UISprite sprite = objChar.GetComponent<UISprite>();
         sprite.depth = 13;
 
         // tween
-        Vector3 vTemp1 = objTemp.transform.position;
-        Vector3 vTemp2 = m_UICamera.ScreenToWorldPoint(new Vector3(-800f, 0f, 0f));
-        Vector3 vTemp3 = objTemp.transform.position;
-        vTemp1.x = vTemp2.x;
-        objTemp.transform.position = vTemp1;
-        iTween.MoveTo(objTemp, iTween.Hash("x", vTemp3.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
+        Vector3 vStartPos = objChar.transform.position;
+        Vector3 vOffScreen = m_UICamera.ScreenToWorldPoint(new Vector3(-800f, 0f, 0f));
+        Vector3 vEndPos = objChar.transform.position;
+        vStartPos.x = vOffScreen.x;
+        objChar.transform.position = vStartPos;
+        iTween.MoveTo(objChar, iTween.Hash("x", vEndPos.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
     }
 
     // 결과 판 Tween
     private void BoardSetting()
     {
-        Vector3 vTemp1 = m_imgBoard.transform.position;
-        Vector3 vTemp2 = m_UICamera.ScreenToWorldPoint(new Vector3(Screen.width + 500f, 0f, 0f));
-        Vector3 vTemp3 = m_imgBoard.transform.position;
-        vTemp1.x = vTemp2.x;
-        m_imgBoard.transform.position = vTemp1;
-        iTween.MoveTo(m_imgBoard.gameObject, iTween.Hash("x", vTemp3.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
+        Vector3 vStartPos = m_imgBoard.transform.position;
+        Vector3 vOffScreen = m_UICamera.ScreenToWorldPoint(new Vector3(Screen.width + 500f, 0f, 0f));
+        Vector3 vEndPos = m_imgBoard.transform.position;
+        vStartPos.x = vOffScreen.x;
+        m_imgBoard.transform.position = vStartPos;
+        iTween.MoveTo(m_imgBoard.gameObject, iTween.Hash("x", vEndPos.x, "easeType", "easeOutQuint", "loopType", "none", "time", 0.5f, "delay", 0));
     }
 
     private void TotalScoreCheck()
@@ -473,15 +473,15 @@ public class Panel_Result : MonoBehaviour
     {
         if (userData.m_iWaveNum > 5)
         {
-            questManager.MainQuestCheck(6);
+            questManager.MainQuestCheck((int)eMainQuest.HellGateWave_5);
         }
         if (userData.m_iWaveNum > 10)
         {
-            questManager.MainQuestCheck(7);
+            questManager.MainQuestCheck((int)eMainQuest.HellGateWave_10);
         }
         if (userData.m_iWaveNum > 15)
         {
-            questManager.MainQuestCheck(8);
+            questManager.MainQuestCheck((int)eMainQuest.HellGateWave_15);
         }
     }
 
@@ -499,7 +499,7 @@ public class Panel_Result : MonoBehaviour
 
     private void RankSetting(int iCoin)
     {
-        int iRank = 4;
+        int iRank = (int)eRANK.F;
         int iStageIndex = userData.m_iStageIndex;     // 스테이지 번호
         int iMapIndex = userData.m_iSelectMapIndex;       // 맵 번호
 
@@ -511,25 +511,25 @@ public class Panel_Result : MonoBehaviour
 
             if (fPer <= 100f)
             {
-                iRank = 3;
+                iRank = (int)eRANK.C;
             }
             else if (fPer <= 104f)
             {
-                iRank = 2;
+                iRank = (int)eRANK.B;
             }
             else if (fPer <= 109f)
             {
-                iRank = 1;
+                iRank = (int)eRANK.A;
             }
             else
             {
-                iRank = 0;
+                iRank = (int)eRANK.S;
             }
 
             // 최종 점수에 대한 랭크 표시
             if (iStageIndex == 16)
             {
-                iRank = 0;
+                iRank = (int)eRANK.S;
                 userData.m_iSelectStage = 2;
             }
 
@@ -549,22 +549,22 @@ public class Panel_Result : MonoBehaviour
         switch (userData.m_iSelectMapIndex)
         {
             case 1:
-                StageQuestCheck(0, 1, 2, 0);            
+                StageQuestCheck((int)eSubQuest.Story1Clear_5, (int)eSubQuest.Story1Clear_10, (int)eSubQuest.Story1Clear_15, (int)eMainQuest.Story1Clear_Boss);            
                 break;
             case 2:
-                StageQuestCheck(3, 4, 5, 1);
+                StageQuestCheck((int)eSubQuest.Story2Clear_5, (int)eSubQuest.Story2Clear_10, (int)eSubQuest.Story2Clear_15, (int)eMainQuest.Story2Clear_Boss);
                 break;
             case 3:
-                StageQuestCheck(6, 7, 8, 2);
+                StageQuestCheck((int)eSubQuest.Story3Clear_5, (int)eSubQuest.Story3Clear_10, (int)eSubQuest.Story3Clear_15, (int)eMainQuest.Story3Clear_Boss);
                 break;
             case 4:
-                StageQuestCheck(9, 10, 11, 3);
+                StageQuestCheck((int)eSubQuest.Story4Clear_5, (int)eSubQuest.Story4Clear_10, (int)eSubQuest.Story4Clear_15, (int)eMainQuest.Story4Clear_Boss);
                 break;
             case 5:
-                StageQuestCheck(12, 13, 14, 4);
+                StageQuestCheck((int)eSubQuest.Story5Clear_5, (int)eSubQuest.Story5Clear_10, (int)eSubQuest.Story5Clear_15, (int)eMainQuest.Story5Clear_Boss);
                 break;
             case 6:
-                StageQuestCheck(15, 16, 17, 5);
+                StageQuestCheck((int)eSubQuest.Story6Clear_5, (int)eSubQuest.Story6Clear_10, (int)eSubQuest.Story6Clear_15, (int)eMainQuest.Story6Clear_Boss);
                 break;
         }
     }
@@ -575,7 +575,7 @@ public class Panel_Result : MonoBehaviour
 
         for (int i = 0; i < 16; ++i)
         {
-            if ((saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == -1 || saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == 4)
+            if ((saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == -1 || saveData.GetClearStage(userData.m_iSelectMapIndex - 1, i) == (int)eRANK.F)
                 && iStageIndex != i)
             {
                 break;
