@@ -111,7 +111,7 @@ public class UIControls_CharacterEdit : MonoBehaviour
 	{
 		soundManager.PlayOneShot(eSound.Button);
 		m_StatusBoxAni.SceneOut();
-		StartCoroutine(RankingScene());
+		StartCoroutine(ShopScene());
 	}
 
 	// 코인 구입버튼 이벤트 입니다.
@@ -136,7 +136,7 @@ public class UIControls_CharacterEdit : MonoBehaviour
 	
 	#region 씬전환 관련 메소드 입니다.
 	
-	private IEnumerator RankingScene()
+	private IEnumerator ShopScene()
 	{
 		yield return new WaitForSeconds(0.3f);
 		Application.LoadLevel("5.Shop");
@@ -163,7 +163,7 @@ public class UIControls_CharacterEdit : MonoBehaviour
 			m_bAndroidBackBtn = true;
 			
 			m_StatusBoxAni.SceneOut();
-			StartCoroutine(RankingScene());
+			StartCoroutine(ShopScene());
 		}
 	}
 	
