@@ -123,7 +123,7 @@ public class UIControls_GunEdit : MonoBehaviour {
 	
 	void RandomPartsPanelInst()
 	{
-		bool inven_empty = true;
+		bool inven_full = true;
 		for(int i = 0; i < GlobalData.instance.MaxPartsInven; i++)
 		{
 			if(saveData.GetGunPartsInven(0, i) == 0)
@@ -133,12 +133,12 @@ public class UIControls_GunEdit : MonoBehaviour {
 				panelPurchase.transform.localScale = Vector3.one;
 				
 				m_bCardOpen = true;
-				inven_empty = false;
+				inven_full = false;
 				break;
 			}
 		}
 		
-		if(inven_empty)
+		if(inven_full)
 		{
 			string msgBoxDes = GlobalData.instance.stringData.GetPartsInvenFulll();
 			userData.MsgBoxOneBtn(eOneBtnMsgBox.NormalMessage, msgBoxDes, string.Empty, 0, 0);
