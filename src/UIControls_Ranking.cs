@@ -65,7 +65,7 @@ public class UIControls_Ranking : MonoBehaviour {
 		}
 		userData.m_bDayGiftCheck = true;
 		
-		if(saveData.day_gift_kind == 100)
+		if(saveData.day_gift_kind == (int)eGiftDay.First)
 		{
 			GameObject daygift = Instantiate(m_objDayGift) as GameObject;
 			daygift.transform.parent = transform.root;
