@@ -77,16 +77,16 @@ public class UI_MiddleInfo : MonoBehaviour
 			// unchanged.
 			switch(userData.m_iCharacterIndex)
 			{
-			case 0:
+			case (int)eCharacterKind.Valery:
 				userData.m_eESPMode = eEspMode.NpcSlow;
 				break;
-			case 1:
+			case (int)eCharacterKind.Bety:
 				userData.m_eESPMode = eEspMode.ReloadSpeed;
 				break;
-			case 2:
+			case (int)eCharacterKind.Peper:
 				userData.m_eESPMode = eEspMode.OnePointShot;
 				break;
-			case 3:
+			case (int)eCharacterKind.Selletia:
 				userData.m_eESPMode = eEspMode.BloodHeal;
 				break;
 			}
