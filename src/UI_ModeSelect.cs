@@ -61,7 +61,7 @@ public class UI_ModeSelect : MonoBehaviour
 		m_objMode[1].SetActive(false);
 		m_objMode[2].SetActive(false);
 		
-		userData.m_iSelectStage = 0;
+		userData.m_iSelectStage = (int)eChoiceKind.Story;
 		m_eChoiceKind = eChoiceKind.Story;
 		
 		GameObject obj = (GameObject)Instantiate(m_objPanelMapInfo);
@@ -78,7 +78,7 @@ public class UI_ModeSelect : MonoBehaviour
 		m_objMode[1].SetActive(true);
 		m_objMode[2].SetActive(false);
 		
-		userData.m_iSelectStage = 1;
+		userData.m_iSelectStage = (int)eChoiceKind.HellGate;
 		m_eChoiceKind = eChoiceKind.HellGate;
 
 		if( saveData.tutorial == 1 )
@@ -98,7 +98,7 @@ public class UI_ModeSelect : MonoBehaviour
 		m_objMode[1].SetActive(false);
 		m_objMode[2].SetActive(true);
 		
-		userData.m_iSelectStage = 2;
+		userData.m_iSelectStage = (int)eChoiceKind.WorldMap;
 		m_eChoiceKind = eChoiceKind.WorldMap;
 	}
 
@@ -107,7 +107,7 @@ public class UI_ModeSelect : MonoBehaviour
 	{
 		switch( userData.m_iSelectStage )
 		{
-		case 0:
+		case (int)eChoiceKind.Story:
 			m_eChoiceKind = eChoiceKind.Story;
 
 			m_rtnMode[0].value = true;
@@ -118,7 +118,7 @@ public class UI_ModeSelect : MonoBehaviour
 			m_objMode[1].SetActive(false);
 			m_objMode[2].SetActive(false);
 			break;
-		case 1:
+		case (int)eChoiceKind.HellGate:
 			m_eChoiceKind = eChoiceKind.HellGate;
 
 			m_rtnMode[0].value = false;
@@ -129,7 +129,7 @@ public class UI_ModeSelect : MonoBehaviour
 			m_objMode[1].SetActive(true);
 			m_objMode[2].SetActive(false);
 			break;
-		case 2:
+		case (int)eChoiceKind.WorldMap:
 			m_eChoiceKind = eChoiceKind.WorldMap;
 
 			m_rtnMode[0].value = false;
