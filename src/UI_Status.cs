@@ -126,19 +126,19 @@ public class UI_Status : MonoBehaviour
 	public void CharImageCheck()
 	{
 		int iLevel = saveData.GetCharacterLevel(m_iSelectIndex);
-		int iIndex = userData.GetCharImgIndex(iLevel);
+		int iSkin = userData.GetCharImgIndex(iLevel);
 		
 		if(m_objCharacter[m_iOutIndex] != null)
 		{
 			Destroy(m_objCharacter[m_iOutIndex]);
 		}	
 		
-		CharacterLoad(m_iOutIndex, m_iSelectIndex, iIndex);
+		CharacterLoad(m_iOutIndex, m_iSelectIndex, iSkin);
 		m_txtLevel.text = iLevel.ToString();
 		m_StatusBox.StatusCheck();
 		
 		// 캐릭터 스킨 인덱스 저장
-		saveData.CharacterSkinChange(m_iSelectIndex, iIndex);
+		saveData.CharacterSkinChange(m_iSelectIndex, iSkin);
 	}
 
 	// 스킨을 변경 했을 때 캐릭터 이미지를 바꿔줍니다.
@@ -179,11 +179,11 @@ public class UI_Status : MonoBehaviour
 		m_txtName.text = GlobalData.instance.localData.GetString(m_iCharName[m_iSelectIndex]);
 		
 		// 캐릭터가 최초로 생성 되었는지 확인.
-		bool bFirst = true;
+		bool bEmployed = true;
 		int iLevel = 1;
 		if(saveData.GetCharacterLevel(m_iSelectIndex) <= 0)
 		{
-			bFirst = false;
+			bEmployed = false;
 		}
 		else 
 		{
@@ -194,7 +194,7 @@ public class UI_Status : MonoBehaviour
 		m_txtLevel.text = iLevel.ToString();
 		
 		// 고용, 업그레이드 체킹
-		if(bFirst) 
+		if(bEmployed) 
 		{
 			m_objEmployBox.gameObject.SetActive(false);
 			m_UpgradeBox.gameObject.SetActive(true);
@@ -214,24 +214,24 @@ public class UI_Status : MonoBehaviour
 		// 캐릭터 생성
 		CharacterLoad(m_iInIndex, m_iSelectIndex, iSkin);
 		
-		Vector3 v3Temp1 = m_objCharacter[m_iInIndex].transform.position;
-		Vector3 v3Temp2 = m_objCharacter[m_iInIndex].transform.position;
-		v3Temp2.x -= 5;
-		m_objCharacter[m_iInIndex].transform.position = v3Temp2;
+		Vector3 v3InTarget = m_objCharacter[m_iInIndex].transform.position;
+		Vector3 v3InStart = m_objCharacter[m_iInIndex].transform.position;
+		v3InStart.x -= 5;
+		m_objCharacter[m_iInIndex].transform.position = v3InStart;
 		
 		iTween.MoveTo(m_objCharacter[m_iInIndex], 
-						iTween.Hash("x", 		v3Temp1.x,
+						iTween.Hash("x", 		v3InTarget.x,
 									"easeType", "easeOutCubic", 
 									"loopType", "none",
 									"time", 0.3f, 
 									"delay", 0));
 		
 		// 캐시 삭제 부분-------------------------------------
-		Vector3 v3Temp3 = m_objCharacter[m_iOutIndex].transform.position;
-		v3Temp3.x -= 5;
+		Vector3 v3OutTarget = m_objCharacter[m_iOutIndex].transform.position;
+		v3OutTarget.x -= 5;
 		
 		iTween.MoveTo(m_objCharacter[m_iOutIndex], 
-						iTween.Hash("x", 		v3Temp3.x,
+						iTween.Hash("x", 		v3OutTarget.x,
 									"easeType", "easeInCubic", 
 									"loopType", "none",
 									"time", 0.3f, 
@@ -279,13 +279,12 @@ public class UI_Status : MonoBehaviour
 	#region 캐릭터 로드 메소드 입니다.
 
 	// 캐릭터 불러 오기
-	private void CharacterLoad(int index1, int index2, int index3)
+	private void CharacterLoad(int iSlot, int iChar, int iSkin)
 	{
-		m_objCharacter[index1] = Instantiate(Resources.Load(DATA_CHAR + m_strChar[index2, index3 ])) as GameObject;
-		m_objCharacter[index1].transform.parent = transform.root;
-		m_objCharacter[index1].transform.localScale = Vector3.one;
-		Vector3 v3Temp = new Vector3(-329, -169, -2);
-		m_objCharacter[index1].transform.localPosition = v3Temp;
+		m_objCharacter[iSlot] = Instantiate(Resources.Load(DATA_CHAR + m_strChar[iChar, iSkin ])) as GameObject;
+		m_objCharacter[iSlot].transform.parent = transform.root;
+		m_objCharacter[iSlot].transform.localScale = Vector3.one;
+		m_objCharacter[iSlot].transform.localPosition = new Vector3(-329, -169, -2);
 	}
 
 	#endregion
