@@ -66,10 +66,10 @@ public class UI_Ticket : MonoBehaviour
 			DateTime nowTiem = System.DateTime.Now;
 			int uiTime = userData.m_iTicketGiftTime;
 			DateTime giftTime = userData.DateTimeFromUnixTimeStamp(uiTime);
-			TimeSpan temp = nowTiem - giftTime;
-			if( (int)temp.TotalMinutes >= saveData.ticket_gift_delay )
+			TimeSpan elapsed = nowTiem - giftTime;
+			if( (int)elapsed.TotalMinutes >= saveData.ticket_gift_delay )
 			{
-				int ticketNum = (int)temp.TotalMinutes / saveData.ticket_gift_delay;
+				int ticketNum = (int)elapsed.TotalMinutes / saveData.ticket_gift_delay;
 				int nTotalTicket = saveData.ticket + ticketNum;
 				if( nTotalTicket > saveData.max_ticket_gift )
 				{
@@ -81,8 +81,8 @@ public class UI_Ticket : MonoBehaviour
 			}
 
 			int nMin = saveData.ticket_gift_delay - 1;
-			int m = nMin - temp.Minutes;
-			int s = 60 - temp.Seconds;
+			int m = nMin - elapsed.Minutes;
+			int s = 60 - elapsed.Seconds;
 			if( s == 60 ) { s = 0; m++; }
 			if( m < 0 ) m = 0;
 			if( s < 0 ) s = 0;
@@ -99,8 +99,8 @@ public class UI_Ticket : MonoBehaviour
 	}
 	void PurchaseEvent(GameObject go)
 	{
-		GameObject prefab = Instantiate(m_objTicketPurchase) as GameObject;
-		prefab.transform.parent = transform.root;
-		prefab.transform.localScale = Vector3.one;
+		GameObject popup = Instantiate(m_objTicketPurchase) as GameObject;
+		popup.transform.parent = transform.root;
+		popup.transform.localScale = Vector3.one;
 	}
 }
