@@ -104,9 +104,9 @@ public class UI_BaseParts : MonoBehaviour
             int iMinXp = this.partsData.GetXP(this.m_iItemIndex);
             int iMaxXp = this.partsData.GetXP(this.m_iItemIndex+1);
             this.m_iEXP = this.saveData.GetGunPartsInven(1, this.m_iInvenIndex);
-            int iValue1 = iMaxXp - iMinXp;
-            int iValue2 = this.m_iEXP - iMinXp;
-            fValue = (float)iValue2 / (float)iValue1;
+            int iSpanXP = iMaxXp - iMinXp;
+            int iGainXP = this.m_iEXP - iMinXp;
+            fValue = (float)iGainXP / iSpanXP;
         }
         this.m_prgEXP.value = fValue;
         this.m_fPrgValue = fValue;
@@ -169,16 +169,16 @@ public class UI_BaseParts : MonoBehaviour
             iAddExp = iLevelXP + this.userData.m_iSynthesisAddExp;                    // 합성 전 레벨보다 작으면 합성 결과 레벨로 설정한다.
 
         int iXP = 0;
-        int iItemIndex2 = iItemIndex;
+        int iBaseIndex = iItemIndex;
         for( int i = iLevel; i < GlobalData.instance.MaxPartsLevel+1; i++ )
         {
-            int iNum2 = iItemIndex2 + ( i - iLevel );      // 경험치 찾기용.
-            iXP = this.partsData.GetXP( iNum2 );           // 합성 결과 경험치.
+            int iCheckIndex = iBaseIndex + ( i - iLevel ); // 경험치 찾기용.
+            iXP = this.partsData.GetXP( iCheckIndex );     // 합성 결과 경험치.
             if( iXP > iAddExp )
                 break;
 
             // 경험치의 결과가 사용할 경험치보다 크면 합성 결과 경험치가 추가할 경험치와 틀림으로 맥스전에 걸림. 그러므로 합성 결과 경험치를 추가 해준다.
-            iItemIndex = iNum2;
+            iItemIndex = iCheckIndex;
             if( i == GlobalData.instance.MaxPartsLevel )
                 iAddExp = iXP;
         }
@@ -217,9 +217,9 @@ public class UI_BaseParts : MonoBehaviour
             {
                 int iMinXp = this.partsData.GetXP(this.m_iItemIndex);
                 int iMaxXp = this.partsData.GetXP(this.m_iItemIndex+1);
-                int iValue1 = iMaxXp - iMinXp;
-                int iValue2 = this.m_iEXP - iMinXp;
-                this.m_fPrgValue = (float)iValue2 / (float)iValue1;
+                int iSpanXP = iMaxXp - iMinXp;
+                int iGainXP = this.m_iEXP - iMinXp;
+                this.m_fPrgValue = (float)iGainXP / iSpanXP;
             }
             else
             {
