@@ -77,9 +77,9 @@ public class UI_LeftInfo : MonoBehaviour
 		objCharUI.transform.localPosition = Vector3.zero;
 		m_CharAni = objCharUI.GetComponent<CharAni>();
 		
-		float MaxPos = m_imgCharBG.height / 2;
-		m_fBGUp = m_imgCharBG.transform.position.y + MaxPos - 5;
-		m_fBGBottom = m_imgCharBG.transform.position.y - MaxPos + 5;
+		float fHalfHeight = m_imgCharBG.height / 2;
+		m_fBGUp = m_imgCharBG.transform.position.y + fHalfHeight - 5;
+		m_fBGBottom = m_imgCharBG.transform.position.y - fHalfHeight + 5;
 		
 		// Character data is keyed by index + 1. Level HP is added for levels 1 up to the current
 		// level. For example, a base of 100 at level 2 with 10 per level gives 120.
@@ -145,7 +145,7 @@ public class UI_LeftInfo : MonoBehaviour
 		}
 
 		// The percentage is truncated. For example, 45 of 120 gives 37.5, shown as 37.
-		float fPer = (float)userData.m_iHP / (float)m_iTotalHealth * 100;
+		float fPer = (float)userData.m_iHP / m_iTotalHealth * 100;
 		int iPer = (int)fPer;
 
 		if(m_iHealth > userData.m_iHP)
@@ -204,7 +204,7 @@ public class UI_LeftInfo : MonoBehaviour
 		m_iArmor = userData.m_iArmor;
 
 		// Armor is also divided by total health, not by a separate armor maximum.
-		float fPer = (float)m_iArmor / (float)m_iTotalHealth * 100;
+		float fPer = (float)m_iArmor / m_iTotalHealth * 100;
 		int iPer = (int)fPer;
 		m_txtArmor.text = iPer.ToString();
 	}
