@@ -90,7 +90,7 @@ public class UI_MaterialParts : MonoBehaviour
                 if( this.userData.m_iSynthesisPartsInvenIndex == i )
                     continue;
 
-                bool bInven = false;
+                bool bMounted = false;
                 for( int j = 0; j < GlobalData.instance.MaxCharNum; j++ )
                 {
                     for( int h = 0; h < GlobalData.instance.MaxPartsMount; h++ )
@@ -98,12 +98,12 @@ public class UI_MaterialParts : MonoBehaviour
                         // 캐릭터 슬롯에 아이템이 있으면 제외.
                         if( this.saveData.GetGunPartsChar(j, h) == i )
                         {
-                            bInven = true;
+                            bMounted = true;
                         }
                     }
                 }
 
-                if( bInven == false )
+                if( bMounted == false )
                 {
                     Item_PartsIcon obj = Instantiate( this.m_ItemPartsIcon ) as Item_PartsIcon;
                     obj.Setting( this.saveData.GetGunPartsInven(0, i), i, false, 9 );
