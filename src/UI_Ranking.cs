@@ -24,8 +24,8 @@ public class UI_Ranking : MonoBehaviour {
 	
 	void Start () 
 	{
-		m_vScreenOutPos = Camera.main.ScreenToWorldPoint(new Vector3((float)(Screen.width + 1000), 0, 0));
-		m_vScreenInPos = Camera.main.ScreenToWorldPoint(new Vector3((float)(Screen.width - 10), 0, 0));
+		m_vScreenOutPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width + 1000, 0, 0));
+		m_vScreenInPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - 10, 0, 0));
 		
 		Vector3 vPos = transform.position;
 		vPos.x = m_vScreenOutPos.x;
