@@ -10,25 +10,25 @@ public class SmoothRandom
 
 	public static Vector3 GetVector3(float speed)
 	{
-		float num = Time.time * 0.01f * speed;
+		float time = Time.time * 0.01f * speed;
 		// Each axis uses a different second argument, giving it its own curve.
-		return new Vector3(Get().HybridMultifractal(num, 15.73f, 0.58f), Get().HybridMultifractal(num, 63.94f, 0.58f), Get().HybridMultifractal(num, 0.2f, 0.58f));
+		return new Vector3(Get().HybridMultifractal(time, 15.73f, 0.58f), Get().HybridMultifractal(time, 63.94f, 0.58f), Get().HybridMultifractal(time, 0.2f, 0.58f));
 	}
 
 	public static Vector3 GetVector3Centered(float speed)
 	{
-		float num = Time.time * 0.01f * speed;
-		float num2 = (Time.time - 1f) * 0.01f * speed;
+		float time = Time.time * 0.01f * speed;
+		float prevTime = (Time.time - 1f) * 0.01f * speed;
 		// Subtracts the value from one second earlier, so the result drifts around zero.
-		return new Vector3(Get().HybridMultifractal(num, 15.73f, 0.58f), Get().HybridMultifractal(num, 63.94f, 0.58f), Get().HybridMultifractal(num, 0.2f, 0.58f)) - new Vector3(Get().HybridMultifractal(num2, 15.73f, 0.58f), Get().HybridMultifractal(num2, 63.94f, 0.58f), Get().HybridMultifractal(num2, 0.2f, 0.58f));
+		return new Vector3(Get().HybridMultifractal(time, 15.73f, 0.58f), Get().HybridMultifractal(time, 63.94f, 0.58f), Get().HybridMultifractal(time, 0.2f, 0.58f)) - new Vector3(Get().HybridMultifractal(prevTime, 15.73f, 0.58f), Get().HybridMultifractal(prevTime, 63.94f, 0.58f), Get().HybridMultifractal(prevTime, 0.2f, 0.58f));
 	}
 
 	public static float Get(float speed)
 	{
-		float num = Time.time * 0.01f * speed;
+		float time = Time.time * 0.01f * speed;
 		// The extra 0.01 makes this change a hundred times slower than GetVector3 at the same
 		// speed.
-		return Get().HybridMultifractal(num * 0.01f, 15.7f, 0.65f);
+		return Get().HybridMultifractal(time * 0.01f, 15.7f, 0.65f);
 	}
 
 	private static FractalNoise Get()
