@@ -183,8 +183,7 @@ public class StringData : MonoBehaviour
 	public string GetReviewEvent()
 	{
 		// The newline makes the label show the two entries on separate lines.
-		string review = GlobalData.instance.localData.GetString( 1000 ) + "\n" + GlobalData.instance.localData.GetString( 1001 );
-		return review;			
+		return GlobalData.instance.localData.GetString( 1000 ) + "\n" + GlobalData.instance.localData.GetString( 1001 );
 	}
 	
 	public string GetPartsMountSame()
@@ -215,8 +214,7 @@ public class StringData : MonoBehaviour
 	public string GetItemGift()
 	{
 		// Same two-line join as the review text, using 1008 and 1009.
-		string gift = GlobalData.instance.localData.GetString( 1008 ) + "\n" + GlobalData.instance.localData.GetString( 1009 );
-		return gift;			
+		return GlobalData.instance.localData.GetString( 1008 ) + "\n" + GlobalData.instance.localData.GetString( 1009 );
 	}	
 	
 	public string GetErrorServerDefault()
@@ -227,7 +225,6 @@ public class StringData : MonoBehaviour
 	public string GetErrorGameData()
 	{
 		// Same two-line join, using 1011 and 1012 for the game-data error.
-		string error = GlobalData.instance.localData.GetString( 1011 ) + "\n" + GlobalData.instance.localData.GetString( 1012 );
-		return error;		
+		return GlobalData.instance.localData.GetString( 1011 ) + "\n" + GlobalData.instance.localData.GetString( 1012 );
 	}
 }
