@@ -248,14 +248,14 @@ namespace TestProject.Class
 
         public byte[] GetBuffer()
         {
-            var buffer = new byte[_writeOffset + 4];
+            var buffer = new byte[_writeOffset + PACKER_HEADER_SIZE];
 
 
             var writedata = BitConverter.GetBytes(size);
             Array.Copy(writedata, 0, buffer, 0, 2);
             writedata = BitConverter.GetBytes(_header.wType);
             Array.Copy(writedata, 0, buffer, 2, 2);
-            Array.Copy(_contents, 0, buffer, 4, _writeOffset);
+            Array.Copy(_contents, 0, buffer, PACKER_HEADER_SIZE, _writeOffset);
 
             return buffer;
         }
