@@ -66,21 +66,21 @@ public class Item_Quest : MonoBehaviour
 
         switch(quest_state)
         {
-            case 0:
+            case (int)eQuestStep.NoClear:
                 m_btnCompensateRev.SetActive(false);
                 m_imgQuestState.gameObject.SetActive(false);
             break;
 
-            case 1:
+            case (int)eQuestStep.ClearNoCompensate:
                 m_imgQuestState.gameObject.SetActive(false);
             break;
 
-            case 2:
+            case (int)eQuestStep.Complete:
                 m_btnCompensateRev.SetActive(false);
                 m_imgQuestState.spriteName = m_strQuestStateName[(int)eQUEST_REV_STATE.END];
             break;
 
-            case 3:
+            case (int)eQuestStep.Fail:
                 m_btnCompensateRev.SetActive(false);
                 m_imgQuestState.spriteName = m_strQuestStateName[(int)eQUEST_REV_STATE.CAN_USE];
             break;
