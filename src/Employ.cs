@@ -117,17 +117,17 @@ public class Employ : MonoBehaviour {
 	{
 		int iNowIndex = m_UI_Status.GetSelectIndex();
 		
-		if(iNowIndex == 1)
+		if(iNowIndex == (int)eCharacterKind.Bety)
 		{
-			questManager.MainQuestCheck(11);
+			questManager.MainQuestCheck((int)eMainQuest.NormalChar2_LvEmploy);
 		}
-		else if(iNowIndex == 2)
+		else if(iNowIndex == (int)eCharacterKind.Peper)
 		{
-			questManager.MainQuestCheck(13);
+			questManager.MainQuestCheck((int)eMainQuest.NormalChar3_LvEmploy);
 		}
-		else if(iNowIndex == 3)
+		else if(iNowIndex == (int)eCharacterKind.Selletia)
 		{
-			questManager.MainQuestCheck(15);
+			questManager.MainQuestCheck((int)eMainQuest.NormalChar4_LvEmploy);
 		}
 	}
 }

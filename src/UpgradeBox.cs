@@ -223,32 +223,32 @@ public class UpgradeBox : MonoBehaviour
 		// 사용할 메인 퀘스트 체킹 (캐릭터 레벨 20, 50)
 		switch(userData.m_iCharacterIndex)
 		{
-		case 0:
+		case (int)eCharacterKind.Valery:
 			if(iLevel >= 50)
 			{
-				questManager.MainQuestCheck(10);
+				questManager.MainQuestCheck((int)eMainQuest.NormalChar1_Lv50);
 			}
 			else if(iLevel >= 20)
 			{
-				questManager.MainQuestCheck(9);
+				questManager.MainQuestCheck((int)eMainQuest.NormalChar1_Lv20);
 			}
 			break;
-		case 1:
+		case (int)eCharacterKind.Bety:
 			if(iLevel >= 50)
 			{
-				questManager.MainQuestCheck(12);
+				questManager.MainQuestCheck((int)eMainQuest.NormalChar2_Lv50);
 			}
 			break;
-		case 2:
+		case (int)eCharacterKind.Peper:
 			if(iLevel >= 50)
 			{
-				questManager.MainQuestCheck(14);
+				questManager.MainQuestCheck((int)eMainQuest.NormalChar3_Lv50);
 			}
 			break;
-		case 3:
+		case (int)eCharacterKind.Selletia:
 			if(iLevel >= 50)
 			{
-				questManager.MainQuestCheck(16);
+				questManager.MainQuestCheck((int)eMainQuest.NormalChar4_Lv50);
 			}
 			break;
 		}
