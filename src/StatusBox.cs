@@ -67,17 +67,17 @@ public class StatusBox : MonoBehaviour
 			iScore += levelData.GetScore(i);
 		}
 		//------------------------------------- 마가진수
-		if(m_UI_Status.GetSelectIndex() == 1)
+		if(m_UI_Status.GetSelectIndex() == (int)eCharacterKind.Bety)
 		{
 			iMagazine /= 6;
 		}
 		
-		m_fStatusCur[0] = (float)iPower;
-		m_fStatusCur[1] = (float)iHp;
-		m_fStatusCur[2] = (float)iMagazine;
+		m_fStatusCur[0] = iPower;
+		m_fStatusCur[1] = iHp;
+		m_fStatusCur[2] = iMagazine;
 		m_fStatusCur[3] = fEsp;
-		m_fStatusCur[4] = (float)iCoin;
-		m_fStatusCur[5] = (float)iScore;
+		m_fStatusCur[4] = iCoin;
+		m_fStatusCur[5] = iScore;
 		
 		for(int i = 0; i < 6; i ++)
 		{
