@@ -45,7 +45,7 @@ public class WordMapSelectBtn : MonoBehaviour {
 		{
 			return;
 		}
-		if(saveData.GetClearStage(m_iIndex - 2, 15) < 0 || saveData.GetClearStage(m_iIndex - 2, 15) == 4)
+		if(saveData.GetClearStage(m_iIndex - 2, 15) < 0 || saveData.GetClearStage(m_iIndex - 2, 15) == (int)eRANK.F)
 		{
 			gameObject.SetActive(false);
 		}
