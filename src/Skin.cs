@@ -19,7 +19,7 @@ public class Skin : MonoBehaviour {
 		m_objGalleryBtn.transform.localPosition = Vector3.zero;
 		
 		Vector3 vPos = Vector3.zero;
-		vPos.x = Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width, 0, 0)).x;
+		vPos.x = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
 		m_objGalleryBtn.transform.localPosition = vPos;
 	}
 }
