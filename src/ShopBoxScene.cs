@@ -13,25 +13,25 @@ public class ShopBoxScene : MonoBehaviour {
 	
 	void Start () {
 		
-		float iWidth = Screen.width;
-		float iLeftSpace = 25 * iWidth / 800.0f;
-		float iRightSpace = iLeftSpace * 2.0f;
+		float fWidth = Screen.width;
+		float fRightBoxMargin = 25 * fWidth / 800.0f;
+		float fLeftBoxMargin = fRightBoxMargin * 2.0f;
 
        	float fHeight = Screen.height;
-        float fRatio = iWidth / fHeight;
+        float fRatio = fWidth / fHeight;
 
         if (fRatio >= 1.332f && fRatio <= 1.334f)
 		{
-			iRightSpace = 10;
-			iLeftSpace = 10;
+			fLeftBoxMargin = 10;
+			fRightBoxMargin = 10;
 
             m_objRightBox.transform.localScale = new Vector3(0.9f, 0.9f, 1);
 		}
 
         m_vScreenOutLeftPos = Camera.main.ScreenToWorldPoint(new Vector3(-1000, 0, 0));
         m_vScreenOutRightPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width + 1000, 0, 0));
-        m_vScreenInLeftPos = Camera.main.ScreenToWorldPoint(new Vector3(iRightSpace, 0, 0));
-        m_vScreenInRightPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - iLeftSpace, 0, 0));
+        m_vScreenInLeftPos = Camera.main.ScreenToWorldPoint(new Vector3(fLeftBoxMargin, 0, 0));
+        m_vScreenInRightPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - fRightBoxMargin, 0, 0));
 		
         Vector3 pos = m_objLeftBox.transform.position;
         pos.x = m_vScreenOutLeftPos.x;
