@@ -93,8 +93,8 @@ public class Item_PartsIcon : MonoBehaviour {
 		panelPopup.transform.parent = transform.root;
 		panelPopup.transform.localScale = Vector3.one;
 		
-		Panel_PartsPopup script = panelPopup.GetComponent<Panel_PartsPopup>();
-		script.Setting(m_iItemIndex, m_iInvenIndex, m_bMount);
+		Panel_PartsPopup partsPopup = panelPopup.GetComponent<Panel_PartsPopup>();
+		partsPopup.Setting(m_iItemIndex, m_iInvenIndex, m_bMount);
 	}
 	
 	void SynthesisScene()

@@ -204,8 +204,8 @@ public class UpgradeBox : MonoBehaviour
 		yield return new WaitForSeconds(0.7f);
 		
 		GameObject obj = Instantiate(m_objPanelUpgradeInfo) as GameObject;
-		Panel_UpGradeInfo script = obj.GetComponent<Panel_UpGradeInfo>();
-		script.SetInfo(bef_level, cur_level);
+		Panel_UpGradeInfo upgradeInfo = obj.GetComponent<Panel_UpGradeInfo>();
+		upgradeInfo.SetInfo(bef_level, cur_level);
 		m_bEffecting = false;
 		
 		CostCheck();
