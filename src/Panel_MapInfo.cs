@@ -67,7 +67,7 @@ public class Panel_MapInfo : MonoBehaviour
 	IEnumerator UISetting()
 	{
 		yield return new WaitForSeconds(0.3f);
-		GlobalData.instance.userData.m_iSelectStage = 0;
+		GlobalData.instance.userData.m_iSelectStage = (int)eChoiceKind.Story;
 		m_uiModeSelect.GameModeCheck();
 	}
 }

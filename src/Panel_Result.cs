@@ -530,7 +530,7 @@ public class Panel_Result : MonoBehaviour
             if (iStageIndex == 16)
             {
                 iRank = (int)eRANK.S;
-                userData.m_iSelectStage = 2;
+                userData.m_iSelectStage = (int)eChoiceKind.WorldMap;
             }
 
             // 스토리 미션 체크
