@@ -73,7 +73,7 @@ public class Panel_Option : MonoBehaviour
         m_togMotionReload.value = userData.m_iMotionReload == 1 ? true : false;
         m_togOneHand.value = userData.m_iOneHandPlay == 1 ? true : false;
 
-        m_sldSensor.value = userData.m_iSensor / (float)100;
+        m_sldSensor.value = userData.m_iSensor / 100f;
     }
 
     /// <summary>
@@ -96,7 +96,7 @@ public class Panel_Option : MonoBehaviour
         userData.m_iSensor -= m_iSensorValue;
         if (userData.m_iSensor <= 0) userData.m_iSensor = m_iSensorValue;
 
-        m_sldSensor.value = userData.m_iSensor / (float)100;
+        m_sldSensor.value = userData.m_iSensor / 100f;
     }
 
     /// <summary>
@@ -109,7 +109,7 @@ public class Panel_Option : MonoBehaviour
         userData.m_iSensor += m_iSensorValue;
         if (userData.m_iSensor >= 100) userData.m_iSensor = 100;
 
-        m_sldSensor.value = userData.m_iSensor / (float)100;
+        m_sldSensor.value = userData.m_iSensor / 100f;
     }
 
     /// <summary>
