@@ -122,12 +122,6 @@ public class UIControls_GunUpgrade : MonoBehaviour
     {
         soundManager.PlayOneShot(eSound.Button);
         StartCoroutine(ShopScene());
-
-        // <AbilityLock>
-        for (int i = 0; i < 4; i++ )
-        {
-            userData.m_iGunAbilityLock[i] = 0;
-        }
     }
 
     /// <summary>
@@ -157,6 +151,12 @@ public class UIControls_GunUpgrade : MonoBehaviour
     /// </summary>
     private IEnumerator ShopScene()
     {
+        // <AbilityLock>
+        for (int i = 0; i < 4; i++ )
+        {
+            userData.m_iGunAbilityLock[i] = 0;
+        }
+
         yield return new WaitForSeconds(0.3f);
         Application.LoadLevel("5.Shop");
     }
@@ -185,12 +185,6 @@ public class UIControls_GunUpgrade : MonoBehaviour
             }
             m_bAndroidBackBtn = true;
             StartCoroutine(ShopScene());
-
-            // <AbilityLock>
-            for (int i = 0; i < 4; i++ )
-            {
-                userData.m_iGunAbilityLock[i] = 0;
-            }
         }
     }
 }
